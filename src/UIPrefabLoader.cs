@@ -1,0 +1,19 @@
+using UnityEngine;
+
+
+public class UIPrefabLoader : MonoBehaviour
+{
+    public string prefabName;
+
+    void Awake()
+    {
+        // The loader object is destroyed whether or not a prefab was found, so a wrong name leaves
+        // nothing behind.
+        GameObject _targetPrefab = ResourcesManager.GetUiPrefabs(prefabName);
+        if(_targetPrefab != null)  
+            Instantiate(_targetPrefab);
+
+        //destroy itself
+        Destroy(gameObject);
+    }
+}
