@@ -22,6 +22,7 @@ public class MainBootstrap : MonoBehaviour
 
 	public void OnQuit()
 	{
+		Application.Quit();
 	}
 
 

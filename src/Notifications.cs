@@ -9,6 +9,8 @@ public enum NotificationType
 	TimeNotification,
 	PlanetNotification,
 	ProducerNotification,
+	DiamondNotification,
+	OneDimondNotification
 }
 
 /// <summary>

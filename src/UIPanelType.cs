@@ -44,9 +44,3 @@ public enum UIPanelType
 	UICrossPromotionPanel
 }
 
-public enum NotificationType
-{
-	DiamondNotification,
-	TimeNotification,
-	OneDimondNotification
-}

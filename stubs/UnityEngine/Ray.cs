@@ -1,0 +1,36 @@
+// Stand-in for UnityEngine.Ray (engine outside code): the members the game's scripts and the physics stand-in use.
+namespace UnityEngine
+{
+	public struct Ray
+	{
+		Vector3 m_Origin;
+		Vector3 m_Direction;
+
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			m_Origin = origin;
+			m_Direction = direction.normalized;
+		}
+
+		public Vector3 origin
+		{
+			get { return m_Origin; }
+		}
+
+		/// <summary>Always of length 1 (or zero).</summary>
+		public Vector3 direction
+		{
+			get { return m_Direction; }
+		}
+
+		public Vector3 GetPoint(float distance)
+		{
+			return m_Origin + m_Direction * distance;
+		}
+
+		public override string ToString()
+		{
+			return string.Format("Origin: {0}, Dir: {1}", m_Origin, m_Direction);
+		}
+	}
+}
