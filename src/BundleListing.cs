@@ -140,11 +140,11 @@ public class BundleListing {
 					}
 				}
 
-				ZALLENORDebug.LogSystem("Bundle listing was syncronized.");
+				XTDDebug.LogSystem("Bundle listing was syncronized.");
 			}
 		} catch (Exception e) {
-            ZALLENORDebug.LogException(e);
-            ZALLENORDebug.LogSystem("Rolled back to previous bundles listing xml.");
+            XTDDebug.LogException(e);
+            XTDDebug.LogSystem("Rolled back to previous bundles listing xml.");
 
             bundlesDictionary = oldDictionary;
         }
@@ -197,7 +197,7 @@ public class BundleListing {
         cleanCacheIsNeeded = false;
 
         if (Caching.CleanCache()) {
-		    ZALLENORDebug.LogSystem("Bundles cache was cleaned successfully.");
+		    XTDDebug.LogSystem("Bundles cache was cleaned successfully.");
         }
 	}
 
@@ -210,7 +210,7 @@ public class BundleListing {
 		try {
 			temp_listing.SyncWithXml(ResourcesManager.GetProperties(PROPS_FILE_NAME).text);
 		} catch (Exception e) {
-            ZALLENORDebug.LogException(e);
+            XTDDebug.LogException(e);
 			return null;
 		}
 
@@ -238,14 +238,14 @@ public class BundleListing {
 	}
 
 	public static BundleListing LoadFromDisk() {
-		ZALLENORDebug.LogSystem("Loading bundles listing from disk...");
+		XTDDebug.LogSystem("Loading bundles listing from disk...");
 
 		// The folder is keyed by build bundle version. A new build version finds no file, and Load
 		// then wipes the cache.
 		string temp_path = Application.persistentDataPath + "/" + Build.BundleVersion;
 		temp_path += "/" + PROPS_FILE_ON_DISK;
 
-		BundleListing temp_listing = ZALLENORSerializer.DeserializeObjectFromFile(temp_path) as BundleListing;
+		BundleListing temp_listing = XTDSerializer.DeserializeObjectFromFile(temp_path) as BundleListing;
 		if (temp_listing != null) {
 			temp_listing.UpdateListing();
 		}
@@ -254,7 +254,7 @@ public class BundleListing {
 	}
 
 	public static void SaveOnDisk(BundleListing aBundleListing) {
-		ZALLENORDebug.LogSystem("Saving bundles listing...");
+		XTDDebug.LogSystem("Saving bundles listing...");
 
 		string temp_dir = Application.persistentDataPath + "/" + Build.BundleVersion;
 		// The directory must exist before the serializer writes into it.
@@ -263,7 +263,7 @@ public class BundleListing {
 		}
 		temp_dir += "/" + PROPS_FILE_ON_DISK;
 
-		ZALLENORSerializer.SerializeObjectToFile(aBundleListing, temp_dir);
+		XTDSerializer.SerializeObjectToFile(aBundleListing, temp_dir);
 	}
 
 	/// <summary>

@@ -216,7 +216,7 @@ public class BundleManager : MonoSingleton<BundleManager> {
 	    AssetBundle temp_bundle = Instance.assetBundleDictionary[aBundleName];
 	    if (temp_bundle != null) {
 		    temp_bundle.Unload(unloadAllObjects);
-		    ZALLENORDebug.LogSystem(string.Format("Bundle {0} was unloaded.", aBundleName));
+		    XTDDebug.LogSystem(string.Format("Bundle {0} was unloaded.", aBundleName));
 	    }
 
 		Instance.assetBundleDictionary.Remove(aBundleName);
@@ -340,18 +340,18 @@ public class BundleManager : MonoSingleton<BundleManager> {
 
         string temp_url = Build.BundlesListingUrl;
         
-        ZALLENORDebug.LogSystem(string.Format("Start loading bundle listing at {0}", temp_url));
+        XTDDebug.LogSystem(string.Format("Start loading bundle listing at {0}", temp_url));
 		WWW temp_www = new WWW(temp_url);
 		yield return temp_www;
 
 		if (string.IsNullOrEmpty(temp_www.error)) {
-			ZALLENORDebug.LogSystem("Bundle listing was loaded.");
+			XTDDebug.LogSystem("Bundle listing was loaded.");
 
 			// update current listing only if we get *PROPS_FILE_ON_WEB* without error
 			try {
 				bundleListing.SyncWithXml(temp_www.text);
 	        } catch (Exception e) {
-                ZALLENORDebug.LogException(e);
+                XTDDebug.LogException(e);
 	        }
 
 			temp_www.Dispose();
@@ -363,7 +363,7 @@ public class BundleManager : MonoSingleton<BundleManager> {
 
 			onSuccess();
 		} else {
-			ZALLENORDebug.LogWarning(temp_www.error);
+			XTDDebug.LogWarning(temp_www.error);
 			temp_www.Dispose();
 
 			if (onFail != null) {
@@ -386,17 +386,17 @@ public class BundleManager : MonoSingleton<BundleManager> {
             yield break;
         }
 
-		ZALLENORDebug.LogSystem(string.Format("Start loading {0} bundle...", aBundleName));
+		XTDDebug.LogSystem(string.Format("Start loading {0} bundle...", aBundleName));
 
 		if (assetBundleDictionary.ContainsKey(aBundleName) || !Build.HasBundles) {
-		    ZALLENORDebug.LogSystem(string.Format("Bundle {0} has already been loaded and cached!", aBundleName));
+		    XTDDebug.LogSystem(string.Format("Bundle {0} has already been loaded and cached!", aBundleName));
 			
 			if (onSuccess != null) { onSuccess(); }
 			yield break;
 		}
 
         if (!bundleListing.HasBundle(aBundleName)) {
-            ZALLENORDebug.LogWarning(string.Format("There is no bundle in listing with name: {0}", aBundleName));
+            XTDDebug.LogWarning(string.Format("There is no bundle in listing with name: {0}", aBundleName));
             
             if (onFail != null) { onFail(); }
             yield break;
@@ -405,11 +405,11 @@ public class BundleManager : MonoSingleton<BundleManager> {
 		currentLoadingBundleName = aBundleName;
 		
         BundleEntry temp_bundleEntry = bundleListing.GetBundle(aBundleName);
-        ZALLENORDebug.LogSystem(string.Format("Start loading {0} bundle from url: {1}", temp_bundleEntry.name, 
+        XTDDebug.LogSystem(string.Format("Start loading {0} bundle from url: {1}", temp_bundleEntry.name, 
                                          temp_bundleEntry.url));
 
         if (!temp_bundleEntry.IsCached) {
-            ZALLENORDebug.LogWarning(string.Format(
+            XTDDebug.LogWarning(string.Format(
                 "Bundle {0} has not been loaded and cached beforehand thus can't be loaded!", temp_bundleEntry.name
             ));
 
@@ -427,12 +427,12 @@ public class BundleManager : MonoSingleton<BundleManager> {
         // Cleared as soon as the request finishes, so the progress readers stop using it.
         currentLoadingProcess = null;
 		if (!string.IsNullOrEmpty(temp_www.error)) {
-			ZALLENORDebug.LogError(temp_www.error);
+			XTDDebug.LogError(temp_www.error);
 			temp_www.Dispose();
 
 			if (onFail != null) { onFail(); }
 		} else {
-			ZALLENORDebug.LogSystem(string.Format("Bundle {0} was loaded.", aBundleName));
+			XTDDebug.LogSystem(string.Format("Bundle {0} was loaded.", aBundleName));
 			assetBundleDictionary.Add(aBundleName, temp_www.assetBundle);
 
 			temp_www.Dispose();
@@ -456,7 +456,7 @@ public class BundleManager : MonoSingleton<BundleManager> {
             yield break;
         }
 
-		ZALLENORDebug.LogSystem("Start caching all bundles...");
+		XTDDebug.LogSystem("Start caching all bundles...");
 
 		if (!isAllBundlesCached) {
 			isAllBundlesCached = false;
@@ -472,14 +472,14 @@ public class BundleManager : MonoSingleton<BundleManager> {
 			for (int i = 0; i < temp_uncachedBundles.Length; i++) {
 				BundleEntry entry = temp_uncachedBundles[i];
 				if (entry == null) {
-					ZALLENORDebug.LogError("Got null bundle entry reference from uncached bundles array.");
+					XTDDebug.LogError("Got null bundle entry reference from uncached bundles array.");
 
 					if (onFail != null) { onFail(); }
 					yield break;
 				}
 
 				currentLoadingBundleName = entry.name;
-				ZALLENORDebug.LogSystem(string.Format("Start loading {0} bundle from url: {1}", entry.name, entry.url));
+				XTDDebug.LogSystem(string.Format("Start loading {0} bundle from url: {1}", entry.name, entry.url));
 
 				WWW temp_www = WWW.LoadFromCacheOrDownload(entry.url, entry.version, entry.crc);
                 currentLoadingProcess = temp_www;
@@ -488,7 +488,7 @@ public class BundleManager : MonoSingleton<BundleManager> {
                 currentLoadingProcess = null;
 				if (!string.IsNullOrEmpty(temp_www.error) || temp_www.assetBundle == null) {
 					errorsLog = temp_www.error;
-					ZALLENORDebug.LogError(errorsLog);
+					XTDDebug.LogError(errorsLog);
 
 					temp_www.Dispose();
 
@@ -496,7 +496,7 @@ public class BundleManager : MonoSingleton<BundleManager> {
 					yield break;
 				}
 
-				ZALLENORDebug.LogSystem(string.Format("Bundle {0} was loaded and cached.", entry.name));
+				XTDDebug.LogSystem(string.Format("Bundle {0} was loaded and cached.", entry.name));
 				
 				// Each bundle is unloaded right after caching, so only the disk copy remains and
 				// memory stays flat across the loop.
@@ -513,9 +513,9 @@ public class BundleManager : MonoSingleton<BundleManager> {
                 isAllBundlesCached = true;
                 MainSettings.IsBundlesCached = isAllBundlesCached;
 
-                ZALLENORDebug.LogSystem("All bundles were loaded and cached.");
+                XTDDebug.LogSystem("All bundles were loaded and cached.");
             } else {
-                ZALLENORDebug.LogWarning("Got uncached bundles after caching them all. Probably some were deleted because of lack of space on disk.");
+                XTDDebug.LogWarning("Got uncached bundles after caching them all. Probably some were deleted because of lack of space on disk.");
             }
 		}
 
@@ -536,7 +536,7 @@ public class BundleManager : MonoSingleton<BundleManager> {
             yield break;
         }
 
-		ZALLENORDebug.LogSystem("Start loading preloaded bundles...");
+		XTDDebug.LogSystem("Start loading preloaded bundles...");
 
 		// Add only not loaded bundles into list
 		List<string> temp_loadingBundlesList = new List<string>();
@@ -555,11 +555,11 @@ public class BundleManager : MonoSingleton<BundleManager> {
 			BundleEntry temp_bundleEntry = bundleListing.GetBundle(temp_bundleName);
 			if (temp_bundleEntry != null) {
 				currentLoadingBundleName = temp_bundleEntry.name;
-                ZALLENORDebug.LogSystem(string.Format("Start loading {0} bundle from url: {1}", temp_bundleEntry.name, 
+                XTDDebug.LogSystem(string.Format("Start loading {0} bundle from url: {1}", temp_bundleEntry.name, 
                                                  temp_bundleEntry.url));
 
                 if (!temp_bundleEntry.IsCached) {
-                    ZALLENORDebug.LogWarning(string.Format(
+                    XTDDebug.LogWarning(string.Format(
                         "Bundle {0} has not been loaded and cached beforehand thus can't be loaded!", temp_bundleEntry.name
                     ));
 
@@ -578,9 +578,9 @@ public class BundleManager : MonoSingleton<BundleManager> {
 					hasErrors = true;
 
 					errorsLog = temp_www.error;
-					ZALLENORDebug.LogError(errorsLog);
+					XTDDebug.LogError(errorsLog);
 				} else {
-					ZALLENORDebug.LogSystem(string.Format("Bundle {0} was loaded.", temp_bundleName));
+					XTDDebug.LogSystem(string.Format("Bundle {0} was loaded.", temp_bundleName));
 					assetBundleDictionary.Add(temp_bundleName, temp_www.assetBundle);
 				}
 
@@ -591,7 +591,7 @@ public class BundleManager : MonoSingleton<BundleManager> {
 		}
 
 		if (!hasErrors) {
-			ZALLENORDebug.LogSystem("All props bundles were loaded.");
+			XTDDebug.LogSystem("All props bundles were loaded.");
 		}
 
 		if (onSuccess != null) { onSuccess(); }

@@ -194,7 +194,8 @@ public enum MobTypes
 	Monster_Armor_S,
 	Monster_Armor_XS,
 	Monster_Strong_XL,
-	Monster_SpeedBooster_Cylinder_S_2
+	Monster_SpeedBooster_Cylinder_S_2,
+	FurDoggy
 }
 
 public enum ProjectileTypes
@@ -215,7 +216,8 @@ public enum ProjectileTypes
 	Explosion1,
 	Explosion2,
 	Explosion3,
-	Explosion4
+	Explosion4,
+	None
 }
 
 public enum RegionTypes
@@ -361,7 +363,8 @@ public enum TowerUpgradeTypes
 {
 	ArrowTower,
 	CannonTower,
-	MageTower
+	MageTower,
+	None
 }
 
 public enum TrackType

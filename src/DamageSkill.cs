@@ -44,8 +44,8 @@ public abstract class DamageSkill : Skill
 	}
 
 	/// <summary>
-	/// Showing the range marker only when none exists; deactivation, or a repeat activation, hides
-	/// and releases it through Reset.
+	/// Showing the range marker only when none exists; deactivation hides and releases it through
+	/// Reset, while a repeat activation keeps it.
 	/// </summary>
 	public override void OnActive(bool isSkillActive)
 	{
@@ -55,7 +55,7 @@ public abstract class DamageSkill : Skill
 		{
 			skillRange  = PoolManager.Spawn(GameHelperTypes.SkillRange) as SkillRange;
 		}
-		else
+		else if (!isSkillActive)
 		{
 			Reset();
 		}

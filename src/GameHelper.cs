@@ -28,7 +28,9 @@ public abstract class GameHelper : CachedMonoBehaviour
 
     public virtual void Hide()
     {
-        // Hiding returns the marker to the pool instead of destroying it.
+        // Hiding returns the marker to the pool instead of destroying it; the cleared closeEvent
+        // keeps the pooled marker from hiding again on a repeat of the event.
+        closeEvent = null;
         PoolManager.Despawn(this);
     }
 

@@ -386,7 +386,7 @@ public class Profile : IComparable<Profile> {
             } else if (aTowerUpgradesDictionary.TryGetValue(aPackLevel - 1, out aTowerUpgrades)) {
                 TowerUpgradesPack aTowerUpgradesPack = UpgradeManager.Upgrades.GetTowerUpgradesPack(aTowerUpgradeType,
                                                                                                     aPackLevel - 1);
-                return aTowerUpgrades.Count >= aTowerUpgradesPack.unlockLevel;
+                return aTowerUpgradeLevel <= 1 && aTowerUpgrades.Count >= aTowerUpgradesPack.unlockLevel;
             }
         }
 
@@ -446,7 +446,7 @@ public class Profile : IComparable<Profile> {
             } else if (aSkillUpgradesDictionary.TryGetValue(aPackLevel - 1, out aSkillUpgrades)) {
                 SkillUpgradesPack aSkillUpgradesPack = UpgradeManager.Upgrades.GetSkillUpgradesPack(aSkillType,
                                                                                                     aPackLevel - 1);
-                return aSkillUpgrades.Count >= aSkillUpgradesPack.unlockLevel;
+                return aSkillUpgradeLevel <= 1 && aSkillUpgrades.Count >= aSkillUpgradesPack.unlockLevel;
             }
         }
 

@@ -168,9 +168,9 @@ public class Projectile : CachedMonoBehaviour
 		{
 			case ProjectileTypes.CannonBall:
 			case ProjectileTypes.ArtilleryBall:
-				// Picks the water splash when the target stands on a water track; this reads
-				// target, which is null if the mob already died.
-				Effect effect = (target.currentTrackType == TrackType.Water ?
+				// Picks the water splash when the target stands on a water track; a target killed
+				// by this hit is null and gets the ground splash.
+				Effect effect = (target != null && target.currentTrackType == TrackType.Water ?
 					PoolManager.Spawn(EffectTypes.CannonWaterExplosion) :
 					PoolManager.Spawn(EffectTypes.CannonExplosion)
 				);
@@ -334,8 +334,8 @@ public class Projectile : CachedMonoBehaviour
 	private void AreaDamage()
 	{
 		AreaDamage area = towerAttributes.GetAbility(TowerAbilityTypes.AreaDamage) as AreaDamage;
-		// No area damage once the target is gone, even though its last position is still known.
-		if (area != null && target != null)
+		// Area damage is dealt around the projectile even when the hit killed the target.
+		if (area != null)
 		{
 			// Walks from the tail using Previous fetched before the hit, so a mob removed from the
 			// list during damage does not break the walk.

@@ -69,7 +69,7 @@ public static class RegionManager
     {
         try
         {
-            ZALLENORDebug.LogSystem("Loading Levels Data...");
+            XTDDebug.LogSystem("Loading Levels Data...");
             XmlDocument document = new XmlDocument();
             // Any failure while loading is logged rather than thrown, so callers may see a partial
             // or empty catalogue.
@@ -87,7 +87,7 @@ public static class RegionManager
         }
         catch (Exception exception)
         {
-            ZALLENORDebug.LogException(exception);
+            XTDDebug.LogException(exception);
         }
         finally
         {
@@ -163,7 +163,7 @@ public static class RegionManager
         }
 
         var exception = new SystemException("There is no regions in the list!");
-        ZALLENORDebug.LogException(exception);
+        XTDDebug.LogException(exception);
         throw exception;
     }
 
@@ -175,7 +175,7 @@ public static class RegionManager
         }
 
         var exception = new SystemException("There is no regions in the list!");
-        ZALLENORDebug.LogException(exception);
+        XTDDebug.LogException(exception);
         throw exception;
     }
 
@@ -280,7 +280,7 @@ public static class RegionManager
         }
 
         var exception = new SystemException("There is no such scene name among levels in any region!");
-        ZALLENORDebug.LogException(exception);
+        XTDDebug.LogException(exception);
         throw exception;
     }
 

@@ -4,11 +4,11 @@ using UnityEngine;
 public class ShowUIElementAction : GameAction
 {
     public UIElementTypes elementType;
-    public TowerTypes towerType = TowerTypes.CatapultTower;
-    public SkillTypes skillType = SkillTypes.FireExplosion;
+    public TowerTypes towerType = TowerTypes.none;
+    public SkillTypes skillType = SkillTypes.FlameStrike;
     public TowerUpgradeTypes towerUpgradeType = TowerUpgradeTypes.None;
     public MobTypes mobType = MobTypes.FurDoggy;
-    public RegionTypes regionType = RegionTypes.WinterLand;
+    public RegionTypes regionType = RegionTypes.IcyMountains;
     public int upgradePackLevel = 1;
 
     public bool show = true;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Object = UnityEngine.Object;
-using UIElement = UIManager.UIElementTypes;
+using UIElement = UIElementTypes;
 
 public class UIManager : MonoSingleton<UIManager> {
 	// ------------------------------------------------------
@@ -728,7 +728,7 @@ public class UIManager : MonoSingleton<UIManager> {
 	/// arguments pick the tower, skill, upgrade level, mob or region. UpgradeButton always yields
 	/// null.
 	/// </summary>
-	public static GameObject GetUIElement(UIElementTypes anElementType, TowerTypes aTowerType = TowerTypes.none, SkillTypes aSkillType = SkillTypes.FlameStrike, TowerUpgradeTypes aTowerUpgradeType = TowerUpgradeTypes.ArrowTower, int anUpgradePackLevel = 1, MobTypes aMobType = MobTypes.Monster_Normal_M, RegionTypes aRegionType = RegionTypes.Forest) {
+	public static GameObject GetUIElement(UIElement anElementType, TowerTypes aTowerType = TowerTypes.none, SkillTypes aSkillType = SkillTypes.FlameStrike, TowerUpgradeTypes aTowerUpgradeType = TowerUpgradeTypes.ArrowTower, int anUpgradePackLevel = 1, MobTypes aMobType = MobTypes.Monster_Normal_M, RegionTypes aRegionType = RegionTypes.Forest) {
 		GameObject element = null;
 		switch (anElementType) {
 			case UIElement.BuildButton:

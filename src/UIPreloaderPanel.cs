@@ -1,8 +1,5 @@
 using System;
 using System.Collections;
-using Assets.Scripts.Manager;
-using Assets.Scripts.Manager.Utils;
-using Assets.Scripts.Model;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,6 +1,4 @@
 using System;
-using Assets.Scripts.A2CSPlugin;
-using Assets.Scripts.Manager;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using Assets.Scripts.UI.Panels;
-using Assets.Scripts.Utils;
 using UnityEngine;
 
 public abstract class UIScorePanel : UIBasePanel

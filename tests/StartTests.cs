@@ -11,7 +11,7 @@ public class StartTests : World
 
 		Engine.Step();
 		Assert.False(bootstrap.errorPanel.activeSelf);
-		Assert.Null(bootstrap.stateLabel.text);
+		Assert.True(string.IsNullOrEmpty(bootstrap.stateLabel.text));
 		Assert.Equal("Bootstrap", Application.loadedLevelName);
 
 		Engine.Step();

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Application (engine outside code): a desktop player's paths, platform
-// and scene loading by name, carried out by the Engine.
+// and scene loading by name, carried out by the Engine; URLs opened and screenshots taken.
 using System;
 using System.IO;
 
@@ -64,6 +64,21 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Engine.Quit();
+		}
+
+		/// <summary>No browser or store is opened: the URL is logged and kept in Engine.OpenedURLs.</summary>
+		public static void OpenURL(string url)
+		{
+			Engine.OpenedURLs.Add(url);
+			Debug.Log("OpenURL " + url);
+		}
+
+		/// <summary>Writes a blank PNG of the screen's size; a bare file name goes under persistentDataPath.</summary>
+		public static void CaptureScreenshot(string filename)
+		{
+			string path = Path.Combine(persistentDataPath, filename);
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			File.WriteAllBytes(path, new Texture2D(Screen.width, Screen.height).EncodeToPNG());
 		}
 	}
 }

@@ -4,6 +4,7 @@ using System;
 namespace UnityEngine
 {
 	/// <summary>An axis-aligned box.</summary>
+	[Serializable]
 	public struct Bounds
 	{
 		Vector3 m_Center;

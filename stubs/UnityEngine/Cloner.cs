@@ -24,16 +24,13 @@ namespace UnityEngine
 					CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
 				}
 			}
+			copy.transform.SetParent(parent, false);
 			foreach (GameObject gameObject in map.Values.OfType<GameObject>())
 			{
 				gameObject.isAsset = false;
 				Engine.Register(gameObject);
 			}
-			copy.transform.SetParent(parent, false);
-			if (parent == null)
-			{
-				Engine.Activate(copy);
-			}
+			Engine.Activate(copy);
 			return copy;
 		}
 
@@ -144,7 +141,7 @@ namespace UnityEngine
 				return null;
 			}
 			object instance = RuntimeHelpers.GetUninitializedObject(value.GetType());
-			foreach (FieldInfo field in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			foreach (FieldInfo field in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsNotSerialized))
 			{
 				field.SetValue(instance, CopyValue(field.GetValue(value), map, depth + 1));
 			}

@@ -3,6 +3,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
+	[System.Serializable]
 	public struct Color
 	{
 		public float r, g, b, a;

@@ -71,6 +71,15 @@ namespace UnityEngine
 			gameObjectField.SendMessage(methodName, value, options);
 		}
 
+		/// <summary>Run by the Engine for the engine's own components when their object becomes active or inactive.</summary>
+		internal virtual void ObjectActivated()
+		{
+		}
+
+		internal virtual void ObjectDeactivated()
+		{
+		}
+
 		internal override void DestroyNow()
 		{
 			if (this is Transform)

@@ -34,6 +34,9 @@ namespace UnityEngine
 
 		public static bool HasQuit { get; private set; }
 
+		/// <summary>Every URL that Application.OpenURL was asked to open since the last Reset.</summary>
+		public static readonly List<string> OpenedURLs = new List<string>();
+
 		#region Host API
 
 		/// <summary>Empties the world: objects, coroutines, scenes, time, input and preferences.</summary>
@@ -42,6 +45,7 @@ namespace UnityEngine
 			foreach (GameObject gameObject in objects.ToList())
 			{
 				gameObject.destroyed = true;
+				gameObject.components.ForEach(c => c.destroyed = true);
 			}
 			objects.Clear();
 			coroutines.Clear();
@@ -49,6 +53,8 @@ namespace UnityEngine
 			sceneBuilders.Clear();
 			sceneOrder.Clear();
 			Log.Clear();
+			OpenedURLs.Clear();
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			pendingScene = null;
 			pendingOperation = null;
 			quitRequested = false;
@@ -120,6 +126,12 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key)
 		{
 			Input.Press(key);
+		}
+
+		/// <summary>The touches of the next frame (see Input for how their phases then advance).</summary>
+		public static void SetTouches(params Touch[] touches)
+		{
+			Input.SetTouches(touches);
 		}
 
 		public static void Quit()
@@ -276,7 +288,12 @@ namespace UnityEngine
 		internal static void Awaken(Component component)
 		{
 			var behaviour = component as MonoBehaviour;
-			if (behaviour == null || behaviour.awoken)
+			if (behaviour == null)
+			{
+				component.ObjectActivated();
+				return;
+			}
+			if (behaviour.awoken)
 			{
 				return;
 			}
@@ -305,6 +322,10 @@ namespace UnityEngine
 					Call(behaviour, "OnEnable", null);
 				}
 			}
+			foreach (Component component in gameObject.components.Where(c => !(c is MonoBehaviour)).ToList())
+			{
+				component.ObjectActivated();
+			}
 			foreach (Transform child in gameObject.transform.children.ToList())
 			{
 				if (child.gameObject.activeSelf)
@@ -330,6 +351,10 @@ namespace UnityEngine
 				{
 					Call(behaviour, "OnDisable", null);
 				}
+			}
+			foreach (Component component in gameObject.components.Where(c => !(c is MonoBehaviour)).ToList())
+			{
+				component.ObjectDeactivated();
 			}
 		}
 

@@ -1,6 +1,7 @@
 // Part of the engine stand-in: reads a prefab written as plain XML (the Unity editor's own format
-// is not used): <GameObject name tag layer active> with one element for each component, named
-// after its type, whose attributes set its serialized fields, and child <GameObject> elements.
+// is not used): <GameObject name tag layer active> (layer a number or a layer name) with one
+// element for each component, named after its type, whose attributes set its serialized fields,
+// and child <GameObject> elements.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,7 +41,8 @@ namespace UnityEngine
 			}
 			if (element.HasAttribute("layer"))
 			{
-				gameObject.layer = int.Parse(element.GetAttribute("layer"), CultureInfo.InvariantCulture);
+				int layer;
+				gameObject.layer = int.TryParse(element.GetAttribute("layer"), NumberStyles.Integer, CultureInfo.InvariantCulture, out layer) ? layer : LayerMask.NameToLayer(element.GetAttribute("layer"));
 			}
 			if (element.HasAttribute("active"))
 			{
@@ -61,7 +63,7 @@ namespace UnityEngine
 					{
 						typeof(Transform).GetField(attribute.Name).SetValue(component, Parse(attribute.Value, typeof(Transform).GetField(attribute.Name).FieldType, gameObject));
 					}
-					else if (attribute.Name == "enabled")
+					else if (attribute.Name == "enabled" && component is Behaviour)
 					{
 						((Behaviour)component).enabledFlag = bool.Parse(attribute.Value);
 					}
@@ -155,6 +157,12 @@ namespace UnityEngine
 					return ((GameObject)asset).GetComponent(type);
 				}
 				return asset;
+			}
+			// A type of outside code that reads itself (NGUI's EventDelegate: "path:Method").
+			MethodInfo reader = type.GetMethod("Parse", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(string), typeof(GameObject) }, null);
+			if (reader != null)
+			{
+				return reader.Invoke(null, new object[] { text, root });
 			}
 			throw new FormatException("Can't read a " + type.Name + " from '" + text + "'");
 		}

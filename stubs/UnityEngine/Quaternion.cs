@@ -4,6 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
+	[Serializable]
 	public struct Quaternion
 	{
 		const float kEpsilon = 0.000001f;

@@ -1,8 +1,9 @@
-// Stand-in for UnityEngine.Rect (engine outside code): the members the game's scripts call.
+// Stand-in for UnityEngine.Rect (engine outside code): kept minimal, as the game's scripts do not use it.
 using System.Globalization;
 
 namespace UnityEngine
 {
+	[System.Serializable]
 	public struct Rect
 	{
 		public float x, y, width, height;

@@ -140,6 +140,22 @@ namespace UnityEngine
 			get { return rotation * Vector3.up; }
 		}
 
+		/// <summary>Turns the forward axis toward the point, keeping up toward world up; no turn at the point itself.</summary>
+		public void LookAt(Vector3 worldPosition)
+		{
+			Vector3 direction = worldPosition - position;
+			if (direction != Vector3.zero)
+			{
+				rotation = Quaternion.LookRotation(direction);
+			}
+		}
+
+		/// <summary>Moves along the object's own axes (its rotation, not its scale).</summary>
+		public void Translate(float x, float y, float z)
+		{
+			position += rotation * new Vector3(x, y, z);
+		}
+
 		public Vector3 TransformPoint(Vector3 point)
 		{
 			Vector3 inParent = localRotation * Vector3.Scale(localScale, point) + localPosition;

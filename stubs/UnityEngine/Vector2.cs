@@ -4,6 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
+	[Serializable]
 	public struct Vector2
 	{
 		const float kEpsilon = 0.00001f;

@@ -3,6 +3,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
+	[System.Serializable]
 	public struct Vector4
 	{
 		const float kEpsilon = 0.00001f;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Utils;
 
 namespace Assets.Scripts.UI.Elements.Indicators {
     /// <summary>

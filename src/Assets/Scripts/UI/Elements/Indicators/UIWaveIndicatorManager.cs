@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Scripts.Utils;
 
 namespace Assets.Scripts.UI.Elements.Indicators
 {
@@ -117,8 +116,7 @@ namespace Assets.Scripts.UI.Elements.Indicators
                 for(int i = 0; i < difference; i++)
                 {
                     UIWaveIndicator _indicator = Instantiate(_waveIndicatorPrefab, transform);
-                    // New indicators start inactive, and Show and Hide do nothing on an inactive
-                    // object, so activation is left to other code.
+                    // New indicators start inactive, and are switched on when they get a wave below.
                     _indicator.SetActive(false);
                     _indicators.Add(_indicator);
                 }
@@ -135,6 +133,8 @@ namespace Assets.Scripts.UI.Elements.Indicators
                 if (waves != null && i < desiredWaves)
                 {
                     WaveIndicatorInfo _info = waves[i];
+                    // Show does nothing on an inactive object.
+                    _indicator.SetActive(true);
                     _indicator.Initialize(_info);
                     _indicator.Show(fadeTime, displayTime);
                 } else

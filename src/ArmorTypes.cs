@@ -1,0 +1,7 @@
+public enum ArmorTypes
+{
+	Unarmored,
+	Red,
+	Green,
+	Blue
+}

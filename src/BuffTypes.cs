@@ -1,0 +1,7 @@
+public enum BuffTypes
+{
+	Slow,
+	Burning,
+	Freezing,
+	ArmorAura
+}

@@ -1,0 +1,5 @@
+public enum BundleTypes
+{
+	Android,
+	iOS
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Level-editor settings shared by the tools.
+/// </summary>
+public static class Config
+{
+	/// <summary>
+	/// Rotation chosen in the editor GUI, in quarter turns about Y.
+	/// </summary>
+	public static int CURRENT_GUI_ROTATAIN = 0;
+}

@@ -1,0 +1,8 @@
+public enum ConstructionTypes
+{
+	ConstructionSite,
+	Tower,
+	Obelisk,
+	ResourceField,
+	Sealing
+}

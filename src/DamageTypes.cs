@@ -1,0 +1,6 @@
+public enum DamageTypes
+{
+	Pierce,
+	Stub,
+	Magic
+}

@@ -1,0 +1,6 @@
+public enum DifficultyTypes
+{
+	Easy,
+	Normal,
+	Hard
+}
