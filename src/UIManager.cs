@@ -131,7 +131,8 @@ public class UIManager : MonoSingleton<UIManager> {
 			if (instance == null && Application.isPlaying) {
 		        instance = FindObjectOfType(typeof(UIManager)) as UIManager;
 		        if (instance == null) {
-					GameObject uiManager = Instantiate(ResourcesManager.GetUiPrefabs("UIManager"));
+					GameObject uiManagerPrefab = ResourcesManager.GetUiPrefabs("UIManager");
+					GameObject uiManager = uiManagerPrefab != null ? Instantiate(uiManagerPrefab) : null;
 					if (uiManager != null) {
 						instance = uiManager.GetComponent<UIManager>();
 					}
