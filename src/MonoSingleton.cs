@@ -8,6 +8,11 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
 {
 	protected static T instance;
 
+	public static T Instance
+	{
+		get { return instance; }
+	}
+
 	public static bool HasInstance
 	{
 		get { return instance != null; }

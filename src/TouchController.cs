@@ -153,7 +153,7 @@ public class TouchController : MonoSingleton<TouchController>
 		{
 			// Counts a stationary finger as pressed even without a prior touch-down, while a
 			// moving finger also needs the pressed flag.
-			return TouchController.instance != null && (TouchController.instance.IsTouchMoving || TouchController.instance.IsOneTouchStaying);
+			return MonoSingleton<TouchController>.Instance != null && (MonoSingleton<TouchController>.Instance.IsTouchMoving || MonoSingleton<TouchController>.Instance.IsOneTouchStaying);
 		}
 	}
 
