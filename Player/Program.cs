@@ -8,15 +8,22 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 
-public static class Program
+public static partial class Program
 {
 	public static int Main(string[] args)
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		if (ContentOptions(args))
+		{
+			return 0;
+		}
 		int secondsIndex = Array.IndexOf(args, "--seconds");
 		float seconds = secondsIndex >= 0 ? float.Parse(args[secondsIndex + 1]) : 10f;
 
 		Engine.Logged += Console.WriteLine;
+		Engine.Stepped += LogPanels;
+		Engine.Stepped += LogScreens;
+		Engine.Stepped += LogTutorial;
 		Start(Path.Combine(AppContext.BaseDirectory, "PersistentData"));
 
 		List<string> commands = Console.IsInputRedirected ? ReadAll(Console.In) : null;
@@ -45,8 +52,9 @@ public static class Program
 	{
 		Engine.Reset(persistentDataPath);
 		Engine.RegisterScene("Bootstrap", BuildBootstrap);
-		Engine.RegisterScene("MainMenu", () => { });
+		Engine.RegisterScene("MainMenu", BuildMainMenu);
 		Engine.RegisterScene("Loading", () => { });
+		RegisterLevels();
 		Engine.LoadFirstScene("Bootstrap");
 	}
 
@@ -67,6 +75,15 @@ public static class Program
 				Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
 				Engine.Step();
 				break;
+			case "click":
+				Click(string.Join(" ", words.Skip(1)));
+				break;
+			case "tap":
+			case "press":
+			case "move":
+			case "release":
+				Touch(words[0], words);
+				break;
 			case "quit":
 				Application.Quit();
 				Engine.Step();
@@ -74,6 +91,33 @@ public static class Program
 			default:
 				Console.WriteLine("Unknown command: " + line);
 				break;
+		}
+	}
+
+	/// <summary>An NGUI click on the active object of that name or path.</summary>
+	static void Click(string name)
+	{
+		GameObject target = GameObject.Find(name);
+		if (target == null)
+		{
+			Console.WriteLine("No active object " + name);
+			return;
+		}
+		UICamera.Click(target);
+		Engine.Step();
+	}
+
+	static string shownPanels = "";
+
+	/// <summary>Prints the shown panels, bottom to top, whenever they change.</summary>
+	static void LogPanels()
+	{
+		string panels = string.Join(", ", UnityEngine.Object.FindObjectsOfType(typeof(UIBasePanel)).Cast<UIBasePanel>()
+			.Where(p => p.IsShown).OrderBy(p => p.Depth).Select(p => p.PanelType.ToString()));
+		if (panels != shownPanels)
+		{
+			shownPanels = panels;
+			Console.WriteLine("Panels shown: " + (panels.Length > 0 ? panels : "none"));
 		}
 	}
 
@@ -95,6 +139,7 @@ public static class Program
 
 	static void BuildBootstrap()
 	{
+		BuildServices();
 		var root = new GameObject("Bootstrap");
 		var errorPanel = new GameObject("ErrorPanel");
 		errorPanel.transform.parent = root.transform;
@@ -109,6 +154,21 @@ public static class Program
 		bootstrap.errorLabel = errorLabel;
 		bootstrap.stateLabel = stateLabel;
 		root.SetActive(true);
+	}
+
+	/// <summary>The main camera, the GameManager with its connection test pointed at this machine, and the UI.</summary>
+	static void BuildMainMenu()
+	{
+		var camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+
+		var gameManager = new GameObject("GameManager");
+		gameManager.SetActive(false);
+		gameManager.AddComponent<GameManager>().testInternetUrl = Build.BundlesListingUrl;
+		gameManager.SetActive(true);
+
+		UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/UIManager"));
 	}
 
 	#endregion

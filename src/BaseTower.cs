@@ -29,6 +29,7 @@ public class BaseTower : InteractiveObject
 	private float rechargeTime;
 	private float pulseTime;
 	private float protectionTime;
+	private bool isInhibited;
 
 	#region Properties
 
@@ -126,6 +127,7 @@ public class BaseTower : InteractiveObject
 		}
 
 		isFrozen = true;
+		XTDDebug.Log(string.Format("{0} is frozen", towerType));
 		targetsList.Clear();
 		frozenEffect = PoolManager.Spawn(anEffectType);
 		if (frozenEffect != null)
@@ -146,6 +148,7 @@ public class BaseTower : InteractiveObject
 		}
 
 		isFrozen = false;
+		XTDDebug.Log(string.Format("{0} thaws", towerType));
 		protectionTime = attributes != null ? attributes.protectionCooldown : 0f;
 		StopFrozenEffect();
 	}
@@ -184,7 +187,7 @@ public class BaseTower : InteractiveObject
 		float rechargeDuration = attributes.rateOfFire > 0f ? 1f / attributes.rateOfFire : float.PositiveInfinity;
 		if (rechargeTime < rechargeDuration)
 		{
-			rechargeTime += Time.deltaTime;
+			rechargeTime += Time.deltaTime * (1f - GetInhibition());
 		}
 
 		if (chargesProjectile)
@@ -215,6 +218,7 @@ public class BaseTower : InteractiveObject
 
 			if (projectile != null)
 			{
+				XTDDebug.Log(string.Format("{0} fires {1} at {2}", towerType, projectileType, targetsList[i].type));
 				projectile.Init(targetsList[i], attributes, MuzzlePosition);
 			}
 		}
@@ -326,12 +330,36 @@ public class BaseTower : InteractiveObject
 
 		if (hasHit)
 		{
+			XTDDebug.Log(string.Format("{0} pulses over a radius of {1}", towerType, damagePulse.radiusOfPulse));
 			Effect effect = PoolManager.SpawnAt(transform.position, EffectTypes.DamagePulse);
 			if (effect != null)
 			{
 				effect.StartSize = damagePulse.radiusOfPulse * 2.0f;
 			}
 		}
+	}
+
+	/// <summary>
+	/// Inhibitor mobs whose radius reaches the tower slow its recharge by their value (the largest counts).
+	/// </summary>
+	private float GetInhibition()
+	{
+		float inhibition = 0f;
+		foreach (Mob mob in GlobalManager.currentLevelController.mobList)
+		{
+			Inhibitor inhibitor = mob.Attributes.GetAbility(MobAbilityTypes.Inhibitor) as Inhibitor;
+			if (inhibitor != null && mob.GetSqrPlaneDistanceTo(transform.position) <= inhibitor.radius * inhibitor.radius)
+			{
+				inhibition = Mathf.Max(inhibition, Mathf.Clamp01(inhibitor.value));
+			}
+		}
+
+		if (isInhibited != inhibition > 0f)
+		{
+			isInhibited = inhibition > 0f;
+			XTDDebug.Log(string.Format(isInhibited ? "{0} recharges slower near an inhibitor" : "{0} recharges at full rate again", towerType));
+		}
+		return inhibition;
 	}
 
 	private void StopFrozenEffect()

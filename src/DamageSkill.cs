@@ -74,6 +74,7 @@ public abstract class DamageSkill : Skill
 			// Validity follows the collider tag under the pointer, so casting is allowed only on
 			// tags listed in colliderTagList.
 			isAvailable = IsAvailableOn(raycastHit.collider);
+			XTDDebug.Log(string.Format("{0} aimed at {1} on {2}: {3}", Type, point, raycastHit.collider.tag, isAvailable ? "valid" : "not valid"));
 			
 			SetTargetPosition(point);
 		}

@@ -82,6 +82,7 @@ public class FrostNova : BaseSkill {
     /// </summary>
     private void Freeze(Mob aMob) {
         if (aMob.IsUnfreezable) {
+            XTDDebug.Log(string.Format("{0} is unfreezable", aMob.type));
             return;
         }
 

@@ -40,6 +40,10 @@ public class Mob : CachedMonoBehaviour
 	private float summonTime;
 	private int summonUses;
 	private float freezerTime;
+	private float shieldTime;
+	private float shieldCooldown;
+	private int shieldUses;
+	private bool inSpeedAura;
 
 	#region Properties
 
@@ -126,6 +130,10 @@ public class Mob : CachedMonoBehaviour
 		summonTime = 0f;
 		summonUses = 0;
 		freezerTime = 0f;
+		shieldTime = 0f;
+		shieldCooldown = 0f;
+		shieldUses = 0;
+		inSpeedAura = false;
 		mobDied = null;
 	}
 
@@ -136,6 +144,7 @@ public class Mob : CachedMonoBehaviour
 	{
 		waveNumber = aWaveNumber;
 		transform.position = aWaypoint.position;
+		XTDDebug.Log(string.Format("{0} of wave {1} enters at {2}", type, aWaveNumber, aWaypoint.position));
 		Join();
 		ArriveAt(aWaypoint);
 	}
@@ -166,6 +175,7 @@ public class Mob : CachedMonoBehaviour
 		Immunity immunity = attributes.GetAbility(MobAbilityTypes.Immunity) as Immunity;
 		if (immunity != null && Array.IndexOf(immunity.GetDamageTypes(), aDamageType) >= 0)
 		{
+			XTDDebug.Log(string.Format("{0} is immune to {1}", type, aDamageType));
 			return;
 		}
 
@@ -182,7 +192,14 @@ public class Mob : CachedMonoBehaviour
 			return;
 		}
 
+		if (shieldTime > 0f)
+		{
+			XTDDebug.Log(string.Format("{0} is shielded", type));
+			return;
+		}
+
 		health -= aDamageValue;
+		XTDDebug.Log(string.Format("{0} takes {1:0.#} damage, {2:0.#} left", type, aDamageValue, Mathf.Max(0f, health)));
 		if (health <= 0f)
 		{
 			Kill();
@@ -211,12 +228,16 @@ public class Mob : CachedMonoBehaviour
 
 	public void AddBuff(BuffTypes aBuffType, Buff aBuff)
 	{
+		XTDDebug.Log(string.Format("{0} gets {1}", type, aBuffType));
 		buffsDictionary[aBuffType] = aBuff;
 	}
 
 	public void RemoveBuff(BuffTypes aBuffType)
 	{
-		buffsDictionary.Remove(aBuffType);
+		if (buffsDictionary.Remove(aBuffType))
+		{
+			XTDDebug.Log(string.Format("{0} loses {1}", type, aBuffType));
+		}
 	}
 
 	/// <summary>
@@ -244,6 +265,7 @@ public class Mob : CachedMonoBehaviour
 		if (levelController != null)
 		{
 			levelController.gold += attributes.loot;
+			XTDDebug.Log(string.Format("{0} killed: {1} gold, {2} in all", type, attributes.loot, (int)levelController.gold));
 		}
 
 		SpawnAttacker spawnAttacker = attributes.GetAbility(MobAbilityTypes.SpawnAttacker) as SpawnAttacker;
@@ -280,6 +302,7 @@ public class Mob : CachedMonoBehaviour
 		if (levelController != null)
 		{
 			levelController.Health = levelController.Health - 1;
+			XTDDebug.Log(string.Format("{0} reached the exit: {1} lives left", type, levelController.Health));
 		}
 
 		GameEventManager.Notify(new PlayerEvent(PlayerEvent.ActionTypes.Hurt));
@@ -408,7 +431,11 @@ public class Mob : CachedMonoBehaviour
 			if (regenerationTime >= regeneration.interval)
 			{
 				regenerationTime = 0f;
-				health = Mathf.Min(attributes.lifePoints, health + regeneration.regeneratedLife);
+				if (health < attributes.lifePoints)
+				{
+					health = Mathf.Min(attributes.lifePoints, health + regeneration.regeneratedLife);
+					XTDDebug.Log(string.Format("{0} regenerates to {1:0.#}", type, health));
+				}
 			}
 		}
 
@@ -438,6 +465,67 @@ public class Mob : CachedMonoBehaviour
 				FreezeTowers(freezer);
 			}
 		}
+
+		ShieldOnTarget shield = attributes.GetAbility(MobAbilityTypes.ShieldOnTarget) as ShieldOnTarget;
+		if (shield != null)
+		{
+			shieldCooldown -= aDeltaTime;
+			if (shieldCooldown <= 0f && shieldUses < shield.numberOfUses)
+			{
+				ShieldWoundedMob(shield);
+			}
+		}
+
+		if (shieldTime > 0f)
+		{
+			shieldTime -= aDeltaTime;
+		}
+	}
+
+	/// <summary>
+	/// Shields the first wounded mob in the radius, itself included, for the ability's duration.
+	/// </summary>
+	private void ShieldWoundedMob(ShieldOnTarget aShield)
+	{
+		foreach (Mob mob in GlobalManager.currentLevelController.mobList)
+		{
+			if (mob.health < mob.attributes.lifePoints && mob.shieldTime <= 0f && mob.GetSqrPlaneDistanceTo(transform.position) <= aShield.radius * aShield.radius)
+			{
+				mob.shieldTime = aShield.duration;
+				shieldUses++;
+				shieldCooldown = aShield.cooldownOfUse;
+				XTDDebug.Log(string.Format("{0} shields {1} for {2}s", type, mob.type, aShield.duration));
+				return;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The largest bonus of the speed auras of other mobs whose radius holds this one.
+	/// </summary>
+	private float GetSpeedAuraBonus()
+	{
+		float bonus = 0f;
+		if (GlobalManager.currentLevelController == null)
+		{
+			return bonus;
+		}
+
+		foreach (Mob mob in GlobalManager.currentLevelController.mobList)
+		{
+			AuraAbility speedAura = mob.attributes.GetAbility(MobAbilityTypes.SpeedAura) as AuraAbility;
+			if (mob != this && speedAura != null && GetSqrPlaneDistanceTo(mob.transform.position) <= speedAura.radius * speedAura.radius)
+			{
+				bonus = Mathf.Max(bonus, speedAura.value);
+			}
+		}
+
+		if (inSpeedAura != bonus > 0f)
+		{
+			inSpeedAura = bonus > 0f;
+			XTDDebug.Log(string.Format(inSpeedAura ? "{0} speeds up in a speed aura" : "{0} leaves the speed aura", type));
+		}
+		return bonus;
 	}
 
 	/// <summary>
@@ -493,6 +581,7 @@ public class Mob : CachedMonoBehaviour
 	/// </summary>
 	private void SpawnMobs(MobTypes aMobType, int aCount)
 	{
+		XTDDebug.Log(string.Format("{0} spawns {1} {2}", type, aCount, aMobType));
 		for (int i = 0; i < aCount; i++)
 		{
 			Mob mob = PoolManager.Spawn(aMobType);
@@ -513,7 +602,7 @@ public class Mob : CachedMonoBehaviour
 	}
 
 	/// <summary>
-	/// Speed is movingSpeed units a second, cut by slow and stopped by freezing.
+	/// Speed is movingSpeed units a second, cut by slow, raised by speed auras and stopped by freezing.
 	/// </summary>
 	private void Move(float aDeltaTime)
 	{
@@ -522,7 +611,7 @@ public class Mob : CachedMonoBehaviour
 			return;
 		}
 
-		float speed = IsFrozen ? 0f : attributes.movingSpeed * Mathf.Max(0f, 1f - SlowValue);
+		float speed = IsFrozen ? 0f : attributes.movingSpeed * Mathf.Max(0f, 1f - SlowValue) * (1f + GetSpeedAuraBonus());
 		distanceOnTrack += speed * aDeltaTime;
 
 		if (distanceOnTrack >= currentTrack.Length)
@@ -562,6 +651,10 @@ public class Mob : CachedMonoBehaviour
 			return;
 		}
 
+		if (aWaypoint.trackList != null && aWaypoint.trackList.Count > 1)
+		{
+			XTDDebug.Log(string.Format("{0} takes the track to {1}", type, track.endWaypoint.position));
+		}
 		currentTrack = track;
 		distanceOnTrack = 0f;
 	}

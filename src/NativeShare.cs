@@ -252,7 +252,7 @@ public class NativeShare : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.WebGLPlayer)
         {
-            string aLocalizedSubjectString = "sharing_subject";
+            string aLocalizedSubjectString = LanguageManager.GetText("MainMenu", "SharingModal_Title");
 
             isProcessing = true;
 

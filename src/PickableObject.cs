@@ -12,6 +12,15 @@ public class PickableObject : MonoBehaviour
 	[SerializeField]
 	protected int goldShare = 1;
 
+	[SerializeField]
+	protected int diamondValue = 1;
+
+	[SerializeField]
+	protected int healthValue = 1;
+
+	[SerializeField]
+	protected int goldValue = 10;
+
 	/// <summary>
 	/// Reward is handed out and the object hidden on release only, not on press.
 	/// </summary>
@@ -36,5 +45,23 @@ public class PickableObject : MonoBehaviour
 		int num2 = UnityEngine.Random.Range(1, num + 1);
 		int num3 = 1;
 		int num4 = num3 + this.diamondShare;
+		AccrualAction accrual = new AccrualAction();
+		if (num2 < num4)
+		{
+			accrual.attributeType = AccrualAction.AttributeType.Gems;
+			accrual.value = this.diamondValue;
+		}
+		else if (num2 < num4 + this.healthShare)
+		{
+			accrual.attributeType = AccrualAction.AttributeType.Life;
+			accrual.value = this.healthValue;
+		}
+		else
+		{
+			accrual.attributeType = AccrualAction.AttributeType.Gold;
+			accrual.value = this.goldValue;
+		}
+		XTDDebug.Log("Pickup " + base.name + ": " + accrual.attributeType + " +" + accrual.value);
+		accrual.Do();
 	}
 }

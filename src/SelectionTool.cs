@@ -10,6 +10,19 @@ public class SelectionTool : BaseTool
 	private Vector3			_last_rotation;
 	
 	
+	public override void ProcessBlockClick( Block block, Vector3 hitPoint )
+	{
+		_current_selection = block;
+	}
+	
+	
+	public override void ProcessUpdate()
+	{
+		if( _current_selection )
+			process_rotation();
+	}
+	
+	
 	void process_rotation()
 	{
 		var rotation = _current_selection.transform.localRotation.eulerAngles;

@@ -24,6 +24,7 @@ public class SlowBuff : Buff
 	public override void Apply()
 	{
 		mob.SlowValue = slowValue;
+		XTDDebug.Log( string.Format( "{0} walks at {1:0}% speed for {2}s", mob.type, ( 1f - slowValue ) * 100f, slowDuration ) );
 	}
 
 

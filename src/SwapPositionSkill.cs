@@ -237,6 +237,9 @@ public class SwapPositionSkill : Skill
       }
     }
 
+    XTDDebug.Log (object2 is BaseTower ?
+      string.Format ("{0} moves to {1}, {2} to {3}", o1tower.towerType, o2Pos, ((BaseTower) object2).towerType, o1Pos) :
+      string.Format ("{0} moves to the {1} at {2}, the site at {3} is free", o1tower.towerType, object2.ConstructionType, o2Pos, o1Pos));
     // The event records where the first tower ended up.
     XTDAnalytics.UseAbility (Type, o2Pos);
   }

@@ -62,7 +62,8 @@ public class TutorialManager : MonoBehaviour
             cachedTutorialPanel.initializeTutorialAnimation(this.tutorialIdentifier, false);
 
             // Initialization happens before the delay, so the frames are loaded by the time the
-            // panel is shown.
+            // panel is shown. The level's start unpauses the game, so the delay counts from it.
+            yield return new WaitUntil(() => GameManager.IsLevelStarted);
             yield return new WaitForSeconds(delay);
 
             cachedTutorialPanel.showTutorialAnimation(this.tutorialIdentifier);

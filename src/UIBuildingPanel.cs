@@ -255,6 +255,7 @@ public class UIBuildingPanel : UIBasePanel
 			case UIBuildingButton.Type.Tower:
 				if (level.gold < aButton.Cost)
 				{
+					XTDDebug.Log(string.Format("{0} costs {1} gold: only {2}", aButton.TowerType, aButton.Cost, (int)level.gold));
 					return;
 				}
 				Build(level, aButton.TowerType, aButton.Cost);
@@ -293,6 +294,7 @@ public class UIBuildingPanel : UIBasePanel
 			site.SetActive(false);
 		}
 		aLevel.gold -= aCost;
+		XTDDebug.Log(string.Format("{0} built at {1} for {2} gold: {3} left", aTowerType, tower.transform.position, aCost, (int)aLevel.gold));
 		lastBuiltTower = tower;
 		GameEventManager.Notify(new TowerEvent(oldTower != null ? TowerEvent.ActionTypes.Upgrade : TowerEvent.ActionTypes.Build, aTowerType));
 	}
@@ -307,6 +309,7 @@ public class UIBuildingPanel : UIBasePanel
 		lastFreedConstructionSite = site;
 		PoolManager.Despawn(aTower);
 		aLevel.gold += aRefund;
+		XTDDebug.Log(string.Format("{0} sold for {1} gold: {2} in all", aTower.towerType, aRefund, (int)aLevel.gold));
 		GameEventManager.Notify(new TowerEvent(TowerEvent.ActionTypes.Sell, aTower.towerType));
 	}
 

@@ -12,7 +12,7 @@ public class UIHelpMobPanel : UISwitchablePanel
 	public UIButton buttonLeftPage;
 	public UIButton buttonRightPage;
 	public UIHelpMobGrid mobGrid;
-	public UILabel labelDescription;
+	public UIAttributeBox attributeBox;
 
 	private RegionTypes region = RegionTypes.Forest;
 	private int page;
@@ -35,7 +35,8 @@ public class UIHelpMobPanel : UISwitchablePanel
 		mobGrid.Fill(mobTypes, page);
 		buttonLeftPage.gameObject.SetActive(page > 0);
 		buttonRightPage.gameObject.SetActive(page < pageCount - 1);
-		labelDescription.text = string.Empty;
+		attributeBox.ClearContent();
+		attributeBox.Title = string.Empty;
 	}
 
 	protected override void Awake()
@@ -94,6 +95,20 @@ public class UIHelpMobPanel : UISwitchablePanel
 	private void OnSelectMob(UIHelpMobButton aButton)
 	{
 		MobAttributes attributes = MobManager.GetMobAttributes(aButton.MobType);
-		labelDescription.text = attributes != null ? attributes.GetDescriptionAs(aButton.MobType) : string.Empty;
+		attributeBox.ClearContent();
+		attributeBox.Title = LanguageManager.GetText("MobTypes", aButton.MobType.ToString());
+		if (attributes == null)
+		{
+			return;
+		}
+		attributeBox.AddAttribute(LanguageManager.GetText("MobAttributes", "LifePoints"), attributes.lifePoints.ToString());
+		attributeBox.AddAttribute(LanguageManager.GetText("MobAttributes", "MovingSpeed"), attributes.movingSpeed.ToString());
+		attributeBox.AddAttribute(LanguageManager.GetText("MobAttributes", "ArmorType"), LanguageManager.GetText("ArmorTypes", attributes.armorType.ToString()));
+		attributeBox.AddAttribute(LanguageManager.GetText("MobAttributes", "ArmorValue"), attributes.armorValue.ToString());
+		attributeBox.AddAttribute(LanguageManager.GetText("MobAttributes", "Loot"), attributes.loot.ToString());
+		foreach (MobAbilityTypes ability in attributes.GetAbilityTypes())
+		{
+			attributeBox.AddAttribute(LanguageManager.GetText("MobAbilities", ability.ToString()), string.Empty);
+		}
 	}
 }

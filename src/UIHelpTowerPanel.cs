@@ -12,7 +12,7 @@ public class UIHelpTowerPanel : UISwitchablePanel
 	public UIHelpTowerGrid arrowTowers;
 	public UIHelpTowerGrid cannonTowers;
 	public UIHelpTowerGrid mageTowers;
-	public UILabel labelDescription;
+	public UIAttributeBox attributeBox;
 
 	private TowerUpgradeTypes tab = TowerUpgradeTypes.ArrowTower;
 
@@ -34,7 +34,8 @@ public class UIHelpTowerPanel : UISwitchablePanel
 		arrowTowers.gameObject.SetActive(tab == TowerUpgradeTypes.ArrowTower);
 		cannonTowers.gameObject.SetActive(tab == TowerUpgradeTypes.CannonTower);
 		mageTowers.gameObject.SetActive(tab == TowerUpgradeTypes.MageTower);
-		labelDescription.text = string.Empty;
+		attributeBox.ClearContent();
+		attributeBox.Title = string.Empty;
 	}
 
 	protected override void Awake()
@@ -74,6 +75,20 @@ public class UIHelpTowerPanel : UISwitchablePanel
 	private void OnSelectTower(UIHelpTowerButton aButton)
 	{
 		TowerAttributes attributes = TowerManager.GetTowerAttributes(aButton.TowerType);
-		labelDescription.text = attributes != null ? attributes.GetDescriptionAs(aButton.TowerType) : string.Empty;
+		attributeBox.ClearContent();
+		attributeBox.Title = LanguageManager.GetText("TowerTypes", aButton.TowerType.ToString());
+		if (attributes == null)
+		{
+			return;
+		}
+		attributeBox.AddAttribute(LanguageManager.GetText("TowerAttributes", "GoldCost"), attributes.goldCost.ToString());
+		attributeBox.AddAttribute(LanguageManager.GetText("TowerAttributes", "DamageValue"), attributes.damageValue.ToString());
+		attributeBox.AddAttribute(LanguageManager.GetText("TowerAttributes", "RateOfFire"), attributes.rateOfFire.ToString());
+		attributeBox.AddAttribute(LanguageManager.GetText("TowerAttributes", "AttackRange"), attributes.attackRange.ToString());
+		attributeBox.AddAttribute(LanguageManager.GetText("TowerAttributes", "DamageType"), LanguageManager.GetText("DamageTypes", attributes.damageType.ToString()));
+		foreach (TowerAbilityTypes ability in attributes.GetAbilityTypes())
+		{
+			attributeBox.AddAttribute(LanguageManager.GetText("TowerAbilities", ability.ToString()), string.Empty);
+		}
 	}
 }

@@ -17,6 +17,8 @@ public class UIMobTipButton : UITooltipButton
 	public void Init(MobTypes aMobType)
 	{
 		mobType = aMobType;
+		// Named after its mob, so that a click can find it.
+		name = "MobTip" + aMobType;
 		if (icon != null)
 		{
 			// The atlas holds a sprite named after each mob type.

@@ -14,6 +14,7 @@ public class UIMobTipDialog : UITooltipDialog
 		MobAttributes attributes = MobManager.GetMobAttributes(aMobType);
 		labelTitle.text = LanguageManager.GetText("MobTypes", aMobType.ToString());
 		labelDescription.text = attributes != null ? attributes.ToString() : string.Empty;
+		XTDDebug.Log(string.Format("Mob tip: {0}\n{1}", labelTitle.text, labelDescription.text));
 		if (icon != null)
 		{
 			icon.spriteName = aMobType.ToString();

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The settings: the language, switched in turn through the loaded ones, and the camera image
-/// effects (PlayerPrefs "ImageEffectsEnabled", read by GameCamera). Back shows the panel it replaced.
+/// effects (PlayerPrefs "ImageEffectsEnabled", read by GameCamera, and MainSettings.CameraFX, read by the weather). Back shows the panel it replaced.
 /// </summary>
 public class UIOptionsPanel : UIBasePanel
 {
@@ -57,6 +57,7 @@ public class UIOptionsPanel : UIBasePanel
 	public void OnImageEffects()
 	{
 		PlayerPrefs.SetInt(IMAGE_EFFECTS_KEY, PlayerPrefs.GetInt(IMAGE_EFFECTS_KEY, 1) != 0 ? 0 : 1);
+		MainSettings.CameraFX = PlayerPrefs.GetInt(IMAGE_EFFECTS_KEY) != 0;
 		PlayerPrefs.Save();
 		Refresh();
 	}

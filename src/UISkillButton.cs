@@ -42,6 +42,7 @@ public class UISkillButton : MonoBehaviour
 		set
 		{
 			cooldownLeft = value;
+			XTDDebug.Log(string.Format("{0} cools down for {1}s", skillType, value));
 			UpdateCooldownMark();
 		}
 	}
@@ -69,6 +70,7 @@ public class UISkillButton : MonoBehaviour
 			if (cooldownLeft <= 0f)
 			{
 				cooldownLeft = 0f;
+				XTDDebug.Log(string.Format("{0} is ready", skillType));
 				GameEventManager.Notify(new SkillEvent(SkillEvent.ActionTypes.CooldownEnd, skillType));
 			}
 			UpdateCooldownMark();
@@ -80,6 +82,7 @@ public class UISkillButton : MonoBehaviour
 		if (isDown && cooldownLeft <= 0f)
 		{
 			IsActive = !IsActive;
+			XTDDebug.Log(string.Format(IsActive ? "{0} armed" : "{0} disarmed", skillType));
 			if (onPressDown != null)
 			{
 				onPressDown(this);

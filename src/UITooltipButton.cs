@@ -23,6 +23,7 @@ public class UITooltipButton : MonoBehaviour
 		transform.localPosition = aPosition;
 		targetPosition = aPosition;
 		gameObject.SetActive(true);
+		XTDDebug.Log(name + " shown");
 	}
 
 	public void MoveTo(Vector3 aPosition)

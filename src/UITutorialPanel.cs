@@ -201,9 +201,15 @@ public class UITutorialPanel : UIBasePanel
 
 	#region Unity Methods
 
+	/// <summary>
+	/// The dialog, the hint and the pointer are made from the prefabs named after their types.
+	/// </summary>
 	protected override void Awake()
 	{
 		base.Awake();
+		dialog = AddElement<UITutorialDialog>(TutorialPanelTypes.UITutorialDialog.ToString());
+		hint = AddElement<UITutorialHint>(TutorialPanelTypes.UITutorialHint.ToString());
+		pointer = AddElement<UITutorialPointer>(UIHelperTypes.UITutorialPointer.ToString());
 		EventListener.Get(tutorialAnimator.gameObject).onClick += OnTutorialAnimationClick;
 	}
 
@@ -216,6 +222,11 @@ public class UITutorialPanel : UIBasePanel
 	#endregion
 
 	#region Private Methods
+
+	private T AddElement<T>(string aPrefabName) where T : Component
+	{
+		return NGUITools.AddChild(gameObject, ResourcesManager.GetUiPrefabs(aPrefabName)).GetComponent<T>();
+	}
 
 	private void OnTutorialAnimationClick()
 	{

@@ -38,6 +38,9 @@ public abstract class UIUpgradeList : MonoBehaviour
 
 	public abstract string GetDescription(int aPackLevel, int aLevel);
 
+	/// <summary>
+	/// A button for each pack, named "Pack" + the pack's level.
+	/// </summary>
 	public void Generate()
 	{
 		foreach (UIUpgradeButton button in buttonList)
@@ -48,6 +51,7 @@ public abstract class UIUpgradeList : MonoBehaviour
 		foreach (int packLevel in PackLevels)
 		{
 			UIUpgradeButton button = NGUITools.AddChild(grid.gameObject, buttonPrefab).GetComponent<UIUpgradeButton>();
+			button.name = "Pack" + packLevel;
 			button.Init(this, packLevel);
 			buttonList.Add(button);
 		}

@@ -32,6 +32,7 @@ public class UIWinPanel : UIScorePanel
   {
     healthAtEndOfLevel = aLifePoints;
     starsAtEndOfLevel = aStarNumber;
+    XTDDebug.Log(string.Format("Level won with {0} lives: {1} stars, {2} gems", aLifePoints, aStarNumber, aRewardGems));
     if (labelHealth != null)
     {
       labelHealth.text = aLifePoints.ToString();

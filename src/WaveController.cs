@@ -141,6 +141,7 @@ public class WaveController
 	/// </summary>
 	public void ApplyBoss(BossAbility aBoss, int aWaveNumber)
 	{
+		XTDDebug.Log(string.Format("A boss enters wave {0}{1}", aWaveNumber, aBoss.stopAllWaves ? ": no more waves" : aBoss.stopCurrent ? ": its wave stops" : string.Empty));
 		foreach (Wave wave in spawningList)
 		{
 			if (aBoss.removeInfiniteFlag)
@@ -192,6 +193,7 @@ public class WaveController
 			if (!profile.HasMobType(unit.mobType))
 			{
 				profile.UnlockMob(unit.mobType);
+				XTDDebug.Log(string.Format("Bestiary: {0} met, {1} known", unit.mobType, profile.UnlockedMobCount));
 				UITooltipPanel.AddMobTip(unit.mobType);
 			}
 		}

@@ -1,68 +1,54 @@
-using System.Collections.Generic;
 using GameAnalyticsSDK;
 using UnityEngine;
 
 /// <summary>
-/// The game's analytics calls. No analytics service runs on the desktop, so each event is kept in
-/// Events and written to the log.
+/// The game's analytics calls, sent to GameAnalytics: level progression by area, the rest as design
+/// events naming the area.
 /// </summary>
 public static class XTDAnalytics
 {
-	public static readonly List<string> Events = new List<string>();
-
 	public static void StartedGameLoading()
 	{
-		Record("Game:Loading");
+		GameAnalytics.NewDesignEvent("Game:Loading");
 	}
 
 	public static void StartedGameLoaded()
 	{
-		Record("Game:Loaded");
+		GameAnalytics.NewDesignEvent("Game:Loaded");
 	}
 
 	public static void StartedGameEntered()
 	{
-		Record("Game:Entered");
+		GameAnalytics.NewDesignEvent("Game:Entered");
 	}
 
 	public static void LevelStarted()
 	{
-		Progression(GAProgressionStatus.Start);
+		GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, GameManager.CurrentArea);
 	}
 
 	public static void LevelCompleted()
 	{
-		Progression(GAProgressionStatus.Complete);
+		GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, GameManager.CurrentArea);
 	}
 
 	public static void LevelFailed()
 	{
-		Progression(GAProgressionStatus.Fail);
+		GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, GameManager.CurrentArea);
 	}
 
 	public static void LevelQuit()
 	{
-		Record("Level:Quit:" + GameManager.CurrentArea);
+		GameAnalytics.NewDesignEvent("Level:Quit:" + GameManager.CurrentArea);
 	}
 
 	public static void LevelRestart()
 	{
-		Record("Level:Restart:" + GameManager.CurrentArea);
+		GameAnalytics.NewDesignEvent("Level:Restart:" + GameManager.CurrentArea);
 	}
 
 	public static void UseAbility(SkillTypes aSkillType, Vector3 aPosition)
 	{
-		Record(string.Format("Ability:{0}:{1}:{2:0.##},{3:0.##}", aSkillType, GameManager.CurrentArea, aPosition.x, aPosition.z));
-	}
-
-	private static void Progression(GAProgressionStatus aStatus)
-	{
-		Record(string.Format("Progression:{0}:{1}", aStatus, GameManager.CurrentArea));
-	}
-
-	private static void Record(string anEvent)
-	{
-		Events.Add(anEvent);
-		XTDDebug.Log("[Analytics] " + anEvent);
+		GameAnalytics.NewDesignEvent(string.Format("Ability:{0}:{1}", aSkillType, GameManager.CurrentArea));
 	}
 }

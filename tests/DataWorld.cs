@@ -1,5 +1,3 @@
-using System.Reflection;
-
 /// <summary>
 /// A fresh world whose game data is loaded as the game loads it, with the profiles read anew
 /// from the test's own persistentDataPath, as on a new run of the program.
@@ -15,9 +13,7 @@ public abstract class DataWorld : World
 	/// <summary>Forgets the loaded profiles, as a new process would, and loads them again.</summary>
 	protected static void NextRun()
 	{
-		typeof(ProfileManager).GetField("isLoaded", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-		typeof(ProfileManager).GetField("currentProfile", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		typeof(ProfileManager).GetField("currentProfileIndex", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, -1);
+		ForgetProfiles();
 		ProfileManager.LoadProfiles();
 	}
 

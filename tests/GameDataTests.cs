@@ -53,7 +53,7 @@ public class GameDataTests : DataWorld
 		LanguageManager.onLanguageChanged += listener;
 		try
 		{
-			Assert.Equal(new[] { "English", "German" }, LanguageManager.GetLanguagesNames());
+			Assert.Equal(new[] { "English", "German", "Arabic" }, LanguageManager.GetLanguagesNames());
 			LanguageManager.ChangeLanguage("German");
 			LanguageManager.ChangeLanguage("German");
 

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +15,27 @@ public abstract class World : IDisposable
 	protected World()
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		// The game's state is static: a new process starts it afresh.
+		SetStatic(typeof(GameManager), "gameState", GameManager.GameState.MainMenu);
+		SetStatic(typeof(GameManager), "isLevelStarted", false);
+		SetStatic(typeof(GameManager), "isLoadingLevel", false);
+		SetStatic(typeof(GameManager), "isLoadingMainMenu", false);
+		SetStatic(typeof(GameManager), "lastLoadedLevelInfo", null);
+		ForgetProfiles();
 		Program.Start(dataPath);
+	}
+
+	/// <summary>Forgets the loaded profiles, as a new process would.</summary>
+	protected static void ForgetProfiles()
+	{
+		SetStatic(typeof(ProfileManager), "isLoaded", false);
+		SetStatic(typeof(ProfileManager), "currentProfile", null);
+		SetStatic(typeof(ProfileManager), "currentProfileIndex", -1);
+	}
+
+	static void SetStatic(Type aType, string aField, object aValue)
+	{
+		aType.GetField(aField, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, aValue);
 	}
 
 	protected static void Frames(int count)

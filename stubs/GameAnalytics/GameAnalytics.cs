@@ -15,10 +15,5 @@ namespace GameAnalyticsSDK
 		{
 			Debug.Log("GameAnalytics: design " + eventName);
 		}
-
-		public static void NewDesignEvent(string eventName, float eventValue)
-		{
-			Debug.Log("GameAnalytics: design " + eventName + " " + eventValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.AndroidJavaObject and AndroidJavaClass (engine outside code): Android's
-// Java bridge. The player is never Android (see Application.platform), so there is no Java to
-// reach: making one throws, as the game calls them only on Android.
+// Java bridge. There is no Java to reach, even where the host sets the platform to Android: making
+// one throws.
 using System;
 
 namespace UnityEngine

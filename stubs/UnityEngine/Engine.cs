@@ -32,7 +32,13 @@ namespace UnityEngine
 		/// <summary>Raised for each line that Debug writes.</summary>
 		public static event Action<string> Logged;
 
+		/// <summary>Raised at the end of each frame.</summary>
+		public static event Action Stepped;
+
 		public static bool HasQuit { get; private set; }
+
+		/// <summary>The platform Application.platform reports: a Linux player unless the host sets another.</summary>
+		public static RuntimePlatform Platform { get; set; }
 
 		/// <summary>Every URL that Application.OpenURL was asked to open since the last Reset.</summary>
 		public static readonly List<string> OpenedURLs = new List<string>();
@@ -59,6 +65,7 @@ namespace UnityEngine
 			pendingOperation = null;
 			quitRequested = false;
 			HasQuit = false;
+			Platform = RuntimePlatform.LinuxPlayer;
 			fixedTimeLeft = 0f;
 			Time.Reset();
 			Input.Reset();
@@ -106,6 +113,10 @@ namespace UnityEngine
 			RunDestroys();
 			RunSceneLoads();
 			Input.EndFrame();
+			if (Stepped != null)
+			{
+				Stepped();
+			}
 			if (quitRequested && !HasQuit)
 			{
 				HasQuit = true;

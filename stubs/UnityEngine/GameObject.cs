@@ -190,14 +190,14 @@ namespace UnityEngine
 			SendMessage(methodName, null, options);
 		}
 
-		/// <summary>An active object by name, or by a path of names separated by '/'.</summary>
+		/// <summary>An active object by name, or by a path of names separated by '/' (from a root when it starts with '/').</summary>
 		public static GameObject Find(string name)
 		{
 			string[] path = name.Trim('/').Split('/');
 			foreach (GameObject root in Engine.SceneObjects().Where(o => o.transform.parent == null && o.activeInHierarchy))
 			{
-				GameObject found = path.Length == 1 ? FindByName(root, path[0]) : root.name == path[0] ? root.transform.Find(string.Join("/", path.Skip(1)))?.gameObject : null;
-				if (found != null && found.activeInHierarchy)
+				GameObject found = FindByPath(root, path, !name.StartsWith("/"));
+				if (found != null)
 				{
 					return found;
 				}
@@ -205,15 +205,19 @@ namespace UnityEngine
 			return null;
 		}
 
-		static GameObject FindByName(GameObject current, string name)
+		static GameObject FindByPath(GameObject current, string[] path, bool anywhere)
 		{
-			if (current.name == name)
+			if (current.name == path[0])
 			{
-				return current;
+				GameObject found = path.Length == 1 ? current : current.transform.Find(string.Join("/", path.Skip(1)))?.gameObject;
+				if (found != null && found.activeInHierarchy)
+				{
+					return found;
+				}
 			}
-			foreach (Transform child in current.transform.children.Where(c => c.gameObject.activeInHierarchy))
+			foreach (Transform child in current.transform.children.Where(c => anywhere && c.gameObject.activeInHierarchy))
 			{
-				GameObject found = FindByName(child.gameObject, name);
+				GameObject found = FindByPath(child.gameObject, path, true);
 				if (found != null)
 				{
 					return found;

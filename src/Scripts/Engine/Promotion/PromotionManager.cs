@@ -41,10 +41,14 @@ namespace Scripts.Engine.Promotion
                     availableCount = 0;
                     for (int i = 0; i < this.Promotions.Count; ++i)
                     {
-                        if (this.Promotions[i].Available(ActivePlatform))
+                        // The entry is a struct: the answered copy is stored back, so Valid can
+                        // read it.
+                        PromotionEntry promotion = this.Promotions[i];
+                        if (promotion.Available(ActivePlatform))
                         {
                             availableCount++;
                         }
+                        this.Promotions[i] = promotion;
                     }
                 }
 

@@ -44,6 +44,7 @@ namespace Assets.Scripts.UI.Elements.Indicators
         Camera _camera;
 
         bool _initialized;
+        int _shownCount;
 
         Transform _cachedTransform;
         Transform CachedTransform
@@ -92,6 +93,8 @@ namespace Assets.Scripts.UI.Elements.Indicators
                 for(int i = 0; i < _indicators.Count; i++)
                 {
                     UIWaveIndicator _indicator = _indicators[i];
+                    if (_indicator.gameObject.activeSelf && i < _shownCount)
+                        XTDDebug.Log(string.Format("Wave indicator hidden: {0} {1}", _indicator.Info.count, _indicator.Info.type));
                     // Hide with no fade time snaps every existing indicator to alpha 0 before they
                     // are reused.
                     _indicator.Hide();
@@ -137,12 +140,14 @@ namespace Assets.Scripts.UI.Elements.Indicators
                     _indicator.SetActive(true);
                     _indicator.Initialize(_info);
                     _indicator.Show(fadeTime, displayTime);
+                    XTDDebug.Log(string.Format("Wave indicator: {0} {1} at {2}", _info.count, _info.type, _info.spawn));
                 } else
                 {
                     _indicator.Hide(fadeTime);
                 }
             }
 
+            _shownCount = desiredWaves;
             // Positions are refreshed right away as well as on camera changes, so new indicators
             // do not wait for the camera to move.
             UpdatePosition();
