@@ -96,6 +96,8 @@ public static partial class Program
 		location.waveList.AddRange(Waves(aScene, spawn));
 		locationObject.SetActive(true);
 		Object.Instantiate(Resources.Load("Prefabs/UI/UIWaveIndicatorManager"));
+		Object.Instantiate(Resources.Load("Prefabs/Level/Pickup"), new Vector3(-4f, 0f, 14f), Quaternion.identity);
+		Object.Instantiate(Resources.Load("Prefabs/Level/Weather"));
 
 		// The rig pans and zooms (TouchController); its camera looks down at 45 degrees.
 		var rig = new GameObject("CameraRig");

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Game events, the actions they run and the tutorial panel, on the Player's level scenes.</summary>
-public class EventTests : DataWorld, System.IDisposable
+public class EventTests : LevelWorld, System.IDisposable
 {
 	/// <summary>Puts the shipped actions back in place of those a test added (the manager is static).</summary>
 	void System.IDisposable.Dispose()
@@ -17,24 +16,6 @@ public class EventTests : DataWorld, System.IDisposable
 	static UITutorialPanel Tutorial
 	{
 		get { return UIManager.GetPanel<UITutorialPanel>(); }
-	}
-
-	static LevelController Level
-	{
-		get { return GlobalManager.currentLevelController; }
-	}
-
-	static void Enter(int aLevel)
-	{
-		Program.Execute("wait 3");
-		GameManager.LoadLevel(Level(aLevel));
-		Program.Execute("wait 6");
-	}
-
-	static void Tap(Component anObject)
-	{
-		Vector3 point = Camera.main.WorldToScreenPoint(anObject.transform.position + Vector3.up);
-		Program.Execute(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", point.x, point.y));
 	}
 
 	static T Helper<T>() where T : GameHelper
@@ -61,7 +42,7 @@ public class EventTests : DataWorld, System.IDisposable
 	[Fact]
 	public void TheFirstLevelsTutorialGoesFromTheDialogToTheSiteTheBuildButtonAndTheWaveButton()
 	{
-		Enter(1);
+		EnterLevel();
 		Assert.Equal("Welcome, commander!", Tutorial.dialog.labelHeader.text);
 		Assert.StartsWith("Monsters are coming", Tutorial.dialog.labelDescription.text);
 		Assert.True(Tutorial.dialog.gameObject.activeSelf && Tutorial.blockScreen.IsShown);
@@ -90,7 +71,7 @@ public class EventTests : DataWorld, System.IDisposable
 
 		Program.Execute("quit");
 		NextRun();
-		Enter(1);
+		EnterLevel();
 		Assert.False(Tutorial.dialog.gameObject.activeSelf);
 	}
 
@@ -109,7 +90,7 @@ public class EventTests : DataWorld, System.IDisposable
 			new BlockAction { uniqueKey = "Stop", gameActionKeyList = new List<string> { "All" } },
 			new WaveAction { uniqueKey = "Next", eventsList = On(new WaveEvent(WaveEvent.StateTypes.WaveFinishedSpawning, 1)), actionType = WaveAction.ActionTypes.SummonNextWave },
 			new WaveAction { uniqueKey = "Go", eventsList = On(new WaveEvent(WaveEvent.StateTypes.WaveFinishedSpawning, 1)), actionType = WaveAction.ActionTypes.Unpause });
-		Enter(1);
+		EnterLevel();
 		Program.Execute("click ButtonContinue");
 		int gold = Level.gold;
 
@@ -137,7 +118,9 @@ public class EventTests : DataWorld, System.IDisposable
 	public void TheImageTutorialShowsOnceForItsSceneItsSlidesAdvanceAndNotAgainAfterAWin()
 	{
 		ProfileManager.CurrentProfile.SetLastPassedLevel(Level(1));
-		Enter(2);
+		Program.Execute("wait 3");
+		GameManager.LoadLevel(Level(2));
+		Program.Execute("wait 6");
 		TutorialAnimator animator = Tutorial.tutorialAnimator;
 		Assert.True(animator.gameObject.activeInHierarchy);
 		UILabel headline = animator.transform.Find("Content/LabelHeadline").GetComponent<UILabel>();
@@ -170,7 +153,7 @@ public class EventTests : DataWorld, System.IDisposable
 	[Fact]
 	public void AClickOnAListenedButtonIsAGuiElementEvent()
 	{
-		Enter(1);
+		EnterLevel();
 		var events = new List<GameEvent>();
 		GameEventManager.onNotify += events.Add;
 		Program.Execute("click ButtonPause");
@@ -201,7 +184,7 @@ public class EventTests : DataWorld, System.IDisposable
 			new AccrualAction { uniqueKey = "Always", eventsList = On(click), value = 10, attributeType = AccrualAction.AttributeType.Gold },
 			new AccrualAction { uniqueKey = "OnlyThere", eventsList = On(click), ignoreLevels = false, performLevels = new List<int> { 1 }, performRegions = new List<RegionTypes> { RegionTypes.Swamp }, value = 100, attributeType = AccrualAction.AttributeType.Gold },
 			new AccrualAction { uniqueKey = "NotHere", eventsList = On(click), performLevels = new List<int> { 1 }, performRegions = new List<RegionTypes> { RegionTypes.Forest }, value = 1000, attributeType = AccrualAction.AttributeType.Gold });
-		Enter(1);
+		EnterLevel();
 		int gold = Level.gold;
 		for (int i = 0; i < 3; i++)
 		{

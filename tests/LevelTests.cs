@@ -1,52 +1,10 @@
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Level play on the Player's level scene: waves, building, shooting, winning.</summary>
-public class LevelTests : World
+public class LevelTests : LevelWorld
 {
-	static LevelController Level
-	{
-		get { return GlobalManager.currentLevelController; }
-	}
-
-	static ConstructionSite Site(int anIndex)
-	{
-		return GlobalManager.currentLocation.constructionSiteList[anIndex];
-	}
-
-	static void EnterLevel(string aScene = "Level_1", DifficultyTypes aDifficulty = DifficultyTypes.Hard)
-	{
-		Program.Execute("wait 3");
-		ProfileManager.CurrentProfile.Difficulty = aDifficulty;
-		GameManager.LoadLevel(RegionManager.GetLevelInfo(aScene));
-		Program.Execute("wait 6");
-	}
-
-	/// <summary>A tap on the top of a site or tower, where the level's camera sees it.</summary>
-	static void Tap(Component anObject)
-	{
-		Vector3 point = Camera.main.WorldToScreenPoint(anObject.transform.position + Vector3.up);
-		Program.Execute(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", point.x, point.y));
-	}
-
-	static BaseTower Build(int aSite, int aButton)
-	{
-		Tap(Site(aSite));
-		Program.Execute("click Button" + aButton);
-		return UIBuildingPanel.LastBuiltTower;
-	}
-
-	static Mob Spawn(MobTypes aType, Vector3 aPosition)
-	{
-		Mob mob = PoolManager.Spawn(aType);
-		var start = new Waypoint(aPosition);
-		new Track(start, new Waypoint(aPosition + new Vector3(0f, 0f, 50f)));
-		mob.StartAt(start, 1);
-		return mob;
-	}
-
 	[Fact]
 	public void TheWaveButtonStartsTheWavesWhoseMobsWalkTheTracksAndCostALifeAtTheExit()
 	{
@@ -115,7 +73,7 @@ public class LevelTests : World
 	[InlineData(DifficultyTypes.Hard, 3)]
 	public void BeatingAllWavesGivesStarsByLivesAndDifficultyTheWinPanelAndSavedProgress(DifficultyTypes aDifficulty, int aStars)
 	{
-		EnterLevel("Level_1", aDifficulty);
+		EnterLevel(1, aDifficulty);
 		Program.Execute("click ButtonWave");
 		Program.Execute("click ButtonWave");
 		for (int i = 0; i < 10 && !Level.isFinished; i++)

@@ -1,39 +1,13 @@
-using System.Globalization;
 using System.Linq;
 using Assets.Scripts.UI.Elements.Indicators;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Abilities, buffs, skills, wave indicators and mob tips on the Player's level scenes.</summary>
-public class SkillTests : DataWorld
+public class SkillTests : LevelWorld
 {
 	static readonly Vector3 OnTrack = new Vector3(0f, 0.1f, 15f);
 	static readonly Vector3 OnGround = new Vector3(-2f, 0f, 8f);
-
-	static LevelController Level
-	{
-		get { return GlobalManager.currentLevelController; }
-	}
-
-	/// <summary>The level, reached by passing the one before it; a tutorial slide is tapped away.</summary>
-	static void EnterLevel(int aNumber)
-	{
-		Program.Execute("wait 3");
-		ProfileManager.CurrentProfile.SetLastPassedLevel(Level(aNumber - 1));
-		GameManager.LoadLevel(Level(aNumber));
-		Program.Execute("wait 6");
-		for (int i = 0; i < 5 && GameObject.Find("TutorialAnimator") != null; i++)
-		{
-			Program.Execute("click TutorialAnimator");
-			Program.Execute("wait 1");
-		}
-	}
-
-	static void Touch(string aCommand, Vector3 aWorldPoint)
-	{
-		Vector3 point = Camera.main.WorldToScreenPoint(aWorldPoint);
-		Program.Execute(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", aCommand, point.x, point.y));
-	}
 
 	/// <summary>Arms a skill, presses on one point, drags to another and lets go.</summary>
 	static void Cast(SkillTypes aSkill, Vector3 aPress, Vector3 aRelease)
@@ -42,23 +16,6 @@ public class SkillTests : DataWorld
 		Touch("press", aPress);
 		Touch("move", aRelease);
 		Program.Execute("release");
-	}
-
-	static BaseTower Build(int aSite, int aButton)
-	{
-		Touch("tap", GlobalManager.currentLocation.constructionSiteList[aSite].transform.position + Vector3.up);
-		Program.Execute("click Button" + aButton);
-		return UIBuildingPanel.LastBuiltTower;
-	}
-
-	/// <summary>A mob walking along +z from a point, away from the map's tracks.</summary>
-	static Mob Spawn(MobTypes aType, Vector3 aPosition)
-	{
-		Mob mob = PoolManager.Spawn(aType);
-		var start = new Waypoint(aPosition);
-		new Track(start, new Waypoint(aPosition + new Vector3(0f, 0f, 50f)));
-		mob.StartAt(start, 1);
-		return mob;
 	}
 
 	[Fact]
@@ -90,6 +47,7 @@ public class SkillTests : DataWorld
 	[Fact]
 	public void FlameStrikeAimedOnGroundOrTrackHitsTheRadiusAndCoolsDown()
 	{
+		ProfileManager.CurrentProfile.UnlockSkillUpgrade(SkillTypes.FlameStrike, 2, 2);
 		EnterLevel(2);
 		Assert.Null(GameObject.Find("ButtonMine"));
 		Mob inside = Spawn(MobTypes.Monster_Normal_M, new Vector3(0f, 0f, 14f));
@@ -104,10 +62,13 @@ public class SkillTests : DataWorld
 
 		Assert.Equal(50f, inside.Health);
 		Assert.Equal(100f, outside.Health);
+		inside.transform.position = new Vector3(0f, 0f, 15f);
+		Program.Execute("wait 1");
+		Assert.Equal(45f, inside.Health);
 		UISkillButton button = UIManager.GetPanel<UISkillsPanel>().GetSkillButton(SkillTypes.FlameStrike);
 		Program.Execute("click ButtonFlameStrike");
 		Assert.False(button.IsActive);
-		Program.Execute("wait 14");
+		Program.Execute("wait 13");
 		Program.Execute("click ButtonFlameStrike");
 		Assert.True(button.IsActive);
 	}
