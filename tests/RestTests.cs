@@ -89,7 +89,7 @@ public class RestTests : DataWorld
 		EnterLevel();
 		LevelController level = GlobalManager.currentLevelController;
 		int gold = level.gold, health = level.Health;
-		var pickup = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Level/Pickup"), new Vector3(-4f, 0f, 14f), Quaternion.identity);
+		GameObject pickup = Object.FindObjectOfType<PickableObject>().gameObject;
 		Vector3 point = Camera.main.WorldToScreenPoint(pickup.transform.position);
 
 		Program.Execute(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", point.x, point.y));
