@@ -62,6 +62,7 @@ public class SkillTests : LevelWorld
 
 		Assert.Equal(50f, inside.Health);
 		Assert.Equal(100f, outside.Health);
+		Assert.Contains("GameAnalytics: design Ability:FlameStrike:1_2", Engine.Log);
 		inside.transform.position = new Vector3(0f, 0f, 15f);
 		Program.Execute("wait 1");
 		Assert.Equal(45f, inside.Health);
