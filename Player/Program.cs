@@ -156,17 +156,14 @@ public static partial class Program
 		root.SetActive(true);
 	}
 
-	/// <summary>The main camera, the GameManager with its connection test pointed at this machine, and the UI.</summary>
+	/// <summary>The main camera, the GameManager and the UI.</summary>
 	static void BuildMainMenu()
 	{
 		var camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 
-		var gameManager = new GameObject("GameManager");
-		gameManager.SetActive(false);
-		gameManager.AddComponent<GameManager>().testInternetUrl = Build.BundlesListingUrl;
-		gameManager.SetActive(true);
+		new GameObject("GameManager").AddComponent<GameManager>();
 
 		UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/UIManager"));
 	}

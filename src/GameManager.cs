@@ -52,7 +52,7 @@ public class GameManager : MonoSingleton<GameManager> {
     private bool isLoadingBunnerShown;
     private bool isLoaded = true;
 
-    public string testInternetUrl = "http://content.example/bundles.xml";
+    public string testInternetUrl = Build.BundlesListingUrl;
     public bool hasInternetAccess = true;
 
     public static event Action onUpdate;

@@ -163,6 +163,7 @@ public class FlowTests : DataWorld
 	{
 		Run(0.5f);
 		GameManager manager = GameManager.Instance;
+		Assert.Equal(Build.BundlesListingUrl, manager.testInternetUrl);
 		bool answered = false;
 		manager.testInternetUrl = "file://" + Path.Combine(Application.dataPath, "Resources/Properties/levels.xml");
 		manager.CheckConnect(() => answered = true);
