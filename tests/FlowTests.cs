@@ -48,9 +48,14 @@ public class FlowTests : DataWorld
 	}
 
 	[Fact]
-	public void MapOpensTheLevelsWithinReachAndLoadsTheClickedOne()
+	public void PreloaderDelayOpensTheMapWithTheLevelsWithinReachAndTheClickedOneLoads()
 	{
-		EnterMap();
+		ProfileManager.CurrentProfile.SetLastPassedLevel(Level(1));
+		Run(3);
+		Assert.False(Panel<UIMapPanel>().IsShown);
+		// The preloader counts its delay in real time, from its Awake.
+		System.Threading.Thread.Sleep(4100);
+		Run(3);
 		Assert.True(Panel<UIMapPanel>().IsShown);
 		Assert.False(UIManager.HasPanel(UIPanelType.UIPreloaderPanel));
 		Assert.True(GameObject.Find("Level2").GetComponent<UIButton>().isEnabled);
