@@ -13,9 +13,7 @@ public class TextureScale
 		for (int px = 0; px < rpixels.Length; px++)
 		{
 			// px / targetWidth is already integer division, giving the row.
-			float u = incX * ((float)px % targetWidth), v = incY * ((float)Mathf.Floor(px / targetWidth));
-			// A point-filtered source keeps hard pixels: the nearest one, not a blend.
-			rpixels[px] = source.filterMode == FilterMode.Point ? source.GetPixel((int)(u * source.width), (int)(v * source.height)) : source.GetPixelBilinear(u, v);
+			rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth), incY * ((float)Mathf.Floor(px / targetWidth)));
 		}
 		result.SetPixels(rpixels, 0);
 		result.Apply();

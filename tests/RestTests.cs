@@ -239,18 +239,15 @@ public class RestTests : DataWorld
 	}
 
 	[Fact]
-	public void TextureScaleScalesPointOrBilinear()
+	public void TextureScaleScalesBilinear()
 	{
 		var source = new Texture2D(2, 1);
 		source.SetPixels(new[] { new Color(0f, 0f, 0f, 1f), new Color(1f, 1f, 1f, 1f) });
 
-		Texture2D smooth = TextureScale.ScaleTexture(source, 4, 1);
-		source.filterMode = FilterMode.Point;
-		Texture2D hard = TextureScale.ScaleTexture(source, 4, 1);
+		Texture2D scaled = TextureScale.ScaleTexture(source, 4, 1);
 
-		Assert.Equal(new[] { 0.5f, 0f, 0.5f, 1f }, smooth.GetPixels().Select(c => c.r));
-		Assert.Equal(new[] { 0f, 0f, 1f, 1f }, hard.GetPixels().Select(c => c.r));
-		Assert.Equal(4, hard.width);
+		Assert.Equal(new[] { 0.5f, 0f, 0.5f, 1f }, scaled.GetPixels().Select(c => c.r));
+		Assert.Equal(4, scaled.width);
 	}
 
 	#endregion

@@ -76,12 +76,6 @@ namespace UnityEngine
 			pixels = (Color[])colors.Clone();
 		}
 
-		/// <summary>The pixel at (x, y), wrapping at the edges.</summary>
-		public Color GetPixel(int x, int y)
-		{
-			return Pixel(x, y);
-		}
-
 		/// <summary>Filtered between the four nearest pixels at (u, v) from 0 to 1, wrapping at the edges.</summary>
 		public Color GetPixelBilinear(float u, float v)
 		{
