@@ -21,9 +21,7 @@ public static partial class Program
 		float seconds = secondsIndex >= 0 ? float.Parse(args[secondsIndex + 1]) : 10f;
 
 		Engine.Logged += Console.WriteLine;
-		Engine.Stepped += LogPanels;
-		Engine.Stepped += LogScreens;
-		Engine.Stepped += LogTutorial;
+		Engine.Stepped += LogFrame;
 		Start(Path.Combine(AppContext.BaseDirectory, "PersistentData"));
 
 		List<string> commands = Console.IsInputRedirected ? ReadAll(Console.In) : null;
@@ -109,11 +107,20 @@ public static partial class Program
 
 	static string shownPanels = "";
 
-	/// <summary>Prints the shown panels, bottom to top, whenever they change.</summary>
-	static void LogPanels()
+	/// <summary>Prints what the frame changed: the panels shown, the top screen's content, the tutorial.</summary>
+	static void LogFrame()
 	{
-		string panels = string.Join(", ", UnityEngine.Object.FindObjectsOfType(typeof(UIBasePanel)).Cast<UIBasePanel>()
-			.Where(p => p.IsShown).OrderBy(p => p.Depth).Select(p => p.PanelType.ToString()));
+		List<UIBasePanel> shown = UnityEngine.Object.FindObjectsOfType(typeof(UIBasePanel)).Cast<UIBasePanel>()
+			.Where(p => p.IsShown).OrderBy(p => p.Depth).ToList();
+		LogPanels(shown);
+		LogScreens(shown.LastOrDefault());
+		LogTutorial();
+	}
+
+	/// <summary>Prints the shown panels, bottom to top, whenever they change.</summary>
+	static void LogPanels(List<UIBasePanel> aShownPanels)
+	{
+		string panels = string.Join(", ", aShownPanels.Select(p => p.PanelType.ToString()));
 		if (panels != shownPanels)
 		{
 			shownPanels = panels;

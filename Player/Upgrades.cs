@@ -9,11 +9,9 @@ public static partial class Program
 {
 	static string shownScreens = "";
 
-	static void LogScreens()
+	static void LogScreens(UIBasePanel aTopPanel)
 	{
-		UIBasePanel top = UnityEngine.Object.FindObjectsOfType(typeof(UIBasePanel)).Cast<UIBasePanel>()
-			.Where(p => p.IsShown).OrderBy(p => p.Depth).LastOrDefault();
-		string screens = top != null ? DescribeScreen(top) ?? "" : "";
+		string screens = aTopPanel != null ? DescribeScreen(aTopPanel) ?? "" : "";
 		if (screens != shownScreens)
 		{
 			shownScreens = screens;

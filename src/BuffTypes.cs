@@ -3,5 +3,6 @@ public enum BuffTypes
 	Slow,
 	Burning,
 	Freezing,
-	ArmorAura
+	ArmorAura,
+	SpeedAura
 }

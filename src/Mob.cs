@@ -43,7 +43,6 @@ public class Mob : CachedMonoBehaviour
 	private float shieldTime;
 	private float shieldCooldown;
 	private int shieldUses;
-	private bool inSpeedAura;
 
 	#region Properties
 
@@ -76,6 +75,11 @@ public class Mob : CachedMonoBehaviour
 	/// Set by SlowBuff: the share of the speed taken away, e.g. 0.4 leaves 60%.
 	/// </summary>
 	public float SlowValue { get; set; }
+
+	/// <summary>
+	/// Raised by a speed aura's buff: 0.5 walks half again as fast.
+	/// </summary>
+	public float SpeedBonus { get; set; }
 
 	public int WaveNumber
 	{
@@ -122,6 +126,7 @@ public class Mob : CachedMonoBehaviour
 		isDead = false;
 		IsFrozen = false;
 		SlowValue = 0f;
+		SpeedBonus = 0f;
 		buffsDictionary.Clear();
 		currentTrack = null;
 		currentWaypoint = null;
@@ -133,7 +138,6 @@ public class Mob : CachedMonoBehaviour
 		shieldTime = 0f;
 		shieldCooldown = 0f;
 		shieldUses = 0;
-		inSpeedAura = false;
 		mobDied = null;
 	}
 
@@ -442,7 +446,13 @@ public class Mob : CachedMonoBehaviour
 		AuraAbility armorAura = attributes.GetAbility(MobAbilityTypes.ArmorAura) as AuraAbility;
 		if (armorAura != null)
 		{
-			SpreadArmorAura(armorAura);
+			SpreadAura(armorAura, BuffTypes.ArmorAura);
+		}
+
+		AuraAbility speedAura = attributes.GetAbility(MobAbilityTypes.SpeedAura) as AuraAbility;
+		if (speedAura != null)
+		{
+			SpreadAura(speedAura, BuffTypes.SpeedAura);
 		}
 
 		Summon summon = attributes.GetAbility(MobAbilityTypes.Summon) as Summon;
@@ -501,45 +511,18 @@ public class Mob : CachedMonoBehaviour
 	}
 
 	/// <summary>
-	/// The largest bonus of the speed auras of other mobs whose radius holds this one.
-	/// </summary>
-	private float GetSpeedAuraBonus()
-	{
-		float bonus = 0f;
-		if (GlobalManager.currentLevelController == null)
-		{
-			return bonus;
-		}
-
-		foreach (Mob mob in GlobalManager.currentLevelController.mobList)
-		{
-			AuraAbility speedAura = mob.attributes.GetAbility(MobAbilityTypes.SpeedAura) as AuraAbility;
-			if (mob != this && speedAura != null && GetSqrPlaneDistanceTo(mob.transform.position) <= speedAura.radius * speedAura.radius)
-			{
-				bonus = Mathf.Max(bonus, speedAura.value);
-			}
-		}
-
-		if (inSpeedAura != bonus > 0f)
-		{
-			inSpeedAura = bonus > 0f;
-			XTDDebug.Log(string.Format(inSpeedAura ? "{0} speeds up in a speed aura" : "{0} leaves the speed aura", type));
-		}
-		return bonus;
-	}
-
-	/// <summary>
-	/// Gives the armour buff to every other mob in the radius that has none yet; the buff drops
+	/// Gives the aura's buff to every other mob in the radius that has none yet; the buff drops
 	/// itself once the mob leaves the radius or this mob dies.
 	/// </summary>
-	private void SpreadArmorAura(AuraAbility anAura)
+	private void SpreadAura(AuraAbility anAura, BuffTypes aBuffType)
 	{
 		float sqrRadius = anAura.radius * anAura.radius;
 		foreach (Mob mob in GlobalManager.currentLevelController.mobList)
 		{
-			if (mob != this && !mob.HasBuff(BuffTypes.ArmorAura) && mob.GetSqrPlaneDistanceTo(transform.position) <= sqrRadius)
+			if (mob != this && !mob.HasBuff(aBuffType) && mob.GetSqrPlaneDistanceTo(transform.position) <= sqrRadius)
 			{
-				new ArmorAuraBuff(anAura, this).Attach(mob);
+				AuraBuff buff = aBuffType == BuffTypes.ArmorAura ? (AuraBuff)new ArmorAuraBuff(anAura, this) : new SpeedAuraBuff(anAura, this);
+				buff.Attach(mob);
 			}
 		}
 	}
@@ -611,7 +594,7 @@ public class Mob : CachedMonoBehaviour
 			return;
 		}
 
-		float speed = IsFrozen ? 0f : attributes.movingSpeed * Mathf.Max(0f, 1f - SlowValue) * (1f + GetSpeedAuraBonus());
+		float speed = IsFrozen ? 0f : attributes.movingSpeed * Mathf.Max(0f, 1f - SlowValue) * (1f + SpeedBonus);
 		distanceOnTrack += speed * aDeltaTime;
 
 		if (distanceOnTrack >= currentTrack.Length)

@@ -215,7 +215,11 @@ namespace UnityEngine
 					return found;
 				}
 			}
-			foreach (Transform child in current.transform.children.Where(c => anywhere && c.gameObject.activeInHierarchy))
+			if (!anywhere)
+			{
+				return null;
+			}
+			foreach (Transform child in current.transform.children.Where(c => c.gameObject.activeInHierarchy))
 			{
 				GameObject found = FindByPath(child.gameObject, path, true);
 				if (found != null)
