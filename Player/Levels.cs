@@ -56,8 +56,9 @@ public static partial class Program
 		ground.layer = LayerMask.NameToLayer("Field");
 		ground.transform.parent = locationObject.transform;
 		BoxCollider groundCollider = ground.AddComponent<BoxCollider>();
-		groundCollider.center = new Vector3(0f, -0.5f, 9f);
-		groundCollider.size = new Vector3(30f, 1f, 30f);
+		// Reaches past RaycastScene's 1000 units from anywhere within the camera bounds: all the camera can show.
+		groundCollider.center = new Vector3(0f, -0.5f, -5f);
+		groundCollider.size = new Vector3(2100f, 1f, 2100f);
 
 		// Spawn -> fork -> left or right branch -> exit; fast mobs take the right branch.
 		var spawn = new Waypoint(new Vector3(0f, 0f, 18f));
@@ -181,34 +182,47 @@ public static partial class Program
 
 	#region Touches
 
-	/// <summary>`tap X Y`, `press X Y`, `move X Y`, `release`: one finger at a screen point.</summary>
+	/// <summary>
+	/// `tap X Y`, `press X Y`, `move X Y`, `release`: one finger at a screen point; `press`, `move`
+	/// and `release` take a second finger's point after the first (`press X Y X2 Y2`).
+	/// </summary>
 	static void Touch(string command, string[] words)
 	{
-		Vector2 point = words.Length > 2 ? new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture)) : lastTouch;
+		Vector2[] points = words.Length > 2 ? new Vector2[(words.Length - 1) / 2] : lastTouch;
+		for (int i = 0; words.Length > 2 && i < points.Length; i++)
+		{
+			points[i] = new Vector2(float.Parse(words[2 * i + 1], CultureInfo.InvariantCulture), float.Parse(words[2 * i + 2], CultureInfo.InvariantCulture));
+		}
 		switch (command)
 		{
 			case "tap":
-				SetTouch(point, TouchPhase.Began);
-				SetTouch(point, TouchPhase.Ended);
+				SetTouch(points, TouchPhase.Began);
+				SetTouch(points, TouchPhase.Ended);
 				break;
 			case "press":
-				SetTouch(point, TouchPhase.Began);
+				SetTouch(points, TouchPhase.Began);
 				break;
 			case "move":
-				SetTouch(point, TouchPhase.Moved);
+				SetTouch(points, TouchPhase.Moved);
 				break;
 			case "release":
-				SetTouch(point, TouchPhase.Ended);
+				SetTouch(points, TouchPhase.Ended);
 				break;
 		}
 	}
 
-	static Vector2 lastTouch;
+	static Vector2[] lastTouch = { Vector2.zero };
 
-	static void SetTouch(Vector2 point, TouchPhase phase)
+	/// <summary>One touch for each point, finger 0 first.</summary>
+	static void SetTouch(Vector2[] points, TouchPhase phase)
 	{
-		lastTouch = point;
-		Engine.SetTouches(new Touch { fingerId = 0, position = point, phase = phase, tapCount = 1 });
+		lastTouch = points;
+		var touches = new Touch[points.Length];
+		for (int i = 0; i < points.Length; i++)
+		{
+			touches[i] = new Touch { fingerId = i, position = points[i], phase = phase, tapCount = 1 };
+		}
+		Engine.SetTouches(touches);
 		Engine.Step();
 	}
 

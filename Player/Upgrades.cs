@@ -1,6 +1,7 @@
-// The start's view of the upgrade and help screens: what the top one holds, printed whenever it
-// changes (the experience, the packs bought and locked, the chosen upgrade, the listed towers and
-// mobs, the attribute box).
+// The start's view of the screens: what the top one holds, printed whenever it changes (on the
+// upgrade and help screens the experience, the packs bought and locked, the chosen upgrade, the
+// listed towers and mobs, the attribute box; the level panel's number and stars, the rate
+// prompt's texts, the map's cross-promotion banner).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -43,6 +44,19 @@ public static partial class Program
 		{
 			return aPanel.PanelType + ": " + string.Join(", ", mobs.mobGrid.GetComponentsInChildren<UIHelpMobButton>().Select(b => b.labelName.text))
 				+ (mobs.buttonLeftPage.gameObject.activeSelf ? " <" : "") + (mobs.buttonRightPage.gameObject.activeSelf ? " >" : "") + DescribeBox(aPanel);
+		}
+		var level = aPanel as UILevelPanel;
+		if (level != null)
+		{
+			return aPanel.PanelType + ": level " + level.labelLevel.text + ", stars " + level.stars.Count(s => s.activeSelf);
+		}
+		if (aPanel is UIRateAppPanel)
+		{
+			return aPanel.PanelType + ": " + string.Join(" / ", aPanel.GetComponentsInChildren<UILabel>().Select(l => l.text));
+		}
+		if (aPanel is UIMapPanel)
+		{
+			return aPanel.PanelType + ": banner " + aPanel.GetComponentInChildren<UITexture>().mainTexture.name;
 		}
 		return null;
 	}

@@ -565,6 +565,7 @@ public class Mob : CachedMonoBehaviour
 	private void SpawnMobs(MobTypes aMobType, int aCount)
 	{
 		XTDDebug.Log(string.Format("{0} spawns {1} {2}", type, aCount, aMobType));
+		WaveController.MeetMob(aMobType);
 		for (int i = 0; i < aCount; i++)
 		{
 			Mob mob = PoolManager.Spawn(aMobType);

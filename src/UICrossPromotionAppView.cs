@@ -93,12 +93,8 @@ public class UICrossPromotionAppView : MonoBehaviour
 		}
 
 		string activeOnPlatform;
-		// Only the exact string "true" enables the app; this never resets appEnabled to false, so
-		// a view enabled by an earlier app stays enabled.
-		if(appInfo.TryGetValue(ActivePlatform, out activeOnPlatform) && activeOnPlatform == "true")
-		{
-			appEnabled = true;
-		}
+		// Only the exact string "true" enables the app; any other app leaves the view disabled.
+		appEnabled = appInfo.TryGetValue(ActivePlatform, out activeOnPlatform) && activeOnPlatform == "true";
 	}
 
 	public void OpenCrossPromotion()

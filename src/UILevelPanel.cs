@@ -18,13 +18,7 @@ public class UILevelPanel : UIBasePanel
 
 	public static void ShowLevel(LevelInfo aLevelInfo, UIPanelObject aTargetPanel)
 	{
-		// Without the panel the level starts at once.
 		UILevelPanel panel = UIManager.GetPanel<UILevelPanel>();
-		if (panel == null)
-		{
-			GameManager.LoadLevel(aLevelInfo);
-			return;
-		}
 		panel.levelInfo = aLevelInfo;
 		panel.ShowAbove(aTargetPanel);
 	}

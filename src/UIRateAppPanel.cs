@@ -25,12 +25,14 @@ public class UIRateAppPanel : UIBaseDialog
     {
         if (PlayerPrefs.GetInt("PLAYER_RATE_APP", 0) == 0)
         { 
-			// The dialog appears only inside the CheckConnect callback.
+			// The dialog appears only inside the CheckConnect callback, and only once it found a
+			// connection.
 			GameManager.Instance.CheckConnect(()=>
 			                                  {
-				Show(UIManager.TopPanel,false,
-				     LanguageManager.GetText("Notifications", "RateMyAppTitel"),
-				     LanguageManager.GetText("Notifications", "RateMyAppDescription"));
+				if (GameManager.HasInternetConnection)
+					Show(UIManager.TopPanel,false,
+					     LanguageManager.GetText("Notifications", "RateMyAppTitel"),
+					     LanguageManager.GetText("Notifications", "RateMyAppDescription"));
 			});
           
         }

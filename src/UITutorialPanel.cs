@@ -98,6 +98,18 @@ public class UITutorialPanel : UIBasePanel
 	}
 
 	/// <summary>
+	/// The tutorial stays shown above the HUD for the whole level: Escape goes on to the HUD
+	/// (pause) while no dialog or image tutorial is up.
+	/// </summary>
+	public override void OnEscape()
+	{
+		if (!dialog.IsShown && !tutorialAnimator.gameObject.activeSelf)
+		{
+			UIManager.GetPanel<UIHudPanel>().OnEscape();
+		}
+	}
+
+	/// <summary>
 	/// Puts the block screen in the panels' order as the action asks (by default just under the
 	/// tutorial), darkened or clear, catching the clicks below it or not.
 	/// </summary>

@@ -48,12 +48,17 @@ public class UIWinPanel : UIScorePanel
   }
 
   /// <summary>
-  /// Counted in real time: the game may be paused under the score screen.
+  /// Counted in real time: the game may be paused under the score screen. A level whose data asks
+  /// for it asks for a rating as well.
   /// </summary>
   public override void PlayAnimation()
   {
     StopAllCoroutines();
     StartCoroutine(ShowStars());
+    if (GameManager.LastLoadedLevelInfo != null && GameManager.LastLoadedLevelInfo.HasRateAppPopup)
+    {
+      UIRateAppPanel.ShowToRate();
+    }
   }
 
   #endregion

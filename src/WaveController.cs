@@ -177,25 +177,25 @@ public class WaveController
 		return false;
 	}
 
-	/// <summary>
-	/// Mob types new to the profile go into its bestiary and get a tip.
-	/// </summary>
 	private void MeetMobs(Wave aWave)
 	{
-		Profile profile = ProfileManager.CurrentProfile;
-		if (profile == null)
-		{
-			return;
-		}
-
 		foreach (WaveUnit unit in aWave.unitList)
 		{
-			if (!profile.HasMobType(unit.mobType))
-			{
-				profile.UnlockMob(unit.mobType);
-				XTDDebug.Log(string.Format("Bestiary: {0} met, {1} known", unit.mobType, profile.UnlockedMobCount));
-				UITooltipPanel.AddMobTip(unit.mobType);
-			}
+			MeetMob(unit.mobType);
+		}
+	}
+
+	/// <summary>
+	/// A mob type new to the profile goes into its bestiary and gets a tip.
+	/// </summary>
+	public static void MeetMob(MobTypes aMobType)
+	{
+		Profile profile = ProfileManager.CurrentProfile;
+		if (profile != null && !profile.HasMobType(aMobType))
+		{
+			profile.UnlockMob(aMobType);
+			XTDDebug.Log(string.Format("Bestiary: {0} met, {1} known", aMobType, profile.UnlockedMobCount));
+			UITooltipPanel.AddMobTip(aMobType);
 		}
 	}
 }

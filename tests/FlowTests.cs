@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -62,6 +63,7 @@ public class FlowTests : DataWorld
 		Assert.False(GameObject.Find("Level3").GetComponent<UIButton>().isEnabled);
 
 		Click("Level2");
+		Click("ButtonPlay");
 		Run(1.5f);
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.True(Panel<UILoadingPanel>().IsShown);
@@ -70,6 +72,46 @@ public class FlowTests : DataWorld
 		Assert.Equal("Level_2", Application.loadedLevelName);
 		Assert.True(GameManager.IsLevelStarted);
 		Assert.False(GameManager.IsLoadingLevel);
+	}
+
+	[Fact]
+	public void TheLevelPanelShowsTheStarsWonClosesAndPlaysTheLevel()
+	{
+		ProfileManager.CurrentProfile.ReceiveExperience(Level(1), 2);
+		EnterMap();
+		Click("Level1");
+		UILevelPanel levelPanel = Panel<UILevelPanel>();
+		Assert.True(levelPanel.IsShown);
+		Assert.Equal("1", levelPanel.labelLevel.text);
+		Assert.Equal(2, levelPanel.stars.Count(s => s.activeSelf));
+		Click("ButtonClose");
+		Assert.False(levelPanel.IsShown);
+		Click("Level1");
+		Program.Execute("key Escape");
+		Assert.False(levelPanel.IsShown);
+		Assert.True(Panel<UIMapPanel>().IsShown);
+
+		Click("Level2");
+		Assert.Equal(0, levelPanel.stars.Count(s => s.activeSelf));
+		Click("ButtonPlay");
+		Run(6);
+		Assert.Equal("Level_2", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void EscapeInALevelPausesPastTheTutorialAndAgainResumes()
+	{
+		Run(3);
+		Click("UIPreloaderPanel(Clone)/Background");
+		Run(6);
+		Click("ButtonContinue");
+		Run(1);
+		Program.Execute("key Escape");
+		Assert.True(Panel<UIPausePanel>().IsShown);
+		Assert.Equal(0f, Time.timeScale);
+		Program.Execute("key Escape");
+		Assert.False(Panel<UIPausePanel>().IsShown);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -90,6 +132,7 @@ public class FlowTests : DataWorld
 	{
 		EnterMap();
 		Click("Level1");
+		Click("ButtonPlay");
 		Run(6);
 		GameManager.RestartLevel();
 		Run(6);
@@ -191,6 +234,7 @@ public class FlowTests : DataWorld
 		UIOptionsPanel options = Panel<UIOptionsPanel>();
 		Assert.True(options.IsShown);
 		Assert.Equal("English", options.labelLanguage.text);
+		Assert.Equal(UIManager.Instance.uiMainFontDefault, UIManager.Instance.uiMainFontReference.replacement);
 
 		Click("ButtonLanguage");
 		Click("ButtonLanguage");

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -161,6 +162,28 @@ public class LevelTests : LevelWorld
 		Program.Execute("wait 3");
 		Assert.InRange(rig.position.x, 1.9f, 2.01f);
 		Assert.InRange(rig.position.z, -2.1f, -1.99f);
+	}
+
+	[Fact]
+	public void TwoFingersSpreadToZoomInAndPinchToZoomOutHeldAtTheCameraBounds()
+	{
+		EnterLevel();
+		Transform rig = Object.FindObjectOfType<TouchController>().transform;
+		foreach (var zoom in new[] { new { from = "500 300 700 300", to = "300 300 900 300", height = 10f }, new { from = "300 300 900 300", to = "500 300 700 300", height = 20f } })
+		{
+			Vector3 old = Camera.main.WorldToScreenPoint(Site(3).transform.position + Vector3.up);
+			Program.Execute("press " + zoom.from);
+			Program.Execute("move " + zoom.to);
+			Program.Execute("release");
+			Program.Execute("wait 3");
+			Assert.Equal(zoom.height, rig.position.y, 1);
+
+			Program.Execute(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", old.x, old.y));
+			Assert.False(UIManager.IsShown(UIPanelType.UIBuildingPanel));
+			Tap(Site(3));
+			Assert.True(UIManager.IsShown(UIPanelType.UIBuildingPanel));
+			Program.Execute("click UIBuildingPanel(Clone)/Background");
+		}
 	}
 
 	[Fact]

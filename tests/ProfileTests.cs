@@ -20,9 +20,9 @@ public class ProfileTests : DataWorld
 		return TowerManager.GetTowerAttributes(aTowerType).damageValue;
 	}
 
-	static float FlameDamage
+	static float FlameBurn
 	{
-		get { return ((FlameStrikeAttributes)SkillManager.GetSkillAttributes(SkillTypes.FlameStrike)).damage; }
+		get { return ((FlameStrikeAttributes)SkillManager.GetSkillAttributes(SkillTypes.FlameStrike)).additionalDamagePerSecond; }
 	}
 
 	[Fact]
@@ -149,7 +149,7 @@ public class ProfileTests : DataWorld
 
 		Current.UnlockSkillUpgrade(SkillTypes.FlameStrike, 1, 1);
 
-		Assert.Equal(60, FlameDamage);
+		Assert.Equal(5, FlameBurn);
 		Assert.True(Current.CanUpgradeSkill(SkillTypes.FlameStrike, 1, 2));
 		Assert.False(Current.CanUpgradeSkill(SkillTypes.FlameStrike, 2, 1));
 	}
@@ -169,7 +169,7 @@ public class ProfileTests : DataWorld
 
 		Current.ResetSkillUpgrades();
 		Assert.Equal(4, Current.ExperiencePoints);
-		Assert.Equal(50, FlameDamage);
+		Assert.Equal(0, FlameBurn);
 	}
 
 	[Fact]

@@ -101,20 +101,52 @@ public class ServicesTests : DataWorld, IDisposable
 	}
 
 	[Fact]
-	public void RateTheAppAsksOnceAndOkOpensTheStore()
+	public void ShareOnAndroidWritesTheImageAndStartsTheChooserWithTheLocalizedSubject()
 	{
-		Run(1);
-		UIRateAppPanel.ShowToRate();
-		Run(0.1f);
+		Engine.Platform = RuntimePlatform.Android;
+		Run(3);
+		NativeShare share = new GameObject("ShareButton").AddComponent<NativeShare>();
+
+		share.Share();
+		Frames(3);
+
+		Assert.True(File.Exists(Application.persistentDataPath + "/JumpnRush.png"));
+		Assert.Contains("Java: android.content.Intent.putExtra(android.content.Intent.EXTRA_SUBJECT, Share your video)", Engine.Log);
+		Assert.Contains("Java: com.unity3d.player.UnityPlayer.currentActivity.startActivity(android.content.Intent.createChooser)", Engine.Log);
+	}
+
+	/// <summary>Plays Level_2, whose data asks for a rating, to its win.</summary>
+	static void WinLevel2()
+	{
+		GameManager.LoadLevel(Level(2));
+		Run(6);
+		GameManager.WinGame(10, 3);
+		Run(0.5f);
+	}
+
+	[Fact]
+	public void AWinOfALevelThatAsksForARatingShowsItWhenConnectedCancelAsksAgainAndOkOpensTheStoreOnce()
+	{
+		Run(3);
+		WinLevel2();
+		Assert.False(GameManager.HasInternetConnection);
+		Assert.False(UIManager.IsShown(UIPanelType.UIRateAppPanel));
+
+		StartWithBundles(Publish(2));
+		Run(3);
+		WinLevel2();
 		Assert.True(UIManager.GetPanel<UIRateAppPanel>().IsShown);
 		Assert.Equal("Rate the game", GameObject.Find("UIRateAppPanel(Clone)/LabelTitle").GetComponent<UILabel>().text);
+		Click("UIRateAppPanel(Clone)/ButtonCancel");
+		Assert.False(UIManager.GetPanel<UIRateAppPanel>().IsShown);
+		Assert.Empty(Engine.OpenedURLs);
 
+		WinLevel2();
 		Click("UIRateAppPanel(Clone)/ButtonOk");
 		Assert.False(UIManager.GetPanel<UIRateAppPanel>().IsShown);
 		Assert.Equal("market://details?id=" + ConstantManager.androidAppId, Engine.OpenedURLs.Single());
 
-		UIRateAppPanel.ShowToRate();
-		Run(0.1f);
+		WinLevel2();
 		Assert.False(UIManager.GetPanel<UIRateAppPanel>().IsShown);
 	}
 
@@ -136,20 +168,25 @@ public class ServicesTests : DataWorld, IDisposable
 	}
 
 	[Fact]
-	public void CrossPromotionBannerShowsAnAppForThisPlatformChangesAfterItsTimeAndOpensItsUrl()
+	public void TheMapsBannerShowsEachAppInTurnAndAClickOpensTheUrlOfOnlyThoseOfferedHere()
 	{
-		Run(1);
-		var view = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/UICrossPromotionView"));
-		var banner = view.GetComponentInChildren<UITexture>();
-		string first = banner.mainTexture.name;
-		Assert.StartsWith("wide_", first);
-
-		Click("UICrossPromotionView(Clone)/Banner");
-		Assert.Equal("http://127.0.0.1:8080/apps/" + first.Substring(5), Engine.OpenedURLs.Single());
-
-		Thread.Sleep(1100);
-		Run(1.1f);
-		Assert.NotEqual(first, banner.mainTexture.name);
+		ProfileManager.CurrentProfile.SetLastPassedLevel(Level(1));
+		Run(3);
+		Click("UIPreloaderPanel(Clone)/Background");
+		Run(3);
+		var banner = GameObject.Find("UIMapPanel(Clone)/CrossPromotion/Banner").GetComponent<UITexture>();
+		var shown = new System.Collections.Generic.List<string>();
+		for (int i = 0; i < 4; i++)
+		{
+			string app = banner.mainTexture.name.Substring("wide_".Length);
+			shown.Add(app);
+			Engine.OpenedURLs.Clear();
+			Click("UIMapPanel(Clone)/CrossPromotion/Banner");
+			Assert.Equal(app == "Islands" ? new string[0] : new[] { "http://127.0.0.1:8080/apps/" + app }, Engine.OpenedURLs);
+			Thread.Sleep(1100);
+			Run(1.1f);
+		}
+		Assert.Equal(new[] { "Castles", "Islands", "Rockets" }, shown.Distinct().OrderBy(a => a));
 
 		Engine.Platform = RuntimePlatform.Android;
 		Assert.Equal(2, PromotionManager.Instance.AvailableCount);
@@ -228,21 +265,6 @@ public class ServicesTests : DataWorld, IDisposable
 		Assert.False(message.IsShown);
 		Assert.False(BundleManager.IsAllBundlesCached);
 		Assert.Equal("Continue", UIManager.GetPanel<UIPreloaderPanel>().labelState.text);
-	}
-
-	[Fact]
-	public void CancelClosesTheRatingAndItIsAskedAgain()
-	{
-		Run(1);
-		UIRateAppPanel.ShowToRate();
-		Run(0.1f);
-		Click("UIRateAppPanel(Clone)/ButtonCancel");
-		Assert.False(UIManager.GetPanel<UIRateAppPanel>().IsShown);
-		Assert.Empty(Engine.OpenedURLs);
-
-		UIRateAppPanel.ShowToRate();
-		Run(0.1f);
-		Assert.True(UIManager.GetPanel<UIRateAppPanel>().IsShown);
 	}
 
 	#endregion

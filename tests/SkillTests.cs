@@ -47,7 +47,7 @@ public class SkillTests : LevelWorld
 	[Fact]
 	public void FlameStrikeAimedOnGroundOrTrackHitsTheRadiusAndCoolsDown()
 	{
-		ProfileManager.CurrentProfile.UnlockSkillUpgrade(SkillTypes.FlameStrike, 2, 2);
+		ProfileManager.CurrentProfile.UnlockSkillUpgrade(SkillTypes.FlameStrike, 1, 1);
 		EnterLevel(2);
 		Assert.Null(GameObject.Find("ButtonMine"));
 		Mob inside = Spawn(MobTypes.Monster_Normal_M, new Vector3(0f, 0f, 14f));
@@ -72,6 +72,36 @@ public class SkillTests : LevelWorld
 		Program.Execute("wait 13");
 		Program.Execute("click ButtonFlameStrike");
 		Assert.True(button.IsActive);
+	}
+
+	[Fact]
+	public void TheBurnBoughtAfterWinningLevel1BurnsTheMobsAFlameStrikeHitsOnLevel2()
+	{
+		EnterLevel();
+		GameManager.WinGame(10, 3);
+		Program.Execute("click ButtonUpgrades");
+		Program.Execute("click ButtonSwitch");
+		Program.Execute("click FlameStrike/Grid/Pack1");
+		Program.Execute("click ButtonBuy");
+		EnterLevel(2);
+		Mob mob = Spawn(MobTypes.Monster_Normal_M, new Vector3(0f, 0f, 12.5f));
+		Cast(SkillTypes.FlameStrike, OnGround, OnTrack);
+		Program.Execute("wait 1.5");
+		foreach (float health in new[] { 50f, 45f, 40f, 35f, 35f })
+		{
+			Assert.Equal(health, mob.Health);
+			Program.Execute("wait 1");
+		}
+	}
+
+	[Fact]
+	public void AMobTypeASummonerBringsInIsMetWithItsTip()
+	{
+		EnterLevel(2);
+		Spawn(MobTypes.Monster_Summoner, new Vector3(-12f, 0f, -20f));
+		Program.Execute("wait 3.5");
+		Assert.NotNull(GameObject.Find("MobTipMonster_Fodder_XS"));
+		Assert.True(ProfileManager.CurrentProfile.HasMobType(MobTypes.Monster_Fodder_XS));
 	}
 
 	[Fact]

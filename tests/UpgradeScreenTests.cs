@@ -71,7 +71,7 @@ public class UpgradeScreenTests : DataWorld
 		Program.Execute("click ButtonSkillUpgrades");
 		Buy("FlameStrike/Grid/Pack1");
 		Assert.Equal(0, Current.ExperiencePoints);
-		Assert.Equal(60f, ((FlameStrikeAttributes)SkillManager.GetSkillAttributes(SkillTypes.FlameStrike)).damage);
+		Assert.Equal(5f, ((FlameStrikeAttributes)SkillManager.GetSkillAttributes(SkillTypes.FlameStrike)).additionalDamagePerSecond);
 
 		Program.Execute("click ButtonSwitch");
 		Assert.True(UIManager.GetPanel<UIUpgradeTowerPanel>().IsShown);
@@ -86,6 +86,7 @@ public class UpgradeScreenTests : DataWorld
 	public void UpgradesOpenFromTheWinPanelAndGoBackToIt()
 	{
 		Program.Execute("click Level2");
+		Program.Execute("click ButtonPlay");
 		Program.Execute("wait 6");
 		GameManager.WinGame(10, 3);
 		UIWinPanel win = UIManager.GetPanel<UIWinPanel>();
