@@ -25,14 +25,12 @@ public class UIRateAppPanel : UIBaseDialog
     {
         if (PlayerPrefs.GetInt("PLAYER_RATE_APP", 0) == 0)
         { 
-			// The dialog appears only inside the CheckConnect callback, and only once it found a
-			// connection.
+			// The dialog appears only inside the CheckConnect callback.
 			GameManager.Instance.CheckConnect(()=>
 			                                  {
-				if (GameManager.HasInternetConnection)
-					Show(UIManager.TopPanel,false,
-					     LanguageManager.GetText("Notifications", "RateMyAppTitel"),
-					     LanguageManager.GetText("Notifications", "RateMyAppDescription"));
+				Show(UIManager.TopPanel,false,
+				     LanguageManager.GetText("Notifications", "RateMyAppTitel"),
+				     LanguageManager.GetText("Notifications", "RateMyAppDescription"));
 			});
           
         }

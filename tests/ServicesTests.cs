@@ -125,16 +125,11 @@ public class ServicesTests : DataWorld, IDisposable
 	}
 
 	[Fact]
-	public void AWinOfALevelThatAsksForARatingShowsItWhenConnectedCancelAsksAgainAndOkOpensTheStoreOnce()
+	public void AWinOfALevelThatAsksForARatingShowsItEvenUnconnectedCancelAsksAgainAndOkOpensTheStoreOnce()
 	{
 		Run(3);
 		WinLevel2();
 		Assert.False(GameManager.HasInternetConnection);
-		Assert.False(UIManager.IsShown(UIPanelType.UIRateAppPanel));
-
-		StartWithBundles(Publish(2));
-		Run(3);
-		WinLevel2();
 		Assert.True(UIManager.GetPanel<UIRateAppPanel>().IsShown);
 		Assert.Equal("Rate the game", GameObject.Find("UIRateAppPanel(Clone)/LabelTitle").GetComponent<UILabel>().text);
 		Click("UIRateAppPanel(Clone)/ButtonCancel");
