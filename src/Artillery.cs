@@ -98,7 +98,7 @@ public class Artillery : BaseTower
       Quaternion.Euler (Vector3.Scale (Quaternion.LookRotation (position - cannon.position).eulerAngles, Vector3.right));
     cannon.localRotation = Quaternion.RotateTowards (cannon.localRotation, cannonRotation,
       cannonAimRotateRate * Time.deltaTime);
-    isCannonAimed = Mathf.Abs (cannon.localRotation.x - cannonRotation.x) <= aimAngleEpsilon;
+    isCannonAimed = Mathf.Abs (cannon.localRotation.eulerAngles.x - cannonRotation.eulerAngles.x) <= aimAngleEpsilon;
     if (isCannonAimed)
     {
       cannon.localRotation = cannonRotation;

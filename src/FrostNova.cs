@@ -52,10 +52,12 @@ public class FrostNova : BaseSkill {
         // Particle effect
         Effect onHitEffect = PoolManager.Spawn(onHitEffectType);
         // The effect is sized from the radius: start size is the diameter, scale is the radius on
-        // each axis.
-        onHitEffect.StartSize = attributes.radius * 2;
-        onHitEffect.transform.localScale = new Vector3(attributes.radius, attributes.radius, attributes.radius);
-        onHitEffect.transform.position = this.transform.position;
+        // each axis. With no on-hit effect in the pool, the mobs are still frozen.
+        if (onHitEffect != null) {
+            onHitEffect.StartSize = attributes.radius * 2;
+            onHitEffect.transform.localScale = new Vector3(attributes.radius, attributes.radius, attributes.radius);
+            onHitEffect.transform.position = this.transform.position;
+        }
 
         // Shaking camera
         GameCamera.Shake(10);

@@ -488,6 +488,7 @@ public class GameManager : MonoSingleton<GameManager> {
         // does not ignore that menu load.
         isLoadingMainMenu = true;
         isLevelStarted = false;
+        isLoadingLevel = false;
         UnloadResources();
         Application.LoadLevel(MAIN_MENU_SCENE_NAME);
     }
@@ -658,6 +659,7 @@ public class GameManager : MonoSingleton<GameManager> {
 
         // Set after the Begin notification. The loading panel is destroyed on both load paths.
         isLevelStarted = true;
+        isLoadingLevel = false;
         UIManager.DestroyPanel(LoadingPanel);
     }
 

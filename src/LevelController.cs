@@ -75,7 +75,7 @@ public class LevelController : MonoBehaviour {
         GameManager.UpdateProfile();
     }
 
-    void Destroy() {
+    void OnDestroy() {
         GlobalManager.currentLevelController = null;
     }
 

@@ -56,7 +56,7 @@ public class LevelInfo
             this.mapPosition = aLevelInfo.MapPosition;
             this.StartCost = aLevelInfo.StartCost;
             this.restartCost = aLevelInfo.restartCost;
-            this.RewardGems = aLevelInfo.gems;
+            this.RewardGems = aLevelInfo.RewardGems;
             this.hasFacebookButton = aLevelInfo.hasFacebookButton;
             this.hasRateAppPopup = aLevelInfo.hasRateAppPopup;
             this.isBonus = aLevelInfo.isBonus;

@@ -159,13 +159,13 @@ public class MobAttributes
     private void ReadAttributesFromXML(XmlNode anAttributesNode)
     {
         // The first five attributes are required: a missing one throws, and the catch in
-        // ReadFromXML handles it. Numbers are parsed with the current culture, and
-        // WriteAttributesToXml formats them the same way.
-        lifePoints   = float.Parse(((XmlNode)anAttributesNode.Attributes["lifePoints"]).Value);
+        // ReadFromXML handles it. Fractions are parsed with the invariant culture, the form of the
+        // data files, whatever the machine's locale.
+        lifePoints   = float.Parse(((XmlNode)anAttributesNode.Attributes["lifePoints"]).Value, System.Globalization.CultureInfo.InvariantCulture);
         loot         = int.Parse(((XmlNode)anAttributesNode.Attributes["loot"]).Value);
         armorType    = (ArmorTypes)System.Enum.Parse(typeof(ArmorTypes), ((XmlNode)anAttributesNode.Attributes["armorType"]).Value);
-        armorValue   = float.Parse(((XmlNode)anAttributesNode.Attributes["armorValue"]).Value);
-        movingSpeed  = float.Parse(((XmlNode)anAttributesNode.Attributes["movingSpeed"]).Value);
+        armorValue   = float.Parse(((XmlNode)anAttributesNode.Attributes["armorValue"]).Value, System.Globalization.CultureInfo.InvariantCulture);
+        movingSpeed  = float.Parse(((XmlNode)anAttributesNode.Attributes["movingSpeed"]).Value, System.Globalization.CultureInfo.InvariantCulture);
         // isLowPriority is optional and defaults to false.
         isLowPriority = anAttributesNode.GetBoolAttributeValue("isLowPriority",false);
     }

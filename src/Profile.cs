@@ -57,17 +57,18 @@ public class Profile : IComparable<Profile> {
     #region Properties
     /// <summary>
     /// Builds Android Java objects on every read, so it needs an Android player at runtime and
-    /// repeats the lookups on each access.
+    /// repeats the lookups on each access; the objects are disposed after each read.
     /// </summary>
     public string UserUID {
         get {
-            AndroidJavaClass adIdClass = new AndroidJavaClass("com.google.android.gms.ads.identifier.AdvertisingIdClient");
-            AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject unityActivity = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaObject adInfoObject = adIdClass.CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", unityActivity);
-            string id = adInfoObject.Call<string>("getId");
+            using (AndroidJavaClass adIdClass = new AndroidJavaClass("com.google.android.gms.ads.identifier.AdvertisingIdClient"))
+            using (AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (AndroidJavaObject unityActivity = unityClass.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject adInfoObject = adIdClass.CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", unityActivity)) {
+                string id = adInfoObject.Call<string>("getId");
 
-            return id;
+                return id;
+            }
         }
     }
 
@@ -538,7 +539,7 @@ public class Profile : IComparable<Profile> {
     /// <summary>
     /// Zeroes the recorded score for one level so its experience can be earned again, and clears
     /// all progress. Afterwards SetLastPassedLevel accepts any level, because the stored value is
-    /// null.
+    /// the new profile's level 0 of the first region.
     /// </summary>
     public void ResetPassedLevels(LevelInfo aLevelInfo) {
         if (experienceDictionary.ContainsKey(aLevelInfo.Region) &&
@@ -547,7 +548,7 @@ public class Profile : IComparable<Profile> {
             experienceDictionary[aLevelInfo.Region][aLevelInfo.Level] = 0;
         }
 
-        lastPassedLevelInfo = null;
+        lastPassedLevelInfo = new LevelInfo(RegionManager.GetFirstRegionType(), 0, 0, string.Empty, Vector2.zero, 1, 1, 1, false, false, false);
     }
 
     public void SetLastPlayedLevel(LevelInfo aLevelInfo) {
@@ -716,9 +717,8 @@ public class Profile : IComparable<Profile> {
         // If both profiles have same num of levels passed we compare by gained experience points, because it takes
         // account of played time
         if (result == 0) {
-            // Reads the plain serialized field, which only matches the obscured total after
-            // serialization or load.
-            result = Mathf.Clamp(totalGainedExperiencePoints - other.totalGainedExperiencePoints, -1, 1);
+            // Reads the obscured totals, which hold the experience gained during play.
+            result = Mathf.Clamp(TotalGainedExperiencePoints - other.TotalGainedExperiencePoints, -1, 1);
         }
 
         return result;

@@ -150,9 +150,9 @@ public static class RegionManager
     public static RegionTypes GetNextRegionType(RegionTypes aPrevRegionType)
     {
         int index = GetOrderIndexOf(aPrevRegionType) + 1;
-        // The last region returns itself. Callers detect the end by comparing the result with the
-        // argument.
-        return index < regionsOrderList.Count ? regionsOrderList[index] : aPrevRegionType;
+        // The last region, or one missing from the order list (int.MaxValue wraps below zero),
+        // returns itself. Callers detect the end by comparing the result with the argument.
+        return index > 0 && index < regionsOrderList.Count ? regionsOrderList[index] : aPrevRegionType;
     }
 
     public static RegionTypes GetFirstRegionType()

@@ -67,7 +67,7 @@ public class SwapTarget : GameHelper
             HOTween.To(swapHighlighterLocked, tweenScaleDuration, new TweenParms().Prop("localScale", tweenScale, false).
                 Loops(-1, LoopType.Yoyo).Ease(easeScaleType).UpdateType(UpdateType.TimeScaleIndependentUpdate));
         }
-        else if (swapHighlighterLocked.gameObject.activeSelf)
+        else if (swapHighlighterLocked.gameObject.activeSelf || !swapHighlighter.gameObject.activeSelf)
         {
             swapHighlighter.gameObject.SetActive(true);
             swapHighlighterLocked.gameObject.SetActive(false);

@@ -384,16 +384,16 @@ public class TouchController : MonoSingleton<TouchController>
 	{
 		if (this.IsTouchReleased)
 		{
+			// The pressed object gets its release when, and only when, it got the press, whatever
+			// the mode became meanwhile.
+			if (this.onPressMode == TouchController.Mode.World || this.onPressMode == TouchController.Mode.Building)
+			{
+				this.WorldPressEvent(false);
+			}
 			switch (this.currentMode)
 			{
-			case TouchController.Mode.World:
-				this.WorldPressEvent(false);
-				break;
 			case TouchController.Mode.Skill:
 				this.SelectSkill(false);
-				break;
-			case TouchController.Mode.Building:
-				this.WorldPressEvent(false);
 				break;
 			case TouchController.Mode.UI:
 				this.SelectUI(false);
@@ -633,7 +633,11 @@ public class TouchController : MonoSingleton<TouchController>
 		}
 		float distanceToCameraMiddlePointOnLocation = this.GetDistanceToCameraMiddlePointOnLocation(this.cachedTransform.position);
 		// Scales zoom by how far the pinch point is compared to the screen centre; if the centre
-		// ray misses the field the divisor is 0 and the ratio becomes infinite or NaN.
+		// ray misses the field there is no such distance and the pinch does nothing.
+		if (distanceToCameraMiddlePointOnLocation == 0f)
+		{
+			return;
+		}
 		float num = Vector3.Distance(raycastHit.point, base.transform.position) / distanceToCameraMiddlePointOnLocation;
 		Vector3 normalized;
 		if (aZoomDelta < 0f)

@@ -45,7 +45,7 @@ public class WaveEvent : GameEvent
 
     public override string ToString()
     {
-        return anyNumber ? string.Format("{0} State={1} Number={2}", new object[] { base.ToString(), stateType, number }) : string.Format("{0} State={1}", base.ToString(), stateType);
+        return !anyNumber ? string.Format("{0} State={1} Number={2}", new object[] { base.ToString(), stateType, number }) : string.Format("{0} State={1}", base.ToString(), stateType);
     }
 
     protected override bool EqualsTo(GameEvent aGameEvent)

@@ -115,9 +115,9 @@ public static class XmlExtensions
 		{
 			if (aNode.Attributes != null)
 			{
-				// float.Parse uses the current culture, so on a comma-decimal locale "1.5" fails
-				// and yields the default.
-				resValue = float.Parse(aNode.Attributes[anAttributeName].Value);
+				// Parsed with the invariant culture, so "1.5" reads the same on a comma-decimal
+				// locale.
+				resValue = float.Parse(aNode.Attributes[anAttributeName].Value, System.Globalization.CultureInfo.InvariantCulture);
 			}
 		}
 		catch(Exception e)

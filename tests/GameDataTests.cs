@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -12,6 +13,7 @@ public class GameDataTests : DataWorld
 		Assert.Equal(3, RegionManager.GetLevelCount(RegionTypes.Forest));
 		Assert.Equal("Level_2", RegionManager.GetNextLevelInfo(Level(1)).Scene);
 		Assert.Equal("Level_3", RegionManager.GetSceneName(RegionTypes.Forest, 3));
+		Assert.Equal(RegionTypes.Swamp, RegionManager.GetNextRegionType(RegionTypes.Swamp));
 		Assert.True(RegionManager.HasLevel("Level_2"));
 		Assert.Equal(150, MobManager.GetMobAttributes(MobTypes.Monster_Armor_Red_M).lifePoints);
 		Assert.Equal(20, TowerManager.GetTowerAttributes(TowerTypes.Tower_Green_L1).damageValue);
@@ -26,10 +28,15 @@ public class GameDataTests : DataWorld
 		TowerManager.GetTowerAttributes(TowerTypes.Tower_Red_L1).damageValue = 999;
 		MobManager.RemoveMobAttributes(MobTypes.Monster_Normal_M);
 
+		// The same files read the same on a comma-decimal locale.
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		GameManager.UpdateManagers();
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
 		Assert.Equal(10, TowerManager.GetTowerAttributes(TowerTypes.Tower_Red_L1).damageValue);
 		Assert.True(MobManager.HasMobAttributes(MobTypes.Monster_Normal_M));
+		Assert.Equal(0.8f, MobManager.GetMobAttributes(MobTypes.Monster_Armor_Red_M).movingSpeed);
+		Assert.Equal(3.5f, TowerManager.GetTowerAttributes(TowerTypes.Tower_Red_L2).attackRange);
 	}
 
 	[Fact]

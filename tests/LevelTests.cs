@@ -61,11 +61,18 @@ public class LevelTests : LevelWorld
 		Assert.True(first.Health < 100f - 20f && second.Health < 100f - 10f);
 		Assert.True(first.HasBuff(BuffTypes.Burning) && second.HasBuff(BuffTypes.Burning));
 
+		for (int i = 0; i < 200 && Object.FindObjectOfType<Projectile>() == null; i++)
+		{
+			Engine.Step();
+		}
 		int gold = Level.gold;
 		first.ReceiveDamage(1000f);
 		Assert.True(first.IsDead);
 		Assert.DoesNotContain(first, Level.mobList);
 		Assert.Equal(gold + 10, (int)Level.gold);
+		// The ball in flight at the dead mob lands and goes back to the pool.
+		Program.Execute("wait 1");
+		Assert.Null(Object.FindObjectOfType<Projectile>());
 	}
 
 	[Theory]

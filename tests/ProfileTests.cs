@@ -69,6 +69,7 @@ public class ProfileTests : DataWorld
 		Assert.Equal(3, Current.TotalGainedExperiencePoints);
 		Assert.Equal("Level_3", Current.CurrentLevelInfo.Scene);
 		Assert.Equal("Level_2", Current.LastPlayedLevelInfo.Scene);
+		Assert.Equal(Level(2).RewardGems, Current.LastPlayedLevelInfo.RewardGems);
 		Assert.True(Current.HasTowerUpgrade(TowerUpgradeTypes.ArrowTower, 1, 1));
 		Assert.Equal(15, Damage(TowerTypes.Tower_Red_L1));
 		Assert.True(Current.HasMobType(MobTypes.Monster_Fast_S));
@@ -117,6 +118,11 @@ public class ProfileTests : DataWorld
 		Assert.True(Current.HasTower(TowerTypes.Tower_Red_L2));
 		Assert.True(Current.HasSkill(SkillTypes.FrostNova));
 		Assert.False(Current.HasSkill(SkillTypes.Mine));
+
+		Current.ResetPassedLevels(Level(1));
+		Current.Update();
+		Assert.False(Current.HasSkill(SkillTypes.FlameStrike));
+		Assert.Equal(0, Current.CompareTo(new Profile()));
 	}
 
 	[Fact]

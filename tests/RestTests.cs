@@ -91,6 +91,12 @@ public class RestTests : DataWorld
 		int gold = level.gold, health = level.Health;
 		GameObject pickup = Object.FindObjectOfType<PickableObject>().gameObject;
 		Vector3 point = Camera.main.WorldToScreenPoint(pickup.transform.position);
+		// A press while paused, released after resuming, is no tap on the pickup.
+		Program.Execute("click ButtonPause");
+		Program.Execute(string.Format(CultureInfo.InvariantCulture, "press {0} {1}", point.x, point.y));
+		Program.Execute("click ButtonClose");
+		Program.Execute("release");
+		Assert.True(pickup.activeSelf);
 
 		Program.Execute(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", point.x, point.y));
 

@@ -105,12 +105,14 @@ public class SkillTests : LevelWorld
 	}
 
 	[Fact]
-	public void FrostNovaFreezesTheMobsInTheRadiusButNotTheUnfreezable()
+	public void FrostNovaFreezesTheMobsInTheRadiusButNotTheUnfreezableEvenWithNoSplashEffect()
 	{
 		EnterLevel(2);
 		Mob frozen = Spawn(MobTypes.Monster_Normal_M, new Vector3(0f, 0f, 14f));
 		Mob unfreezable = Spawn(MobTypes.Monster_Armor_Green_M, new Vector3(0f, 0f, 14.5f));
 		Cast(SkillTypes.FrostNova, OnTrack, OnTrack);
+		// An on-hit effect that the content does not hold: the pool gives none.
+		Object.FindObjectOfType<FrostNova>().onHitEffectType = EffectTypes.IceMissile2Splash;
 		Program.Execute("wait 1.1");
 		Vector3 position = frozen.transform.position;
 
@@ -118,6 +120,7 @@ public class SkillTests : LevelWorld
 		Assert.True(frozen.HasBuff(BuffTypes.Freezing));
 		Assert.Equal(position, frozen.transform.position);
 		Assert.False(unfreezable.HasBuff(BuffTypes.Freezing));
+		Assert.Null(Object.FindObjectOfType<FrostNova>());
 	}
 
 	[Fact]
@@ -150,8 +153,15 @@ public class SkillTests : LevelWorld
 		BaseTower cannon = Build(1, 1);
 		Vector3 arrowPosition = arrow.transform.position;
 		ConstructionSite arrowSite = arrow.ConstructionSite;
+		// Targets whose rings both start hidden show the ring they are initialised with.
+		Transform rings = ResourcesManager.GetPrefab(GameHelperTypes.SwapTarget).transform;
+		rings.Find("HighlighterLocked").gameObject.SetActive(false);
+		rings.Find("Highlighter").gameObject.SetActive(false);
 
 		Program.Execute("click ButtonSwapPosition");
+		Assert.All(Object.FindObjectsOfType<SwapTarget>(), t => Assert.True(t.swapHighlighter.gameObject.activeSelf));
+		rings.Find("HighlighterLocked").gameObject.SetActive(true);
+		rings.Find("Highlighter").gameObject.SetActive(true);
 		Touch("tap", arrowPosition + Vector3.up);
 		Touch("tap", cannon.transform.position + Vector3.up);
 
