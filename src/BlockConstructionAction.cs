@@ -18,9 +18,7 @@ public class BlockConstructionAction : GameAction
 
     protected override void Action()
     {
-        // Does nothing when the location has no construction sites, even if resource fields or
-        // sealings are targeted.
-        if (GlobalManager.currentLocation != null && GlobalManager.currentLocation.constructionSiteList.Count > 0)
+        if (GlobalManager.currentLocation != null)
         {
             List<InteractiveObject> interactiveObjectList = new List<InteractiveObject>();
             switch (constructionType)

@@ -14,6 +14,7 @@ public class Blur : PostEffectsBase
     private Shader blurShader;
     internal Material currentRenderTextureMaterial;
     internal RenderTexture currentRenderTexture;
+    private bool isRenderingSnapshot;
     [SerializeField, Range(0, 2)] 
     private int downsample = 1;
 	
@@ -74,7 +75,7 @@ public class Blur : PostEffectsBase
         }
         if (currentRenderTextureMaterial != null)
         {
-            Destroy(currentRenderTextureMaterial);
+            DestroyImmediate(currentRenderTextureMaterial);
             currentRenderTextureMaterial = null;
         }
     }
@@ -106,12 +107,17 @@ public class Blur : PostEffectsBase
     {
         RenderTexture lRenderTextureSource = new RenderTexture(Screen.width, Screen.height, 24);
         blurCamera.targetTexture = lRenderTextureSource;
+        // On this effect's own camera the render runs OnRenderImage, which lets the snapshot pass
+        // unblurred: it is blurred once, below.
+        isRenderingSnapshot = true;
         blurCamera.Render();
+        isRenderingSnapshot = false;
         // The camera goes back to rendering on screen after the one offscreen render.
         blurCamera.targetTexture = null;
 		
         if( !CheckResources())
 		{
+			DestroyImmediate (lRenderTextureSource);
 			return null;
 		}
 		
@@ -165,6 +171,7 @@ public class Blur : PostEffectsBase
 		}
 		lRenderTextureSource.DiscardContents ();
 		lRenderTextureSource.Release ();
+		DestroyImmediate (lRenderTextureSource);
 		
 		return finalRenderTexture;
     }
@@ -179,7 +186,7 @@ public class Blur : PostEffectsBase
             currentRenderTexture = null;
         }
 
-        if( !CheckResources() )
+        if( isRenderingSnapshot || !CheckResources() )
 		{
 			Graphics.Blit (aSourceRenderTexture, aDestinationRenderTexture);
 			return;

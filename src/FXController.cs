@@ -22,10 +22,9 @@ public class FXController : CachedMonoBehaviour
     private GameObject ash;
 
     /// <summary>
-    /// Starts false, so all effects stay in their scene state until the first frame where CameraFX
-    /// is true.
+    /// Starts unset, so the first frame applies CameraFX to all effects whatever their scene state.
     /// </summary>
-    private bool fXEnabled = false;
+    private bool? fXEnabled = null;
 
     public bool SnowState
     {
@@ -92,14 +91,15 @@ public class FXController : CachedMonoBehaviour
     }
 
     /// <summary>
-    /// Polls the setting each frame and touches allEffects only when the value changes.
+    /// Polls the setting each frame and touches allEffects on the first frame and when the value
+    /// changes.
     /// </summary>
     private void Update()
     {
         if (MainSettings.CameraFX != fXEnabled)
         {
             fXEnabled = MainSettings.CameraFX;
-            this.allEffects.SetActive(fXEnabled);
+            this.allEffects.SetActive(fXEnabled.Value);
         }
     }
 }

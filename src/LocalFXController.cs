@@ -4,13 +4,13 @@ public class LocalFXController : CachedMonoBehaviour {
     [SerializeField]
     private GameObject effectObject;
 
-    private bool fXEnabled;
+    private bool? fXEnabled;
 
     void Update() {
-        // Acts only on changes. If CameraFX is off at start, the object keeps its scene state.
+        // Acts on the first frame, whatever the object's scene state, then only on changes.
         if (MainSettings.CameraFX != fXEnabled) {
             fXEnabled = MainSettings.CameraFX;
-            effectObject.SetActive(fXEnabled);
+            effectObject.SetActive(fXEnabled.Value);
         }
     }
 }

@@ -70,8 +70,8 @@ public class TowerPointer : GameHelper
                 }
             }
         }
-        // The index has to be above 0 and below the site count to be used.
-        if (aConstruction == null && aShowGameHelperAction.constructionIndex > 0 && aShowGameHelperAction.constructionIndex < GlobalManager.currentLocation.constructionSiteList.Count)
+        // The index has to be 0 or above and below the site count to be used.
+        if (aConstruction == null && aShowGameHelperAction.constructionIndex >= 0 && aShowGameHelperAction.constructionIndex < GlobalManager.currentLocation.constructionSiteList.Count)
         {
             aConstruction = GlobalManager.currentLocation.constructionSiteList[aShowGameHelperAction.constructionIndex];
         }

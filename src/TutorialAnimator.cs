@@ -97,6 +97,7 @@ public class TutorialAnimator : MonoBehaviour
         {
             startTime = Time.time;
             currentIndex = 0;
+            nextIndex = 0;
             switchContent();
 
             cachedGameObject.SetActive(true);
@@ -146,6 +147,7 @@ public class TutorialAnimator : MonoBehaviour
         isFading = false;
         isFadingOut = false;
         targetAlpha = 0.0f;
+        callback = null;
     }
 
     private void LateUpdate()

@@ -75,9 +75,9 @@ public class UIAttributeBox : LocalizedObject
         if (label != null)
         {
             label.ShowAsAttribute(aDots);
-            label.Set(aText, aValue, aType);
             // This width overrides the header-based width set in GetLabel.
             label.widget.width = labelWidth;
+            label.Set(aText, aValue, aType);
             CorrectLayout(label);
         }
     }

@@ -138,9 +138,9 @@ public class UIAttributeLabel : LocalizedObject
 
     public void ShowAsAttribute(bool showDots = false)
     {
-        // The mode is set once; later calls with a different showDots value change nothing, and
-        // ShowAsOneLabel does not clear this flag.
-        if (shownAsAttribute)
+        // Once the mode is set, only a call that changes the dots does anything; ShowAsOneLabel
+        // does not clear this flag.
+        if (shownAsAttribute && labelCenter.cachedGameObject.activeSelf == showDots)
         {
             return;
         }

@@ -7,20 +7,19 @@ public static class UIGridExtension
 	{
 		int maxPerLine = grid.maxPerLine;
 		float cellSize = (grid.arrangement != UIGrid.Arrangement.Horizontal) ? grid.cellHeight : grid.cellWidth;
-		// Zero per line or one full line gives no shift.
-		if (maxPerLine != 0 && maxPerLine < listCount)
+		// Zero per line gives no shift.
+		if (maxPerLine != 0)
 		{
 			int remaining = listCount - index;
-			int parityAdjust = Math.Abs(listCount % 2 - 1);
 			bool exceedsLine = listCount > maxPerLine;
 			bool beyondFirstLine = index + 1 > maxPerLine;
-			bool inLastLine = remaining + parityAdjust < maxPerLine;
+			bool inLastLine = remaining <= (listCount - 1) % maxPerLine + 1;
 			bool shouldOffset = (exceedsLine && beyondFirstLine && inLastLine) || !exceedsLine;
 			if (shouldOffset)
 			{
 				// Shift by half the last line's empty slots: 6 items at 4 per line leave 2 empty,
-				// a one-cell shift.
-				float emptySlots = (float)(maxPerLine - listCount % maxPerLine) * 0.5f;
+				// a one-cell shift; a full last line leaves none.
+				float emptySlots = (float)((maxPerLine - listCount % maxPerLine) % maxPerLine) * 0.5f;
 				return cellSize * emptySlots;
 			}
 		}

@@ -853,7 +853,7 @@ public class UIManager : MonoSingleton<UIManager> {
 			case UIElement.UpgradeSkillSwitchButton:
 			case UIElement.SkillUpgradesButton :
 			{
-				UIUpgradeTowerPanel panel = GetPanel<UIUpgradeTowerPanel>();
+				UIUpgradeSkillPanel panel = GetPanel<UIUpgradeSkillPanel>();
 				if (panel != null) {
 					element = panel.buttonSwitch != null ? panel.buttonSwitch.gameObject : null;
 				}

@@ -79,10 +79,11 @@ public class EventTests : LevelWorld, System.IDisposable
 	public void EachActionKindDoesItsWorkWhenItsEventComes()
 	{
 		var wave = new GUIElementEvent(EventListener.Types.WaveButton, EventListener.Events.OnClick);
-		Add(new MultiAction { uniqueKey = "All", eventsList = On(wave), gameActionKeyList = new List<string> { "Gold", "Life", "Sites", "Screen", "Pause", "Speed", "Waves", "Stop" } },
+		Add(new MultiAction { uniqueKey = "All", eventsList = On(wave), gameActionKeyList = new List<string> { "Gold", "Life", "Sites", "Pointer", "Screen", "Pause", "Speed", "Waves", "Stop" } },
 			new AccrualAction { uniqueKey = "Gold", attributeType = AccrualAction.AttributeType.Gold, value = 50 },
 			new AccrualAction { uniqueKey = "Life", attributeType = AccrualAction.AttributeType.Life, actionType = AccrualAction.ActionType.Set, value = 5 },
 			new BlockConstructionAction { uniqueKey = "Sites" },
+			new ShowGameHelperAction { uniqueKey = "Pointer", constructionIndex = 0, overLastFreed = false, overFirstAvailable = false },
 			new BlockScreenAction { uniqueKey = "Screen", hasLockedBackground = true, isGamePaused = true },
 			new DisableUIElementAction { uniqueKey = "Pause", elementType = UIElementTypes.PauseButton },
 			new ShowUIElementAction { uniqueKey = "Speed", elementType = UIElementTypes.SpeedUpButton, show = false },
@@ -97,7 +98,7 @@ public class EventTests : LevelWorld, System.IDisposable
 		Program.Execute("click ButtonWave");
 		Assert.Equal(gold + 50, (int)Level.gold);
 		Assert.Equal(5, Level.Health);
-		Assert.All(GlobalManager.currentLocation.constructionSiteList, s => Assert.False(s.collider.enabled));
+		Assert.All(GlobalManager.currentLocation.constructionSiteList, s => Assert.Equal(s == Site(0), s.collider.enabled));
 		Assert.True(Tutorial.blockScreen.IsShown && Tutorial.blockBackground.GetComponent<Collider>().enabled);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(UIManager.GetPanel<UIHudPanel>().buttonPause.isEnabled);
@@ -135,6 +136,14 @@ public class EventTests : LevelWorld, System.IDisposable
 		Program.Execute("wait 3");
 		Assert.False(animator.gameObject.activeInHierarchy);
 		Assert.Equal(1f, Time.timeScale);
+
+		Object.FindObjectOfType<TutorialManager>().startTutorial();
+		Program.Execute("wait 3");
+		Program.Execute("click TutorialAnimator");
+		Program.Execute("wait 3");
+		Assert.Equal("Anti-air", headline.text);
+		Program.Execute("click TutorialAnimator");
+		Program.Execute("wait 3");
 
 		GameManager.RestartLevel();
 		Program.Execute("wait 8");

@@ -128,8 +128,14 @@ public class RestTests : DataWorld
 	[Fact]
 	public void WeatherAndLocalEffectsFollowTheCameraFxSetting()
 	{
+		Frames(2);
 		var weather = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Level/Weather"));
 		GameObject effects = weather.transform.Find("Effects").gameObject, smoke = weather.transform.Find("Smoke/Particles").gameObject;
+		MainSettings.CameraFX = false;
+		effects.SetActive(true);
+		Frames(1);
+		Assert.False(effects.activeSelf);
+
 		MainSettings.CameraFX = true;
 		Frames(1);
 		Assert.True(effects.activeSelf && smoke.activeSelf);
@@ -213,7 +219,9 @@ public class RestTests : DataWorld
 		Assert.Equal(new Vector3(100f, -200f, 0f), grid.transform.GetChild(5).localPosition);
 		Assert.Equal(100f, grid.GetOffset(4, 6));
 		Assert.Equal(0f, grid.GetOffset(0, 6));
-		Assert.Equal(0f, grid.GetOffset(2, 3));
+		Assert.Equal(50f, grid.GetOffset(2, 3));
+		Assert.Equal(0f, grid.GetOffset(6, 9));
+		Assert.Equal(0f, grid.GetOffset(7, 8));
 	}
 
 	[Fact]

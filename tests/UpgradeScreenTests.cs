@@ -69,6 +69,7 @@ public class UpgradeScreenTests : DataWorld
 	{
 		Current.ExperiencePoints = 1;
 		Program.Execute("click ButtonSkillUpgrades");
+		Assert.Same(UIManager.GetPanel<UIUpgradeSkillPanel>().buttonSwitch.gameObject, UIManager.GetUIElement(UIElementTypes.UpgradeSkillSwitchButton));
 		Buy("FlameStrike/Grid/Pack1");
 		Assert.Equal(0, Current.ExperiencePoints);
 		Assert.Equal(5f, ((FlameStrikeAttributes)SkillManager.GetSkillAttributes(SkillTypes.FlameStrike)).additionalDamagePerSecond);
@@ -109,8 +110,11 @@ public class UpgradeScreenTests : DataWorld
 		Assert.Equal("Arrow Tower", box.Title);
 		Assert.Equal("10", box.content.GetComponentsInChildren<UIAttributeLabel>()[1].labelRight.text);
 		Program.Execute("click ButtonCannon");
+		box.labelWidth = 600;
 		Program.Execute("click CannonTowers/Tower1");
 		Assert.Equal("Cannon Tower", box.Title);
+		UIAttributeLabel row = box.content.GetComponentsInChildren<UIAttributeLabel>()[1];
+		Assert.Equal(600 - row.labelLeft.width - row.labelRight.width - 2 * row.dotsPixelPadding, row.labelCenter.width);
 
 		Program.Execute("click ButtonSwitch");
 		Program.Execute("click Mob5");

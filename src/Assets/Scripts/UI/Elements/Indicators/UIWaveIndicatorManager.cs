@@ -45,6 +45,7 @@ namespace Assets.Scripts.UI.Elements.Indicators
 
         bool _initialized;
         int _shownCount;
+        TouchController _touchController;
 
         Transform _cachedTransform;
         Transform CachedTransform
@@ -78,9 +79,13 @@ namespace Assets.Scripts.UI.Elements.Indicators
 
         public void Initialize(TouchController touchControllerInstance)
         {
-            // _initialized is never set here, so every call adds another CameraChanged handler.
+            // Subscribes once; OnDestroy unsubscribes.
             if (!_initialized)
+            {
                 touchControllerInstance.CameraChanged += UpdatePosition;
+                _touchController = touchControllerInstance;
+                _initialized = true;
+            }
         }
 
         public void UpdateWaveInfo(List<WaveIndicatorInfo> waves, bool keepActive = false, bool instantDisplay = false)
@@ -234,6 +239,9 @@ namespace Assets.Scripts.UI.Elements.Indicators
 
         protected override void OnDestroy()
         {
+            if (_touchController != null)
+                _touchController.CameraChanged -= UpdatePosition;
+
             if(_indicators != null)
             {
                 foreach(UIWaveIndicator _indicator in _indicators)
