@@ -356,12 +356,10 @@ public class BundleManager : MonoSingleton<BundleManager> {
 
 			temp_www.Dispose();
 
-			if (onSuccess == null) { yield break; }
-
 			isAllBundlesCached = !bundleListing.HasUncachedBundles;
             MainSettings.IsBundlesCached = isAllBundlesCached;
 
-			onSuccess();
+			if (onSuccess != null) { onSuccess(); }
 		} else {
 			XTDDebug.LogWarning(temp_www.error);
 			temp_www.Dispose();
@@ -426,14 +424,18 @@ public class BundleManager : MonoSingleton<BundleManager> {
 		
         // Cleared as soon as the request finishes, so the progress readers stop using it.
         currentLoadingProcess = null;
-		if (!string.IsNullOrEmpty(temp_www.error)) {
-			XTDDebug.LogError(temp_www.error);
+		if (!string.IsNullOrEmpty(temp_www.error) || temp_www.assetBundle == null) {
+			XTDDebug.LogError(!string.IsNullOrEmpty(temp_www.error) ? temp_www.error : string.Format("Bundle {0} can't be loaded.", aBundleName));
 			temp_www.Dispose();
 
 			if (onFail != null) { onFail(); }
 		} else {
 			XTDDebug.LogSystem(string.Format("Bundle {0} was loaded.", aBundleName));
-			assetBundleDictionary.Add(aBundleName, temp_www.assetBundle);
+			if (!assetBundleDictionary.ContainsKey(aBundleName)) {
+				assetBundleDictionary.Add(aBundleName, temp_www.assetBundle);
+			} else {
+				temp_www.assetBundle.Unload(false);
+			}
 
 			temp_www.Dispose();
 
@@ -487,7 +489,7 @@ public class BundleManager : MonoSingleton<BundleManager> {
 				
                 currentLoadingProcess = null;
 				if (!string.IsNullOrEmpty(temp_www.error) || temp_www.assetBundle == null) {
-					errorsLog = temp_www.error;
+					errorsLog = !string.IsNullOrEmpty(temp_www.error) ? temp_www.error : string.Format("Bundle {0} can't be loaded.", entry.name);
 					XTDDebug.LogError(errorsLog);
 
 					temp_www.Dispose();
@@ -577,7 +579,7 @@ public class BundleManager : MonoSingleton<BundleManager> {
 				if (!string.IsNullOrEmpty(temp_www.error) || temp_www.assetBundle == null) {
 					hasErrors = true;
 
-					errorsLog = temp_www.error;
+					errorsLog = !string.IsNullOrEmpty(temp_www.error) ? temp_www.error : string.Format("Bundle {0} can't be loaded.", temp_bundleName);
 					XTDDebug.LogError(errorsLog);
 				} else {
 					XTDDebug.LogSystem(string.Format("Bundle {0} was loaded.", temp_bundleName));

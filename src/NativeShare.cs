@@ -264,7 +264,7 @@ public class NativeShare : MonoBehaviour
                 aMessage = getMessage(true, true);
             }
 
-            Application.OpenURL("mailto:" + aReciever + "?subject=" + aLocalizedSubjectString + "&body=" + aMessage);
+            Application.OpenURL("mailto:" + aReciever + "?subject=" + Uri.EscapeDataString(aLocalizedSubjectString) + "&body=" + Uri.EscapeDataString(aMessage));
 
             isProcessing = false;
             

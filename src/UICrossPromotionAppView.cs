@@ -10,7 +10,7 @@ public class UICrossPromotionAppView : MonoBehaviour
 	private UITexture appBanner = null;
 
 	[SerializeField]
-	private string texturePath = "UI\\Textures\\AppIcons\\";
+	private string texturePath = "UI/Textures/AppIcons/";
 
 	private string appName;
 	private string appTextureName;

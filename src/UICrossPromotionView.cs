@@ -27,10 +27,9 @@ public class UICrossPromotionView : MonoBehaviour
 	private readonly char[] parameterSeparators = { '|' };
 
 	/// <summary>
-	/// Static, so all instances share the last parsed list, even if their paths or texture flags
-	/// differ.
+	/// Each instance keeps the list of its own path and texture flag.
 	/// </summary>
-	private static List<Dictionary<string, string>> parsedAppsFile = null;
+	private List<Dictionary<string, string>> parsedAppsFile = null;
 	private bool isInitialized = false;
 
 	private void OnEnable()
@@ -42,14 +41,24 @@ public class UICrossPromotionView : MonoBehaviour
 			isInitialized = true;
 		}
 
-		// Throws if ParseApps returned null because the file was missing.
+		// No banner when the file is missing or has no app to show.
+		if(parsedAppsFile == null || parsedAppsFile.Count == 0)
+		{
+			return;
+		}
+
 		int bannerIndex = UnityEngine.Random.Range(0, parsedAppsFile.Count);
 		Dictionary<string, string> appInfo = parsedAppsFile[bannerIndex];
 
 		crossPromotionAppView.Initialize(appInfo, largeCrossPromoTextures);
 
-		// Each enable starts a new coroutine; Unity stops them when the object is disabled.
+		// Each enable starts a new coroutine; OnDisable stops it.
 		StartCoroutine(ChangeCrossProtionBanner(bannerIndex, crossPromotionChangeTime, parsedAppsFile));
+	}
+
+	private void OnDisable()
+	{
+		StopAllCoroutines();
 	}
 
 	private IEnumerator ChangeCrossProtionBanner(int startIndex, float changeTime, List<Dictionary<string, string>> appList)

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Assets.Scripts.UI.Panels;
 using Scripts.Engine.Promotion;
@@ -97,7 +99,7 @@ public class ServicesTests : DataWorld, IDisposable
 		new GameObject("Share").AddComponent<NativeShare>().ShareForWebGL(false, "friend@mail.test", null);
 		Run(0.1f);
 
-		Assert.Equal("mailto:friend@mail.test?subject=Share your video&body=Show your friends how you defended the realm!", Engine.OpenedURLs.Single());
+		Assert.Equal("mailto:friend@mail.test?subject=Share%20your%20video&body=Show%20your%20friends%20how%20you%20defended%20the%20realm%21", Engine.OpenedURLs.Single());
 	}
 
 	[Fact]
@@ -169,6 +171,9 @@ public class ServicesTests : DataWorld, IDisposable
 		Run(3);
 		Click("UIPreloaderPanel(Clone)/Background");
 		Run(3);
+		// Another view, of another list, with its textures in the app view's own folder.
+		UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Tests/CrossPromotion"));
+		Assert.Equal("wide_Forts", GameObject.Find("CrossPromotion(Clone)/Banner").GetComponent<UITexture>().mainTexture.name);
 		var banner = GameObject.Find("UIMapPanel(Clone)/CrossPromotion/Banner").GetComponent<UITexture>();
 		var shown = new System.Collections.Generic.List<string>();
 		for (int i = 0; i < 4; i++)
@@ -187,6 +192,9 @@ public class ServicesTests : DataWorld, IDisposable
 		Assert.Equal(2, PromotionManager.Instance.AvailableCount);
 		Assert.Equal(new[] { "Castles", "Rockets" }, PromotionManager.Instance.Promotions.Where(p => p.Valid).Select(p => p.name));
 		Assert.Equal("wide_Castles", PromotionManager.Instance.GetBannerTexture(BannerOrientation.Wide, "Castles").name);
+		// A line without a name takes no banner.
+		var parse = typeof(PromotionManager).GetMethod("ParsePromotions", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.Empty(((List<PromotionEntry>)parse.Invoke(PromotionManager.Instance, new object[] { "Tests/TheirApps" }))[1].PromotionTextures);
 	}
 
 	[Fact]
@@ -260,6 +268,27 @@ public class ServicesTests : DataWorld, IDisposable
 		Assert.False(message.IsShown);
 		Assert.False(BundleManager.IsAllBundlesCached);
 		Assert.Equal("Continue", UIManager.GetPanel<UIPreloaderPanel>().labelState.text);
+	}
+
+	[Fact]
+	public void BundlesUnreadableInTheCacheFailTheirLoad()
+	{
+		StartWithBundles(Publish(2));
+		Run(3);
+		Click("UIUpdatePanel(Clone)/ButtonOk");
+		Run(1);
+		foreach (string file in Directory.GetFiles(Path.Combine(dataPath, "Cache"), "*", SearchOption.AllDirectories))
+		{
+			File.WriteAllText(file, "not a bundle");
+		}
+
+		bool loaded = false, failed = false;
+		BundleManager.LoadPreloadedBundles(() => loaded = true, null);
+		BundleManager.LoadLevelBundle(Level(1), null, () => failed = true);
+		Run(0.1f);
+		Assert.True(loaded && BundleManager.HasErrors);
+		Assert.True(failed);
+		Assert.False(BundleManager.IsBundleLoaded("1_1"));
 	}
 
 	#endregion

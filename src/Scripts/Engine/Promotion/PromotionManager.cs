@@ -245,8 +245,8 @@ namespace Scripts.Engine.Promotion
                             PromotionEntry promo = promotions[j];
                             // This is a substring test, and the first entry in file order that
                             // matches takes the texture. For example, "wide_FooHD" goes to an
-                            // entry named "Foo".
-                            if (texName.Contains(promo.name))
+                            // entry named "Foo". An entry without a name takes none.
+                            if (!string.IsNullOrEmpty(promo.name) && texName.Contains(promo.name))
                             {
                                 if (!promo.PromotionTextures.ContainsKey(orient))
                                 {
