@@ -293,6 +293,13 @@ public class BundleManager : MonoSingleton<BundleManager> {
 		Instance.bundleListing.CleanCacheIfNeeded();
 	}
 
+	/// <summary>
+	/// The request's error text, or a plain one when the request gave no bundle and no error.
+	/// </summary>
+	private static string GetLoadError(WWW aWww, string aBundleName) {
+		return !string.IsNullOrEmpty(aWww.error) ? aWww.error : string.Format("Bundle {0} can't be loaded.", aBundleName);
+	}
+
     #endregion Static Methods
 
     protected override void Init () {
@@ -425,7 +432,7 @@ public class BundleManager : MonoSingleton<BundleManager> {
         // Cleared as soon as the request finishes, so the progress readers stop using it.
         currentLoadingProcess = null;
 		if (!string.IsNullOrEmpty(temp_www.error) || temp_www.assetBundle == null) {
-			XTDDebug.LogError(!string.IsNullOrEmpty(temp_www.error) ? temp_www.error : string.Format("Bundle {0} can't be loaded.", aBundleName));
+			XTDDebug.LogError(GetLoadError(temp_www, aBundleName));
 			temp_www.Dispose();
 
 			if (onFail != null) { onFail(); }
@@ -489,7 +496,7 @@ public class BundleManager : MonoSingleton<BundleManager> {
 				
                 currentLoadingProcess = null;
 				if (!string.IsNullOrEmpty(temp_www.error) || temp_www.assetBundle == null) {
-					errorsLog = !string.IsNullOrEmpty(temp_www.error) ? temp_www.error : string.Format("Bundle {0} can't be loaded.", entry.name);
+					errorsLog = GetLoadError(temp_www, entry.name);
 					XTDDebug.LogError(errorsLog);
 
 					temp_www.Dispose();
@@ -579,7 +586,7 @@ public class BundleManager : MonoSingleton<BundleManager> {
 				if (!string.IsNullOrEmpty(temp_www.error) || temp_www.assetBundle == null) {
 					hasErrors = true;
 
-					errorsLog = !string.IsNullOrEmpty(temp_www.error) ? temp_www.error : string.Format("Bundle {0} can't be loaded.", temp_bundleName);
+					errorsLog = GetLoadError(temp_www, temp_bundleName);
 					XTDDebug.LogError(errorsLog);
 				} else {
 					XTDDebug.LogSystem(string.Format("Bundle {0} was loaded.", temp_bundleName));
