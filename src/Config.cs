@@ -6,5 +6,5 @@ public static class Config
 	/// <summary>
 	/// Rotation chosen in the editor GUI, in quarter turns about Y.
 	/// </summary>
-	public static int CURRENT_GUI_ROTATAIN = 0;
+	public static int CURRENT_GUI_ROTATION = 0;
 }

@@ -40,7 +40,7 @@ public class PaintTool : BaseTool
 			
 			// top and bottom have a tolerance
 			if( delta.y <= 0 && delta.y >= -0.05 )
-				block.Paint( texName, Config.CURRENT_GUI_ROTATAIN );
+				block.Paint( texName, Config.CURRENT_GUI_ROTATION );
 			else
 				block.PaintSide( texName );
 		}

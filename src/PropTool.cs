@@ -54,7 +54,7 @@ public class PropTool : BaseTool
 		{
 			cursor.cached_transform.localPosition = pos;
 			// The GUI rotation counts quarter turns, e.g. 1 gives 90 degrees about Y.
-			cursor.cached_transform.localRotation = Quaternion.Euler( 0, Config.CURRENT_GUI_ROTATAIN * 90f, 0 );
+			cursor.cached_transform.localRotation = Quaternion.Euler( 0, Config.CURRENT_GUI_ROTATION * 90f, 0 );
 		}
 	}
 	

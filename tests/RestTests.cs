@@ -19,12 +19,12 @@ public class RestTests : DataWorld
 		Block block = NewBlock();
 		var tool = new PaintTool();
 		tool.Init("grass");
-		Config.CURRENT_GUI_ROTATAIN = 3;
+		Config.CURRENT_GUI_ROTATION = 3;
 
 		tool.ProcessBlockClick(block, block.transform.localPosition + new Vector3(0.3f, -0.02f, 0f));
 		tool.Init("rock");
 		tool.ProcessBlockClick(block, block.transform.localPosition + new Vector3(0.5f, -0.4f, 0f));
-		Config.CURRENT_GUI_ROTATAIN = 0;
+		Config.CURRENT_GUI_ROTATION = 0;
 
 		Assert.Equal("grass", block.topTexture);
 		Assert.Equal(3, block.topQuarterTurns);
@@ -40,11 +40,11 @@ public class RestTests : DataWorld
 		var tool = new PropTool();
 		tool.Init(prefab);
 		BaseProp held = Object.FindObjectsOfType(typeof(BaseProp)).Cast<BaseProp>().Single(p => p.gameObject != prefab);
-		Config.CURRENT_GUI_ROTATAIN = 1;
+		Config.CURRENT_GUI_ROTATION = 1;
 
 		tool.ProcessVectorMove(new Vector3(4f, 0f, 2f));
 		Frames(1);
-		Config.CURRENT_GUI_ROTATAIN = 0;
+		Config.CURRENT_GUI_ROTATION = 0;
 
 		Assert.Equal("TempProps", held.transform.parent.name);
 		Assert.Equal(new Vector3(4f, 0f, 2f), held.transform.localPosition);
