@@ -44,7 +44,7 @@ public class SwapPositionSkill : Skill
     {
       Reset ();
     }
-    HighlightSwapableObjects ();
+    HighlightSwappableObjects ();
   }
 
   public override void Reset ()
@@ -70,7 +70,7 @@ public class SwapPositionSkill : Skill
     }
     if (UIManager.GetPanel<UISkillsPanel> ().IsActiveSkillButton (Type))
     {
-      HighlightSwapableObjects ();
+      HighlightSwappableObjects ();
     }
     base.OnActive (isSkillActive);
   }
@@ -131,7 +131,7 @@ public class SwapPositionSkill : Skill
           {
             marker.transform.position = object1.transform.position;
           }
-          HighlightSwapableObjects ();
+          HighlightSwappableObjects ();
         }
       }
     }
@@ -155,10 +155,10 @@ public class SwapPositionSkill : Skill
         else if (object2.ConstructionType == ConstructionTypes.Tower)
         {
           var towerFromSelector = ((BaseTower) object1);
-          var towerSwaped = ((BaseTower) object2);
+          var towerSwapped = ((BaseTower) object2);
           // Towers of the same type can't be swapped.
-          if (towerSwaped.IsFrozen || towerFromSelector.towerType == towerSwaped.towerType ||
-              towerSwaped.TowerLevel > swapPositionAttributes.towerLevel)
+          if (towerSwapped.IsFrozen || towerFromSelector.towerType == towerSwapped.towerType ||
+              towerSwapped.TowerLevel > swapPositionAttributes.towerLevel)
           {
             object2 = null;
           }
@@ -200,8 +200,8 @@ public class SwapPositionSkill : Skill
     Vector3 from = o1Pos + deltaFrom;
     Vector3 to = o2Pos + deltaTo;
     Vector3 mid = ((to - from) * 0.5f);
-    Vector3 mid2 = from + mid + QUATERNION_90_CW * (mid.normalized * 2f);
-    PoolManager.SpawnAt (from, EffectTypes.SwapTrail).BezierThrow (from, mid2, to, 0.4f, EffectTypes.SwapFinish);
+    Vector3 control = from + mid + QUATERNION_90_CW * (mid.normalized * 2f);
+    PoolManager.SpawnAt (from, EffectTypes.SwapTrail).BezierThrow (from, control, to, 0.4f, EffectTypes.SwapFinish);
 
     // The cast holds because CheckObjects lets only towers through as the first pick.
     var o1tower = (BaseTower) object1;
@@ -213,8 +213,8 @@ public class SwapPositionSkill : Skill
       // The second trail runs the other way, so each tower gets its own trail.
       to = o1Pos + deltaTo;
       mid = ((to - from) * 0.5f);
-      mid2 = from + mid + QUATERNION_90_CW * (mid.normalized * 2f);
-      PoolManager.SpawnAt (from, EffectTypes.SwapTrail).BezierThrow (from, mid2, to, 0.4f, EffectTypes.SwapFinish);
+      control = from + mid + QUATERNION_90_CW * (mid.normalized * 2f);
+      PoolManager.SpawnAt (from, EffectTypes.SwapTrail).BezierThrow (from, control, to, 0.4f, EffectTypes.SwapFinish);
 
       object1.transform.position = o2Pos;
       object2.transform.position = o1Pos;
@@ -248,7 +248,7 @@ public class SwapPositionSkill : Skill
   /// Unlocked targets mark valid picks and locked ones mark the rest. With a first pick, the picked
   /// tower gets no target at all, since its own type matches.
   /// </summary>
-  private void HighlightSwapableObjects ()
+  private void HighlightSwappableObjects ()
   {
     ClearSwapTargets ();
     LevelController levelController = GlobalManager.currentLevelController;
