@@ -40,8 +40,8 @@ public class MagicProjectile : Projectile {
 
         projectileEffect.startSize  = this.baseStartSize * aRechargePercent; 
         
-        Color aColor = new Color(this.baseStartColor.r, this.baseStartColor.g, this.baseStartColor.b, aRechargePercent);
-        projectileEffect.startColor = aColor;
+        Color color = new Color(this.baseStartColor.r, this.baseStartColor.g, this.baseStartColor.b, aRechargePercent);
+        projectileEffect.startColor = color;
     }
     #endregion
 }

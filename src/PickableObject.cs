@@ -37,21 +37,20 @@ public class PickableObject : MonoBehaviour
 	{
 		// Shares are relative weights; a roll in 1..total picks one reward, e.g. weights 1,1,1
 		// give each a one-in-three chance.
-		int num = this.diamondShare + this.healthShare + this.goldShare;
-		if (num == 0)
+		int totalShare = this.diamondShare + this.healthShare + this.goldShare;
+		if (totalShare == 0)
 		{
 			return;
 		}
-		int num2 = UnityEngine.Random.Range(1, num + 1);
-		int num3 = 1;
-		int num4 = num3 + this.diamondShare;
+		int roll = UnityEngine.Random.Range(1, totalShare + 1);
+		int gemsLimit = 1 + this.diamondShare;
 		AccrualAction accrual = new AccrualAction();
-		if (num2 < num4)
+		if (roll < gemsLimit)
 		{
 			accrual.attributeType = AccrualAction.AttributeType.Gems;
 			accrual.value = this.diamondValue;
 		}
-		else if (num2 < num4 + this.healthShare)
+		else if (roll < gemsLimit + this.healthShare)
 		{
 			accrual.attributeType = AccrualAction.AttributeType.Life;
 			accrual.value = this.healthValue;

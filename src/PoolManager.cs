@@ -46,16 +46,16 @@ public class PoolManager : MonoSingleton<PoolManager>
 
 		// An empty or missing pool falls through to a new instance; new objects are not counted
 		// anywhere and only join a pool when despawned.
-		GameObject go = ResourcesManager.GetPrefab(aProjectileType);
+		GameObject prefab = ResourcesManager.GetPrefab(aProjectileType);
 
-		if(go != null)
+		if(prefab != null)
 		{
-			GameObject go2 = Instantiate(go) as GameObject;
-			if(go2 != null)
+			GameObject clone = Instantiate(prefab) as GameObject;
+			if(clone != null)
 			{
-				go2.transform.parent = MonoSingleton<PoolManager>.instance.projectilesParent;
+				clone.transform.parent = MonoSingleton<PoolManager>.instance.projectilesParent;
 				// A fresh instance gets no Reset call, so it starts from its prefab state.
-				return go2.GetComponent<Projectile>();
+				return clone.GetComponent<Projectile>();
 			}
 		}
 
@@ -82,15 +82,15 @@ public class PoolManager : MonoSingleton<PoolManager>
 			}
 		}
 
-		GameObject go = ResourcesManager.GetPrefab(aMobType);
+		GameObject prefab = ResourcesManager.GetPrefab(aMobType);
 		
-		if(go != null)
+		if(prefab != null)
 		{
-			GameObject go2 = Instantiate(go) as GameObject;
-			if(go2 != null)
+			GameObject clone = Instantiate(prefab) as GameObject;
+			if(clone != null)
 			{
-				go2.transform.parent = MonoSingleton<PoolManager>.instance.mobsParent;
-				return go2.GetComponent<Mob>();
+				clone.transform.parent = MonoSingleton<PoolManager>.instance.mobsParent;
+				return clone.GetComponent<Mob>();
 			}
 		}
 		
@@ -117,15 +117,15 @@ public class PoolManager : MonoSingleton<PoolManager>
 			}
 		}
 		
-		GameObject go = ResourcesManager.GetPrefab(aSkillType);
+		GameObject prefab = ResourcesManager.GetPrefab(aSkillType);
 		
-		if(go != null)
+		if(prefab != null)
 		{
-			GameObject go2 = Instantiate(go) as GameObject;
-			if(go2 != null)
+			GameObject clone = Instantiate(prefab) as GameObject;
+			if(clone != null)
 			{
-				go2.transform.parent = MonoSingleton<PoolManager>.instance.skillsParent;
-				return go2.GetComponent<BaseSkill>();
+				clone.transform.parent = MonoSingleton<PoolManager>.instance.skillsParent;
+				return clone.GetComponent<BaseSkill>();
 			}
 		}
 		
@@ -152,15 +152,15 @@ public class PoolManager : MonoSingleton<PoolManager>
 			}
 		}
 		
-		GameObject go = ResourcesManager.GetPrefab(aGameHelperType);
+		GameObject prefab = ResourcesManager.GetPrefab(aGameHelperType);
 		
-		if(go != null)
+		if(prefab != null)
 		{
-			GameObject go2 = Instantiate(go) as GameObject;
-			if(go2 != null)
+			GameObject clone = Instantiate(prefab) as GameObject;
+			if(clone != null)
 			{
-				go2.transform.parent = MonoSingleton<PoolManager>.instance.helpersParent;
-				return go2.GetComponent<GameHelper>();
+				clone.transform.parent = MonoSingleton<PoolManager>.instance.helpersParent;
+				return clone.GetComponent<GameHelper>();
 			}
 		}
 		
@@ -189,16 +189,16 @@ public class PoolManager : MonoSingleton<PoolManager>
 			}
 		}
 		
-		GameObject go = ResourcesManager.GetPrefab(aTowerType);
+		GameObject prefab = ResourcesManager.GetPrefab(aTowerType);
 		
-		if(go != null)
+		if(prefab != null)
 		{
-			GameObject go2 = Instantiate(go) as GameObject;
-			if(go2 != null)
+			GameObject clone = Instantiate(prefab) as GameObject;
+			if(clone != null)
 			{
-				go2.transform.parent = MonoSingleton<PoolManager>.instance.towersParent;
+				clone.transform.parent = MonoSingleton<PoolManager>.instance.towersParent;
 				
-				BaseTower towerBase = go2.GetComponent<BaseTower>();
+				BaseTower towerBase = clone.GetComponent<BaseTower>();
 				// A prefab without a BaseTower still leaves its instance in the scene although
 				// null is returned.
 				if(towerBase != null) 
@@ -234,19 +234,19 @@ public class PoolManager : MonoSingleton<PoolManager>
 			}
 		}
 		
-		GameObject go = ResourcesManager.GetPrefab(anEffectType);
-		if(go == null)
+		GameObject prefab = ResourcesManager.GetPrefab(anEffectType);
+		if(prefab == null)
 		{
 			return null;
 		}
 		
 		// New effects start at the origin with the prefab rotation and are deactivated at once so
 		// both callers activate them the same way.
-		GameObject go2 = Instantiate(go, Vector3.zero, go.transform.rotation) as GameObject;
-        if(go2 != null)
+		GameObject clone = Instantiate(prefab, Vector3.zero, prefab.transform.rotation) as GameObject;
+        if(clone != null)
         {
-			go2.SetActive(false);
-            return go2.GetComponent<Effect>();
+			clone.SetActive(false);
+            return clone.GetComponent<Effect>();
         }
 		
 		return null;

@@ -41,7 +41,7 @@ public class ShadowProjectile : MagicProjectile
 	/// </summary>
 	public override void SetStage(float aRechargePercent)
 	{
-		ParticleSystem.Particle[] pArray = new ParticleSystem.Particle[1];
+		ParticleSystem.Particle[] particles = new ParticleSystem.Particle[1];
 
 		if (projectileEffect != null)
 		{
@@ -49,11 +49,11 @@ public class ShadowProjectile : MagicProjectile
 			
 			// Updating the live particle as well as startSize makes the change visible at once
 			// instead of only on newly emitted particles.
-			int p = projectileEffect.GetParticles(pArray);
-			if (p > 0)
+			int count = projectileEffect.GetParticles(particles);
+			if (count > 0)
 			{
-				pArray[0].size = baseStartSize * aRechargePercent;
-				projectileEffect.SetParticles(pArray, 1);
+				particles[0].size = baseStartSize * aRechargePercent;
+				projectileEffect.SetParticles(particles, 1);
 			}
 		}
 		
@@ -61,11 +61,11 @@ public class ShadowProjectile : MagicProjectile
 		{
 			projectileEffect2.startSize = baseStartSize2 * aRechargePercent;
 			
-			int p = projectileEffect2.GetParticles(pArray);
-			if (p > 0)
+			int count = projectileEffect2.GetParticles(particles);
+			if (count > 0)
 			{
-				pArray[0].size = baseStartSize2 * aRechargePercent;
-				projectileEffect2.SetParticles(pArray, 1);
+				particles[0].size = baseStartSize2 * aRechargePercent;
+				projectileEffect2.SetParticles(particles, 1);
 			}
 		}
 	}

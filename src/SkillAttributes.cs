@@ -15,9 +15,9 @@ public abstract class SkillAttributes {
     /// <summary>
     /// Reads only "attributes" children. An exception is logged, and values read before it stay.
     /// </summary>
-    public void ReadFromXML(XmlNode aTowerNode) {
+    public void ReadFromXML(XmlNode aSkillNode) {
         try {
-            foreach (XmlNode childNode in aTowerNode.ChildNodes) {
+            foreach (XmlNode childNode in aSkillNode.ChildNodes) {
                 switch (childNode.Name) {
                     case "attributes":
                         ReadAttributesFromXML(childNode);

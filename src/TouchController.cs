@@ -437,9 +437,9 @@ public class TouchController : MonoSingleton<TouchController>
 			// count as a tap or drag.
 			if (Input.touchCount == 2 && (Input.GetTouch(0).phase.Equals(TouchPhase.Began) || Input.GetTouch(1).phase.Equals(TouchPhase.Began)))
 			{
-				Vector2 a = Vector2.Scale(Input.GetTouch(0).position, TouchController.relativeScreenScale);
-				Vector2 b = Vector2.Scale(Input.GetTouch(1).position, TouchController.relativeScreenScale);
-				this.lastPinchDistance = Mathf.Abs(Vector2.Distance(a, b));
+				Vector2 firstPoint = Vector2.Scale(Input.GetTouch(0).position, TouchController.relativeScreenScale);
+				Vector2 secondPoint = Vector2.Scale(Input.GetTouch(1).position, TouchController.relativeScreenScale);
+				this.lastPinchDistance = Mathf.Abs(Vector2.Distance(firstPoint, secondPoint));
 				this.WorldPressEvent(false);
 				this.pressedObject = null;
 				this.pressed = false;
@@ -447,18 +447,18 @@ public class TouchController : MonoSingleton<TouchController>
 			}
 			else if (Input.touchCount == 2 && (Input.GetTouch(0).phase.Equals(TouchPhase.Moved) || Input.GetTouch(1).phase.Equals(TouchPhase.Moved)))
 			{
-				Vector2 position = Input.GetTouch(0).position;
-				Vector2 position2 = Input.GetTouch(1).position;
-				Vector2 a2 = Vector2.Scale(position, TouchController.relativeScreenScale);
-				Vector2 b2 = Vector2.Scale(position2, TouchController.relativeScreenScale);
-				this.lastZoomScreenPosition = new Vector2((position.x + position2.x) * 0.5f, (position.y + position2.y) * 0.5f);
-				float num = Mathf.Abs(Vector2.Distance(a2, b2));
-				float num2 = (this.lastPinchDistance - num) * this.zoomSensitivity;
+				Vector2 firstPosition = Input.GetTouch(0).position;
+				Vector2 secondPosition = Input.GetTouch(1).position;
+				Vector2 firstPoint = Vector2.Scale(firstPosition, TouchController.relativeScreenScale);
+				Vector2 secondPoint = Vector2.Scale(secondPosition, TouchController.relativeScreenScale);
+				this.lastZoomScreenPosition = new Vector2((firstPosition.x + secondPosition.x) * 0.5f, (firstPosition.y + secondPosition.y) * 0.5f);
+				float pinchDistance = Mathf.Abs(Vector2.Distance(firstPoint, secondPoint));
+				float zoomDelta = (this.lastPinchDistance - pinchDistance) * this.zoomSensitivity;
 				// Dividing by deltaTime turns the per-frame change into a rate; ZoomCamera's
 				// result is still only a target, eased in LateUpdate.
-				num2 /= Time.deltaTime;
-				this.ZoomCamera(num2);
-				this.lastPinchDistance = num;
+				zoomDelta /= Time.deltaTime;
+				this.ZoomCamera(zoomDelta);
+				this.lastPinchDistance = pinchDistance;
 			}
 		}
 	}
@@ -566,14 +566,14 @@ public class TouchController : MonoSingleton<TouchController>
 		{
 			// Swapping last and current makes the camera move against the finger, so the ground
 			// follows the touch.
-			Vector2 vector = (TouchController.lastPosition - aCurrentPosition) * this.dragSensitivity * (this.cachedTransform.position.y / this.dragReferenceHeight);
-			vector.x /= Time.deltaTime;
-			vector.y /= Time.deltaTime;
-			vector.Scale(TouchController.relativeScreenScale);
+			Vector2 delta = (TouchController.lastPosition - aCurrentPosition) * this.dragSensitivity * (this.cachedTransform.position.y / this.dragReferenceHeight);
+			delta.x /= Time.deltaTime;
+			delta.y /= Time.deltaTime;
+			delta.Scale(TouchController.relativeScreenScale);
 			// Rotates the screen-space delta by the camera's yaw so a swipe up always pans toward
 			// where the camera faces.
-			Vector3 a = Quaternion.Euler(new Vector3(0f, this.cachedCameraTransform.eulerAngles.y, 0f)) * new Vector3(vector.x, 0f, vector.y);
-			this.cameraTargetPosition = new Vector3(this.cachedTransform.position.x + a.x, this.cachedTransform.position.y, this.cachedTransform.position.z + a.z);
+			Vector3 worldDelta = Quaternion.Euler(new Vector3(0f, this.cachedCameraTransform.eulerAngles.y, 0f)) * new Vector3(delta.x, 0f, delta.y);
+			this.cameraTargetPosition = new Vector3(this.cachedTransform.position.x + worldDelta.x, this.cachedTransform.position.y, this.cachedTransform.position.z + worldDelta.z);
 			this.constrainToBounds();
 		}
 		if (this.CameraChanged != null)
@@ -638,21 +638,21 @@ public class TouchController : MonoSingleton<TouchController>
 		{
 			return;
 		}
-		float num = Vector3.Distance(raycastHit.point, base.transform.position) / distanceToCameraMiddlePointOnLocation;
-		Vector3 normalized;
+		float distanceFactor = Vector3.Distance(raycastHit.point, base.transform.position) / distanceToCameraMiddlePointOnLocation;
+		Vector3 direction;
 		if (aZoomDelta < 0f)
 		{
-			normalized = (base.transform.position - raycastHit.point).normalized;
+			direction = (base.transform.position - raycastHit.point).normalized;
 		}
 		else
 		{
-			Vector3 b = base.transform.position + (base.transform.position - raycastHit.point);
-			normalized = (b - base.transform.position).normalized;
+			Vector3 mirroredPoint = base.transform.position + (base.transform.position - raycastHit.point);
+			direction = (mirroredPoint - base.transform.position).normalized;
 		}
-		Vector3 b2 = normalized * aZoomDelta * num;
+		Vector3 zoomVector = direction * aZoomDelta * distanceFactor;
 		// Only the vertical part of the zoom vector is used, so zooming changes height without
 		// sliding the camera sideways.
-		this.cameraTargetPosition = new Vector3(this.cachedTransform.position.x, this.cachedTransform.position.y + b2.y, this.cachedTransform.position.z);
+		this.cameraTargetPosition = new Vector3(this.cachedTransform.position.x, this.cachedTransform.position.y + zoomVector.y, this.cachedTransform.position.z);
 		// Tilt follows height linearly on each side of the start height, using the factors from
 		// calculateInitialValues.
 		if (this.cameraTargetPosition.y > TouchController.startPosition.y)
@@ -712,7 +712,7 @@ public class TouchController : MonoSingleton<TouchController>
 		}
 	}
 
-	private void SelectUI(bool IsDown)
+	private void SelectUI(bool isDown)
 	{
 		if (this.cachedSkillsPanel != null && this.cachedSkillsPanel.HasActiveSkill)
 		{

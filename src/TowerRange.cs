@@ -62,15 +62,15 @@ public class TowerRange : GameHelper
             // Sets the position and closeEvent, after which the last built tower's position
             // overrides the position.
             base.Init(aShowGameHelperAction);
-            UIBuildingPanel aBuildingPanel = UIManager.GetPanel<UIBuildingPanel>();
+            UIBuildingPanel buildingPanel = UIManager.GetPanel<UIBuildingPanel>();
             // Without a building panel or a last built tower, the marker keeps the base position
             // and its previous scale.
-            if (aBuildingPanel != null)
+            if (buildingPanel != null)
             {
-                BaseTower aLastBuiltTower = UIBuildingPanel.LastBuiltTower;
-                if (aLastBuiltTower != null)
+                BaseTower lastBuiltTower = UIBuildingPanel.LastBuiltTower;
+                if (lastBuiltTower != null)
                 {
-                    Init(aLastBuiltTower.transform.position, aLastBuiltTower.Attributes.attackRange, false);
+                    Init(lastBuiltTower.transform.position, lastBuiltTower.Attributes.attackRange, false);
                 }
             }
         }
