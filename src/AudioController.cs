@@ -26,7 +26,7 @@ public class AudioController : MonoSingleton<AudioController>
 				if (instance == null)
 				{
 					GameObject prefab = ResourcesManager.GetAudioPrefab();
-					GameObject audio = prefab != null ? (GameObject)Instantiate(prefab) : new GameObject("AudioController");
+					GameObject audio = prefab != null ? Instantiate(prefab) : new GameObject("AudioController");
 					instance = audio.GetComponent<AudioController>();
 					if (instance == null)
 					{

@@ -50,7 +50,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 
 		if(prefab != null)
 		{
-			GameObject clone = Instantiate(prefab) as GameObject;
+			GameObject clone = Instantiate(prefab);
 			if(clone != null)
 			{
 				clone.transform.parent = MonoSingleton<PoolManager>.instance.projectilesParent;
@@ -86,7 +86,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		
 		if(prefab != null)
 		{
-			GameObject clone = Instantiate(prefab) as GameObject;
+			GameObject clone = Instantiate(prefab);
 			if(clone != null)
 			{
 				clone.transform.parent = MonoSingleton<PoolManager>.instance.mobsParent;
@@ -121,7 +121,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		
 		if(prefab != null)
 		{
-			GameObject clone = Instantiate(prefab) as GameObject;
+			GameObject clone = Instantiate(prefab);
 			if(clone != null)
 			{
 				clone.transform.parent = MonoSingleton<PoolManager>.instance.skillsParent;
@@ -156,7 +156,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		
 		if(prefab != null)
 		{
-			GameObject clone = Instantiate(prefab) as GameObject;
+			GameObject clone = Instantiate(prefab);
 			if(clone != null)
 			{
 				clone.transform.parent = MonoSingleton<PoolManager>.instance.helpersParent;
@@ -193,7 +193,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		
 		if(prefab != null)
 		{
-			GameObject clone = Instantiate(prefab) as GameObject;
+			GameObject clone = Instantiate(prefab);
 			if(clone != null)
 			{
 				clone.transform.parent = MonoSingleton<PoolManager>.instance.towersParent;

@@ -48,7 +48,7 @@ public class Projectile : CachedMonoBehaviour
 	{
 		setTarget(aTarget);
 
-		towerAttributes         = aTowerAttributes;;
+		towerAttributes         = aTowerAttributes;
 		transform.position      = aPosition;
 		startPosition           = aPosition;
 		timeSinceShot           = 0.0f;

@@ -18,7 +18,7 @@ public class PropTool : BaseTool
 		{
 			this.subTool = subTool as GameObject;
 			// subTool must be a GameObject prefab carrying a BaseProp, or cursor is null.
-			var go = (GameObject)Object.Instantiate( this.subTool );
+			var go = Object.Instantiate( this.subTool );
 			cursor = go.GetComponent<BaseProp>();
 			
 			// temp parent for props

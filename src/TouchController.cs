@@ -430,8 +430,7 @@ public class TouchController : MonoSingleton<TouchController>
 
 	private void CheckForPinch()
 	{
-		TouchController.Mode mode = this.currentMode;
-		if (mode == TouchController.Mode.World)
+		if (this.currentMode == TouchController.Mode.World)
 		{
 			// A second finger landing cancels any one-finger press so the pinch does not also
 			// count as a tap or drag.
