@@ -136,11 +136,11 @@ public class LevelController : MonoBehaviour {
 
         // Negative means lose and positive means win. isFinished is set first, so the result
         // coroutine starts only once.
-        int count = winController.Check();
-        if (count < 0 && !GodMode) {
+        int outcome = winController.Check();
+        if (outcome < 0 && !GodMode) {
             isFinished = true;
             StartCoroutine(DelayLosePanel());
-        } else if (count > 0) {
+        } else if (outcome > 0) {
             isFinished = true;
             int xp = 0;
 			RegionTypes locationRegion = RegionTypes.Forest;
@@ -150,14 +150,14 @@ public class LevelController : MonoBehaviour {
             if (winController.resources) {
                 List<ResourceField> resourceFields = GlobalManager.currentLocation.resourceFieldList;
                 if (resourceFields != null) {
-                    int current = 0;
+                    int guarded = 0;
                     for (int i = 0; i < resourceFields.Count; i++) {
-                        if (resourceFields[i].State) current++;
+                        if (resourceFields[i].State) guarded++;
                     }
                     // With 5 fields, (int)(5*0.5) is 2, so 2 guarded fields earn 2 stars. An empty
                     // list gives 3 stars.
-                    if (current == resourceFields.Count) xp = 3;
-                    else if (current >= (int)(resourceFields.Count*0.5f)) xp = 2;
+                    if (guarded == resourceFields.Count) xp = 3;
+                    else if (guarded >= (int)(resourceFields.Count*0.5f)) xp = 2;
                     else xp = 1;
                 }
 

@@ -5,10 +5,10 @@ using UnityEngine;
 /// Base for player skills; attributes are looked up by Type from SkillManager.
 /// </summary>
 public abstract class Skill {
-    public delegate void ThisDelegate();
+    public delegate void Callback();
 
-    public ThisDelegate onPerform;
-    public ThisDelegate onDiscard;
+    public Callback onPerform;
+    public Callback onDiscard;
     protected bool isActive;
 
     private readonly SkillAttributes attributes;
