@@ -56,7 +56,7 @@ public class TutorialAnimator : MonoBehaviour
         cachedGameObject.SetActive(false);
     }
 
-    public void initalize(string aTutorialIdentifier, bool aShowSlideShow)
+    public void initialize(string aTutorialIdentifier, bool aShowSlideShow)
     {
         if (!string.IsNullOrEmpty(aTutorialIdentifier))
         {

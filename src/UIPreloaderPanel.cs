@@ -243,11 +243,11 @@ public class UIPreloaderPanel : UIFadingPanel
     UIMessageBoxPanel.ShowWithBothButtons(
       LanguageManager.GetText("MainMenu", "CachingFail"),
       this,
-      OnTryCashingContentAgain,
+      OnTryCachingContentAgain,
       OnCachingContentSuccess);
   }
 
-  private void OnTryCashingContentAgain()
+  private void OnTryCachingContentAgain()
   {
     isCachingFinished = false;
     OnStartCachingContent();

@@ -153,7 +153,7 @@ public class UITutorialPanel : UIBasePanel
 	public void initializeTutorialAnimation(string aTutorialIdentifier, bool aShowSlideShow)
 	{
 		isSlideshow = aShowSlideShow;
-		tutorialAnimator.initalize(aTutorialIdentifier, aShowSlideShow);
+		tutorialAnimator.initialize(aTutorialIdentifier, aShowSlideShow);
 	}
 
 	/// <summary>
