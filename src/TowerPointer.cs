@@ -61,11 +61,11 @@ public class TowerPointer : GameHelper
         }
         if (aConstruction == null && aShowGameHelperAction.overFirstAvailable)
         {
-            foreach (ConstructionSite aCachedTransform in GlobalManager.currentLocation.constructionSiteList)
+            foreach (ConstructionSite aSite in GlobalManager.currentLocation.constructionSiteList)
             {
-                if (aCachedTransform.GetActive())
+                if (aSite.GetActive())
                 {
-                    aConstruction = aCachedTransform;
+                    aConstruction = aSite;
                     break;
                 }
             }

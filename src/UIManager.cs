@@ -1242,7 +1242,7 @@ public class UIManager : MonoSingleton<UIManager> {
 		}
 	}
 
-	private void SceneManager_SceneLoaded(UnityEngine.SceneManagement.Scene arg0, UnityEngine.SceneManagement.LoadSceneMode loadSceneMode)
+	private void SceneManager_SceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode loadSceneMode)
     {
         // Only the live singleton reacts, so a duplicate manager that is still subscribed does not
         // show panels.

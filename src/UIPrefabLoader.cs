@@ -9,9 +9,9 @@ public class UIPrefabLoader : MonoBehaviour
     {
         // The loader object is destroyed whether or not a prefab was found, so a wrong name leaves
         // nothing behind.
-        GameObject _targetPrefab = ResourcesManager.GetUiPrefabs(prefabName);
-        if(_targetPrefab != null)  
-            Instantiate(_targetPrefab);
+        GameObject targetPrefab = ResourcesManager.GetUiPrefabs(prefabName);
+        if(targetPrefab != null)  
+            Instantiate(targetPrefab);
 
         //destroy itself
         Destroy(gameObject);

@@ -255,42 +255,42 @@ public class UISkillsPanel : UIFadingPanel
   /// </summary>
   public Skill GetActiveSkill()
   {
-    Skill _skill = null;
+    Skill skill = null;
     if (activeSkillButton != null)
     {
       if (skillDictionary.ContainsKey(activeSkillButton.skillType))
       {
-        _skill = skillDictionary[activeSkillButton.skillType];
+        skill = skillDictionary[activeSkillButton.skillType];
       }
       else
       {
         switch (activeSkillButton.skillType)
         {
           case SkillTypes.FlameStrike:
-            _skill = new FlameStrikeSkill();
+            skill = new FlameStrikeSkill();
             break;
           case SkillTypes.Mine:
-            _skill = new MineSkill();
+            skill = new MineSkill();
             break;
           case SkillTypes.SwapPosition:
-            _skill = new SwapPositionSkill();
+            skill = new SwapPositionSkill();
             break;
           case SkillTypes.FrostNova:
-            _skill = new FrostNovaSkill();
+            skill = new FrostNovaSkill();
             break;
         }
 
-        if (_skill != null)
+        if (skill != null)
         {
-          _skill.onPerform += OnPerformSkill;
-          _skill.onDiscard += OnDiscardSkill;
+          skill.onPerform += OnPerformSkill;
+          skill.onDiscard += OnDiscardSkill;
 
-          skillDictionary.Add(activeSkillButton.skillType, _skill);
+          skillDictionary.Add(activeSkillButton.skillType, skill);
         }
       }
     }
 
-    return _skill;
+    return skill;
   }
 
   #endregion
