@@ -13,7 +13,7 @@ public class TextureScale
 		for (int px = 0; px < rpixels.Length; px++)
 		{
 			// px / targetWidth is already integer division, giving the row.
-			rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth), incY * ((float)Mathf.Floor(px / targetWidth)));
+			rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth), incY * Mathf.Floor(px / targetWidth));
 		}
 		result.SetPixels(rpixels, 0);
 		result.Apply();

@@ -74,8 +74,7 @@ public class TutorialManager : MonoBehaviour
     {
         if(saveTutorials)
         {
-            var didShow = Convert.ToBoolean(PlayerPrefs.GetInt(aTutorialIdentifier, 0));
-            return didShow;
+            return Convert.ToBoolean(PlayerPrefs.GetInt(aTutorialIdentifier, 0));
         }
 
         return false;
