@@ -23,7 +23,7 @@ public static class LanguageManager
 	/// </summary>
 	static LanguageManager()
 	{
-		LanguageManager.language = "English";
+		LanguageManager.language = DEFAULT_LANGUAGE_NAME;
 		LanguageManager.languagesDictionary = new Dictionary<string, string>();
 		LanguageManager.textGroupsDictionary = new Dictionary<string, Dictionary<string, string>>();
 		LanguageManager.LoadLanguages();
@@ -73,10 +73,10 @@ public static class LanguageManager
 				aGroupName,
 				aKeyWord,
 				LanguageManager.language,
-				"NO TEXT"
+				DEFAULT_TEXT
 			}));
 		}
-		return "NO TEXT";
+		return DEFAULT_TEXT;
 	}
 
 	public static string GetTextFormatted(string aGroupName, string aKeyWord, params object[] args)
@@ -86,7 +86,7 @@ public static class LanguageManager
 		{
 			return string.Format(text, args);
 		}
-		catch (Exception arg)
+		catch (Exception exception)
 		{
 			XTDDebug.LogError(string.Format("LanguageManager.GetTextFormatted failed with Language:{0} GroupName:{1} KeyWord:{2} Text:{3} Exception:{4}. Returned result is {5}", new object[]
 			{
@@ -94,11 +94,11 @@ public static class LanguageManager
 				aGroupName,
 				aKeyWord,
 				text,
-				arg,
-				"NO TEXT"
+				exception,
+				DEFAULT_TEXT
 			}));
 		}
-		return "NO TEXT";
+		return DEFAULT_TEXT;
 	}
 
 	public static void ChangeLanguage(string aLanguageName)
@@ -132,11 +132,11 @@ public static class LanguageManager
 			LanguageManager.languagesDictionary.Clear();
 			// English is always registered first so the default language resolves even if the
 			// languages file is missing or fails to parse.
-			LanguageManager.languagesDictionary["English"] = "english";
+			LanguageManager.languagesDictionary[DEFAULT_LANGUAGE_NAME] = DEFAULT_LANGUAGE_FILE_NAME;
 			XmlDocument xmlDocument = new XmlDocument();
 			// Null resolver stops the XML parser from fetching external entities or DTDs.
 			xmlDocument.XmlResolver = null;
-			xmlDocument.LoadXml(ResourcesManager.GetLocalization("languages").text);
+			xmlDocument.LoadXml(ResourcesManager.GetLocalization(LANGUAGES_FILE_NAME).text);
 			XmlNode documentElement = xmlDocument.DocumentElement;
 			if (documentElement != null)
 			{
