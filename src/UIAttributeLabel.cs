@@ -187,9 +187,9 @@ public class UIAttributeLabel : LocalizedObject
         // centred at 160 - 100 - 10 = 50.
         float leftAndRightLabelsWidth = labelLeft.width + labelRight.width + dotsPixelPadding * 2;
         labelCenter.width = Mathf.RoundToInt(widget.width - leftAndRightLabelsWidth);
-        Vector3 cLP = labelCenter.cachedTransform.localPosition;
-        cLP.x = leftAndRightLabelsWidth * 0.5f - labelRight.width - dotsPixelPadding;
-        labelCenter.cachedTransform.localPosition = cLP;
+        Vector3 centerPosition = labelCenter.cachedTransform.localPosition;
+        centerPosition.x = leftAndRightLabelsWidth * 0.5f - labelRight.width - dotsPixelPadding;
+        labelCenter.cachedTransform.localPosition = centerPosition;
     }
 
     protected override void OnEnable()
