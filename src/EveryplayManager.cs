@@ -147,7 +147,7 @@ public class EveryplayManager : MonoBehaviour
 			EveryplayStateChanged();
 		}
 	}
-	internal void ShopEveryplayProfile()
+	internal void ShowEveryplayProfile()
 	{
 		Everyplay.Show();
 	}

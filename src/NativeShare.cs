@@ -61,13 +61,13 @@ public class NativeShare : MonoBehaviour
 
 
 
-    public void ShareForWebGL(bool aTakeScreenshot, string aReciever, string aMessage)
+    public void ShareForWebGL(bool aTakeScreenshot, string aReceiver, string aMessage)
     {
         if (Application.platform == RuntimePlatform.WebGLPlayer && !Application.isEditor)
         {
             if (!isProcessing)
             {
-                StartCoroutine(CallSocialShareMail(aTakeScreenshot, aReciever, aMessage));
+                StartCoroutine(CallSocialShareMail(aTakeScreenshot, aReceiver, aMessage));
             }
         }
         else
@@ -248,7 +248,7 @@ public class NativeShare : MonoBehaviour
     //---------------------------------------------
     // Helper - Web
     //---------------------------------------------
-    private IEnumerator CallSocialShareMail(bool aTakeScreenshot, string aReciever, string aMessage)
+    private IEnumerator CallSocialShareMail(bool aTakeScreenshot, string aReceiver, string aMessage)
     {
         if (Application.platform == RuntimePlatform.WebGLPlayer)
         {
@@ -264,7 +264,7 @@ public class NativeShare : MonoBehaviour
                 aMessage = getMessage(true, true);
             }
 
-            Application.OpenURL("mailto:" + aReciever + "?subject=" + Uri.EscapeDataString(aLocalizedSubjectString) + "&body=" + Uri.EscapeDataString(aMessage));
+            Application.OpenURL("mailto:" + aReceiver + "?subject=" + Uri.EscapeDataString(aLocalizedSubjectString) + "&body=" + Uri.EscapeDataString(aMessage));
 
             isProcessing = false;
             

@@ -53,7 +53,7 @@ public class UICrossPromotionView : MonoBehaviour
 		crossPromotionAppView.Initialize(appInfo, largeCrossPromoTextures);
 
 		// Each enable starts a new coroutine; OnDisable stops it.
-		StartCoroutine(ChangeCrossProtionBanner(bannerIndex, crossPromotionChangeTime, parsedAppsFile));
+		StartCoroutine(ChangeCrossPromotionBanner(bannerIndex, crossPromotionChangeTime, parsedAppsFile));
 	}
 
 	private void OnDisable()
@@ -61,7 +61,7 @@ public class UICrossPromotionView : MonoBehaviour
 		StopAllCoroutines();
 	}
 
-	private IEnumerator ChangeCrossProtionBanner(int startIndex, float changeTime, List<Dictionary<string, string>> appList)
+	private IEnumerator ChangeCrossPromotionBanner(int startIndex, float changeTime, List<Dictionary<string, string>> appList)
 	{
 		// Wall-clock time with a one-second poll, so changes can land up to a second late and
 		// ignore timescale.

@@ -112,7 +112,7 @@ namespace Assets.Scripts.UI.Panels
 		{
 			if (EveryplayManager.Instance != null)
 			{
-				EveryplayManager.Instance.ShopEveryplayProfile();
+				EveryplayManager.Instance.ShowEveryplayProfile();
 			}
 		}
 
