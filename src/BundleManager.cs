@@ -475,11 +475,11 @@ public class BundleManager : MonoSingleton<BundleManager> {
 			neededToCacheBundlesCount = 0;
 			errorsLog = string.Empty;
 
-            BundleEntry[] temp_uncachedBundles = bundleListing.GetBundles();
-			neededToCacheBundlesCount = temp_uncachedBundles.Length;
+            BundleEntry[] temp_allBundles = bundleListing.GetBundles();
+			neededToCacheBundlesCount = temp_allBundles.Length;
 
-			for (int i = 0; i < temp_uncachedBundles.Length; i++) {
-				BundleEntry entry = temp_uncachedBundles[i];
+			for (int i = 0; i < temp_allBundles.Length; i++) {
+				BundleEntry entry = temp_allBundles[i];
 				if (entry == null) {
 					XTDDebug.LogError("Got null bundle entry reference from uncached bundles array.");
 
