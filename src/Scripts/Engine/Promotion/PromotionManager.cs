@@ -222,7 +222,6 @@ namespace Scripts.Engine.Promotion
 
         void InitBanners(List<PromotionEntry> promotions)
         {
-            string path = BANNER_FILE_PATH;
             var banners = Resources.LoadAll<Texture>(BANNER_FILE_PATH);
 
             if (banners.Length > 0)
@@ -239,7 +238,7 @@ namespace Scripts.Engine.Promotion
                         // A "tall" prefix in any letter case gives orientation value 0, and any
                         // other prefix gives 1. For example, "Wide_Foo" and "square_Foo" both
                         // become 1.
-                        BannerOrientation orient = (BannerOrientation)(splittedTexName[0].ToLower() == "tall" ? 0 : 1);
+                        BannerOrientation orient = splittedTexName[0].ToLower() == "tall" ? BannerOrientation.Tall : BannerOrientation.Wide;
                         for (int j = 0; j < promotions.Count; j++)
                         {
                             PromotionEntry promo = promotions[j];
@@ -271,7 +270,7 @@ namespace Scripts.Engine.Promotion
             }
             else
             {
-                Debug.LogError("No banner images found at: " + path);
+                Debug.LogError("No banner images found at: " + BANNER_FILE_PATH);
             }
         }
 
@@ -288,8 +287,7 @@ namespace Scripts.Engine.Promotion
             }
             // At least one entry must have a banner of this orientation. With none, the index is
             // out of range and throws.
-            PromotionEntry res = promosWithBannersOfType[Random.Range(0, promosWithBannersOfType.Count)];
-            return res;
+            return promosWithBannersOfType[Random.Range(0, promosWithBannersOfType.Count)];
         }
     }
 }
