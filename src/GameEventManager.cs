@@ -22,7 +22,7 @@ public static class GameEventManager
 
     public static Dictionary<string, GameAction> gameActionsDictionary = null;
     private static Dictionary<GameEventTypes, List<GameAction>> eventsDictionary = new Dictionary<GameEventTypes, List<GameAction>>();
-    private static bool recieveNotifications = false;
+    private static bool receiveNotifications = false;
 
     /// <summary>
     /// The first access to any member loads and registers all actions.
@@ -38,7 +38,7 @@ public static class GameEventManager
     /// </summary>
     public static void Enable(bool isEnabled)
     {
-        recieveNotifications = isEnabled;
+        receiveNotifications = isEnabled;
     }
 
     public static void LoadActions()
@@ -73,7 +73,7 @@ public static class GameEventManager
     public static void Notify(GameEvent aGameEvent)
     {
         // While disabled, neither the actions nor the onNotify subscribers see the event.
-        if (!recieveNotifications)
+        if (!receiveNotifications)
         {
             return;
         }

@@ -49,7 +49,7 @@ public class GameManager : MonoSingleton<GameManager> {
     private UILoadingPanel loadingPanel;
     private UIFadingPanel fadingPanel;
     private AsyncOperation asyncOperation;
-    private bool isLoadingBunnerShown;
+    private bool isLoadingBannerShown;
     private bool isLoaded = true;
 
     public string testInternetUrl = Build.BundlesListingUrl;
@@ -599,7 +599,7 @@ public class GameManager : MonoSingleton<GameManager> {
         asyncOperation = Application.LoadLevelAsync(lastLoadedLevelInfo.Scene);
         // isLoaded false lets Update poll the operation through Loading().
         isLoaded = false;
-        isLoadingBunnerShown = false;
+        isLoadingBannerShown = false;
     }
 
     private void OnLoadingFinished() {
@@ -680,11 +680,11 @@ public class GameManager : MonoSingleton<GameManager> {
             LoadingPanel.SetProgress(asyncOperation.progress);
 
             // The flag flips once, on the first frame progress exceeds 0.5.
-            if (isLoadingBunnerShown || asyncOperation.progress <= 0.5f) {
+            if (isLoadingBannerShown || asyncOperation.progress <= 0.5f) {
                 return;
             }
 
-            isLoadingBunnerShown = true;
+            isLoadingBannerShown = true;
         }
     }
 

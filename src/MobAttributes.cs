@@ -248,9 +248,9 @@ public class MobAttributes
         lLootAttribute.Value = loot.ToString();
         anAttributesNode.Attributes.Append(lLootAttribute);
 
-        XmlAttribute lCarmorTypeAttribute = anAttributesNode.OwnerDocument.CreateAttribute("armorType");
-        lCarmorTypeAttribute.Value = armorType.ToString();
-        anAttributesNode.Attributes.Append(lCarmorTypeAttribute);
+        XmlAttribute lArmorTypeAttribute = anAttributesNode.OwnerDocument.CreateAttribute("armorType");
+        lArmorTypeAttribute.Value = armorType.ToString();
+        anAttributesNode.Attributes.Append(lArmorTypeAttribute);
 
         XmlAttribute lArmorValueAttribute = anAttributesNode.OwnerDocument.CreateAttribute("armorValue");
         lArmorValueAttribute.Value = armorValue.ToString();

@@ -97,16 +97,16 @@ public class TowerUpgradesPack : IXmlSerializable
 	}
 
 	// swaps upgrades with the specified levels
-	public void SwapUpgrades(int aFisrtUpgradeLevel, int aSecondUpgradeLevel)
+	public void SwapUpgrades(int aFirstUpgradeLevel, int aSecondUpgradeLevel)
 	{
-		TowerUpgrade firstUpgrade = GetTowerUpgrade(aFisrtUpgradeLevel);
+		TowerUpgrade firstUpgrade = GetTowerUpgrade(aFirstUpgradeLevel);
 		TowerUpgrade secondUpgrade = GetTowerUpgrade(aSecondUpgradeLevel);
 		// Both levels must exist, otherwise nothing changes.
 		if (firstUpgrade == null || secondUpgrade == null) return;
 
 		firstUpgrade.level = aSecondUpgradeLevel;
-		secondUpgrade.level = aFisrtUpgradeLevel;
-		upgrades[aFisrtUpgradeLevel] = secondUpgrade;
+		secondUpgrade.level = aFirstUpgradeLevel;
+		upgrades[aFirstUpgradeLevel] = secondUpgrade;
 		upgrades[aSecondUpgradeLevel] = firstUpgrade;
 	}
 }
