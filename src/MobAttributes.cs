@@ -67,17 +67,17 @@ public class MobAttributes
     /// <summary>
     /// Serialisiere Mob-Daten in Xml
     /// </summary>
-    /// <param name="aTowerNode"></param>
-    public void WriteToXml(XmlNode aTowerNode)
+    /// <param name="aMobNode"></param>
+    public void WriteToXml(XmlNode aMobNode)
     {
         // Uses the same element names that ReadFromXML switches on, so written output can be read
         // back.
-        XmlNode attributesNode = aTowerNode.OwnerDocument.CreateElement("attributes");
-        aTowerNode.AppendChild(attributesNode);
+        XmlNode attributesNode = aMobNode.OwnerDocument.CreateElement("attributes");
+        aMobNode.AppendChild(attributesNode);
         WriteAttributesToXml(attributesNode);
 
-        XmlNode abilitiesNode = aTowerNode.OwnerDocument.CreateElement("abilities");
-        aTowerNode.AppendChild(abilitiesNode);
+        XmlNode abilitiesNode = aMobNode.OwnerDocument.CreateElement("abilities");
+        aMobNode.AppendChild(abilitiesNode);
         WriteAbilitiesToXml(abilitiesNode);
     }
 

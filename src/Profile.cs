@@ -329,14 +329,14 @@ public class Profile : IComparable<Profile> {
             towerUpgradesDictionary.Add(aTowerUpgradeType, aTowerUpgradesDictionary);
         }
 
-        List<int> aTowerUpgradePacks;
-        if (!aTowerUpgradesDictionary.TryGetValue(aPackLevel, out aTowerUpgradePacks)) {
-            aTowerUpgradePacks = new List<int>();
-            aTowerUpgradesDictionary.Add(aPackLevel, aTowerUpgradePacks);
+        List<int> aTowerUpgrades;
+        if (!aTowerUpgradesDictionary.TryGetValue(aPackLevel, out aTowerUpgrades)) {
+            aTowerUpgrades = new List<int>();
+            aTowerUpgradesDictionary.Add(aPackLevel, aTowerUpgrades);
         }
 
-        if (!aTowerUpgradePacks.Contains(aTowerUpgradeLevel)) {
-            aTowerUpgradePacks.Add(aTowerUpgradeLevel);
+        if (!aTowerUpgrades.Contains(aTowerUpgradeLevel)) {
+            aTowerUpgrades.Add(aTowerUpgradeLevel);
             UpgradeTower(aTowerUpgradeType, aPackLevel, aTowerUpgradeLevel);
         }
     }
@@ -402,14 +402,14 @@ public class Profile : IComparable<Profile> {
             skillUpgradesDictionary.Add(aSkillType, aSkillUpgradesDictionary);
         }
 
-        List<int> aSkillUpgradePacks;
-        if (!aSkillUpgradesDictionary.TryGetValue(aPackLevel, out aSkillUpgradePacks)) {
-            aSkillUpgradePacks = new List<int>();
-            aSkillUpgradesDictionary.Add(aPackLevel, aSkillUpgradePacks);
+        List<int> aSkillUpgrades;
+        if (!aSkillUpgradesDictionary.TryGetValue(aPackLevel, out aSkillUpgrades)) {
+            aSkillUpgrades = new List<int>();
+            aSkillUpgradesDictionary.Add(aPackLevel, aSkillUpgrades);
         }
 
-        if (!aSkillUpgradePacks.Contains(aSkillUpgradeLevel)) {
-            aSkillUpgradePacks.Add(aSkillUpgradeLevel);
+        if (!aSkillUpgrades.Contains(aSkillUpgradeLevel)) {
+            aSkillUpgrades.Add(aSkillUpgradeLevel);
             UpgradeSkill(aSkillType, aPackLevel, aSkillUpgradeLevel);
         }
     }

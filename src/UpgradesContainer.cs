@@ -152,14 +152,14 @@ public class UpgradesContainer : IXmlSerializable
 	}
 
 	// adds new upgrade pack
-	public void AddSkillUpgradesPack(SkillTypes aSkillTypes, SkillUpgradesPack aSkillUpgradesPack)
+	public void AddSkillUpgradesPack(SkillTypes aSkillType, SkillUpgradesPack aSkillUpgradesPack)
 	{
 		if (aSkillUpgradesPack == null) return;
-		if (!skillUpgradesPacksDictionary.ContainsKey(aSkillTypes))
+		if (!skillUpgradesPacksDictionary.ContainsKey(aSkillType))
 		{
-			skillUpgradesPacksDictionary[aSkillTypes] = new Dictionary<int, SkillUpgradesPack>();
+			skillUpgradesPacksDictionary[aSkillType] = new Dictionary<int, SkillUpgradesPack>();
 		}
-		skillUpgradesPacksDictionary[aSkillTypes][aSkillUpgradesPack.level] = aSkillUpgradesPack;
+		skillUpgradesPacksDictionary[aSkillType][aSkillUpgradesPack.level] = aSkillUpgradesPack;
 	}
 
 	// removes upgrade pack and reindexes packs
@@ -213,9 +213,9 @@ public class UpgradesContainer : IXmlSerializable
 	}
 
 	// gets the upgrade packs count for the specified skill type
-	public int GetSkillUpgradesPacksCount(SkillTypes aSkillTypes)
+	public int GetSkillUpgradesPacksCount(SkillTypes aSkillType)
 	{
-		return skillUpgradesPacksDictionary.ContainsKey(aSkillTypes) ? skillUpgradesPacksDictionary[aSkillTypes].Count : 0;
+		return skillUpgradesPacksDictionary.ContainsKey(aSkillType) ? skillUpgradesPacksDictionary[aSkillType].Count : 0;
 	}
 
 	// swaps tower upgrades packs with the specified levels
@@ -237,16 +237,16 @@ public class UpgradesContainer : IXmlSerializable
 	}
 
 	// swaps skill upgrades packs with the specified levels
-	public void SwapSkillUpgradesPacks(SkillTypes aSkillTypes, int aFirstPackLevel, int aSecondPackLevel)
+	public void SwapSkillUpgradesPacks(SkillTypes aSkillType, int aFirstPackLevel, int aSecondPackLevel)
 	{
-		if (!skillUpgradesPacksDictionary.ContainsKey(aSkillTypes)) return;
-		SkillUpgradesPack firstUpgradePack = GetSkillUpgradesPack(aSkillTypes, aFirstPackLevel);
-		SkillUpgradesPack secondUpgradePack = GetSkillUpgradesPack(aSkillTypes, aSecondPackLevel);
+		if (!skillUpgradesPacksDictionary.ContainsKey(aSkillType)) return;
+		SkillUpgradesPack firstUpgradePack = GetSkillUpgradesPack(aSkillType, aFirstPackLevel);
+		SkillUpgradesPack secondUpgradePack = GetSkillUpgradesPack(aSkillType, aSecondPackLevel);
 		if (firstUpgradePack == null || secondUpgradePack == null) return;
 
 		firstUpgradePack.level = aSecondPackLevel;
 		secondUpgradePack.level = aFirstPackLevel;
-		skillUpgradesPacksDictionary[aSkillTypes][aFirstPackLevel] = secondUpgradePack;
-		skillUpgradesPacksDictionary[aSkillTypes][aSecondPackLevel] = firstUpgradePack;
+		skillUpgradesPacksDictionary[aSkillType][aFirstPackLevel] = secondUpgradePack;
+		skillUpgradesPacksDictionary[aSkillType][aSecondPackLevel] = firstUpgradePack;
 	}
 }
