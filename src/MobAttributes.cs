@@ -110,11 +110,9 @@ public class MobAttributes
 
     public string GetDescriptionAs(MobTypes aMobType)
     {
-        string lDescription = string.Format("{0}: {1}\n{2}", LanguageManager.GetText("MobAttributes", "Name"),
+        return string.Format("{0}: {1}\n{2}", LanguageManager.GetText("MobAttributes", "Name"),
             LanguageManager.GetText("MobTypes", aMobType.ToString()),
             ToString());
-
-        return lDescription;
     }
 
     /// <summary>
@@ -161,11 +159,11 @@ public class MobAttributes
         // The first five attributes are required: a missing one throws, and the catch in
         // ReadFromXML handles it. Fractions are parsed with the invariant culture, the form of the
         // data files, whatever the machine's locale.
-        lifePoints   = float.Parse(((XmlNode)anAttributesNode.Attributes["lifePoints"]).Value, System.Globalization.CultureInfo.InvariantCulture);
-        loot         = int.Parse(((XmlNode)anAttributesNode.Attributes["loot"]).Value);
-        armorType    = (ArmorTypes)System.Enum.Parse(typeof(ArmorTypes), ((XmlNode)anAttributesNode.Attributes["armorType"]).Value);
-        armorValue   = float.Parse(((XmlNode)anAttributesNode.Attributes["armorValue"]).Value, System.Globalization.CultureInfo.InvariantCulture);
-        movingSpeed  = float.Parse(((XmlNode)anAttributesNode.Attributes["movingSpeed"]).Value, System.Globalization.CultureInfo.InvariantCulture);
+        lifePoints   = float.Parse(anAttributesNode.Attributes["lifePoints"].Value, System.Globalization.CultureInfo.InvariantCulture);
+        loot         = int.Parse(anAttributesNode.Attributes["loot"].Value);
+        armorType    = (ArmorTypes)System.Enum.Parse(typeof(ArmorTypes), anAttributesNode.Attributes["armorType"].Value);
+        armorValue   = float.Parse(anAttributesNode.Attributes["armorValue"].Value, System.Globalization.CultureInfo.InvariantCulture);
+        movingSpeed  = float.Parse(anAttributesNode.Attributes["movingSpeed"].Value, System.Globalization.CultureInfo.InvariantCulture);
         // isLowPriority is optional and defaults to false.
         isLowPriority = anAttributesNode.GetBoolAttributeValue("isLowPriority",false);
     }
@@ -179,7 +177,7 @@ public class MobAttributes
         {
             // Enum.Parse is case-sensitive. An unknown name throws, which stops reading the
             // remaining abilities.
-            MobAbilityTypes lMobAbilityType = (MobAbilityTypes)System.Enum.Parse(typeof(MobAbilityTypes), ((XmlNode)childNode.Attributes["type"]).Value);
+            MobAbilityTypes lMobAbilityType = (MobAbilityTypes)System.Enum.Parse(typeof(MobAbilityTypes), childNode.Attributes["type"].Value);
 
             MobAbility lMobAbility = null;
 

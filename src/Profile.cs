@@ -65,9 +65,7 @@ public class Profile : IComparable<Profile> {
             using (AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             using (AndroidJavaObject unityActivity = unityClass.GetStatic<AndroidJavaObject>("currentActivity"))
             using (AndroidJavaObject adInfoObject = adIdClass.CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", unityActivity)) {
-                string id = adInfoObject.Call<string>("getId");
-
-                return id;
+                return adInfoObject.Call<string>("getId");
             }
         }
     }
