@@ -113,15 +113,15 @@ public static class GameEventManager
 
     public static string[] GetGameActionNames(GameActionTypes aGameActionType)
     {
-        List<string> tmpList = new List<string>();
+        List<string> actionNames = new List<string>();
         foreach (GameAction aGameAction in gameActionsDictionary.Values)
         {
             if (aGameAction.Type == aGameActionType)
             {
-                tmpList.Add(aGameAction.uniqueKey);
+                actionNames.Add(aGameAction.uniqueKey);
             }
         }
-        return tmpList.ToArray();
+        return actionNames.ToArray();
     }
 
     /// <summary>
