@@ -121,10 +121,10 @@ public static class RegionManager
             int newLevelOrderIndex = 0;
             foreach (int packageNumber in regionsDictionary[regionType].Keys)
             {
-                foreach (var t in regionsDictionary[regionType][packageNumber])
+                foreach (var levelInfo in regionsDictionary[regionType][packageNumber])
                 {
                     ++newLevelOrderIndex;
-                    t.Level = newLevelOrderIndex;
+                    levelInfo.Level = newLevelOrderIndex;
                 }
             }
         }
@@ -246,9 +246,9 @@ public static class RegionManager
             {
                 foreach (var package in regionsDictionary[regionType].Keys)
                 {
-                    foreach (var t in regionsDictionary[regionType][package])
+                    foreach (var levelInfo in regionsDictionary[regionType][package])
                     {
-                        if (t.Scene == aSceneName)
+                        if (levelInfo.Scene == aSceneName)
                         {
                             return true;
                         }
@@ -268,9 +268,9 @@ public static class RegionManager
             {
                 foreach (var package in regionsDictionary[regionType].Keys)
                 {
-                    foreach (var t in regionsDictionary[regionType][package])
+                    foreach (var levelInfo in regionsDictionary[regionType][package])
                     {
-                        if (t.Scene == aSceneName)
+                        if (levelInfo.Scene == aSceneName)
                         {
                             return regionType;
                         }
@@ -294,11 +294,11 @@ public static class RegionManager
         {
             foreach (var package in regionsDictionary[regionType].Keys)
             {
-                foreach (var t in regionsDictionary[regionType][package])
+                foreach (var levelInfo in regionsDictionary[regionType][package])
                 {
-                    if (t.Scene == aSceneName)
+                    if (levelInfo.Scene == aSceneName)
                     {
-                        return t;
+                        return levelInfo;
                     }
                 }
             }
@@ -315,11 +315,11 @@ public static class RegionManager
     {
         foreach (int package in regionsDictionary[aRegionType].Keys)
         {
-            foreach (var t in regionsDictionary[aRegionType][package])
+            foreach (var levelInfo in regionsDictionary[aRegionType][package])
             {
-                if (t.Level == aLevelNumber)
+                if (levelInfo.Level == aLevelNumber)
                 {
-                    return t;
+                    return levelInfo;
                 }
             }
         }
@@ -365,11 +365,11 @@ public static class RegionManager
     {
         foreach (int package in regionsDictionary[aRegionType].Keys)
         {
-            foreach (var t in regionsDictionary[aRegionType][package])
+            foreach (var levelInfo in regionsDictionary[aRegionType][package])
             {
-                if (t.Scene == aSceneName)
+                if (levelInfo.Scene == aSceneName)
                 {
-                    return t.Level;
+                    return levelInfo.Level;
                 }
             }
         }
@@ -384,9 +384,9 @@ public static class RegionManager
         {
             foreach (int package in regionsDictionary[regionType].Keys)
             {
-                foreach (var t in regionsDictionary[regionType][package])
+                foreach (var levelInfo in regionsDictionary[regionType][package])
                 {
-                    sceneNames.Add(t.Scene);
+                    sceneNames.Add(levelInfo.Scene);
                 }
             }
         }
