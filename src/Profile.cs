@@ -65,9 +65,7 @@ public class Profile : IComparable<Profile> {
             using (AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             using (AndroidJavaObject unityActivity = unityClass.GetStatic<AndroidJavaObject>("currentActivity"))
             using (AndroidJavaObject adInfoObject = adIdClass.CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", unityActivity)) {
-                string id = adInfoObject.Call<string>("getId");
-
-                return id;
+                return adInfoObject.Call<string>("getId");
             }
         }
     }
@@ -329,14 +327,14 @@ public class Profile : IComparable<Profile> {
             towerUpgradesDictionary.Add(aTowerUpgradeType, aTowerUpgradesDictionary);
         }
 
-        List<int> aTowerUpgradePacks;
-        if (!aTowerUpgradesDictionary.TryGetValue(aPackLevel, out aTowerUpgradePacks)) {
-            aTowerUpgradePacks = new List<int>();
-            aTowerUpgradesDictionary.Add(aPackLevel, aTowerUpgradePacks);
+        List<int> aTowerUpgrades;
+        if (!aTowerUpgradesDictionary.TryGetValue(aPackLevel, out aTowerUpgrades)) {
+            aTowerUpgrades = new List<int>();
+            aTowerUpgradesDictionary.Add(aPackLevel, aTowerUpgrades);
         }
 
-        if (!aTowerUpgradePacks.Contains(aTowerUpgradeLevel)) {
-            aTowerUpgradePacks.Add(aTowerUpgradeLevel);
+        if (!aTowerUpgrades.Contains(aTowerUpgradeLevel)) {
+            aTowerUpgrades.Add(aTowerUpgradeLevel);
             UpgradeTower(aTowerUpgradeType, aPackLevel, aTowerUpgradeLevel);
         }
     }
@@ -402,14 +400,14 @@ public class Profile : IComparable<Profile> {
             skillUpgradesDictionary.Add(aSkillType, aSkillUpgradesDictionary);
         }
 
-        List<int> aSkillUpgradePacks;
-        if (!aSkillUpgradesDictionary.TryGetValue(aPackLevel, out aSkillUpgradePacks)) {
-            aSkillUpgradePacks = new List<int>();
-            aSkillUpgradesDictionary.Add(aPackLevel, aSkillUpgradePacks);
+        List<int> aSkillUpgrades;
+        if (!aSkillUpgradesDictionary.TryGetValue(aPackLevel, out aSkillUpgrades)) {
+            aSkillUpgrades = new List<int>();
+            aSkillUpgradesDictionary.Add(aPackLevel, aSkillUpgrades);
         }
 
-        if (!aSkillUpgradePacks.Contains(aSkillUpgradeLevel)) {
-            aSkillUpgradePacks.Add(aSkillUpgradeLevel);
+        if (!aSkillUpgrades.Contains(aSkillUpgradeLevel)) {
+            aSkillUpgrades.Add(aSkillUpgradeLevel);
             UpgradeSkill(aSkillType, aPackLevel, aSkillUpgradeLevel);
         }
     }
